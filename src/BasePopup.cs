@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using DG.Tweening.Core;
+
+/// <summary>
+/// Shared show/hide animation for popups: a dimmed backdrop, a fade and a scale bounce over 0.15 s.
+/// </summary>
+public abstract class BasePopup : MonoBehaviour
+{
+    public RectTransform root;
+    public CanvasGroup canvasGroup;
+    public Image ImgBlackBg;
+    public Button BtnClose;
+
+    private const float effect_time = 0.15f;
+
+    /// <summary>
+    /// Alpha 200 of 255 dims the background to about 78 %.
+    /// </summary>
+    private Color32 COLOR_BLACK = new Color32(0, 0, 0, 200);
+    private Color32 COLOR_TRANSPARENT = new Color32(0, 0, 0, 0);
+    
+    // Use this for initialization
+    public virtual void Start()
+    {
+        BtnClose.onClick.AddListener(() =>
+        {
+            Hide();
+        });
+    }
+    
+    /// <summary> 显示 </summary>
+    public void Show(Action OnComplete = null)
+    {
+        ResetShow();
+
+        ImgBlackBg.DOColor(COLOR_BLACK, effect_time);
+        canvasGroup.DOFade(1, effect_time);
+        root.DOScale(Vector3.one, effect_time).SetEase(Ease.OutBack).OnComplete(() =>
+        {
+            if (OnComplete != null)
+            {
+                OnComplete();
+                // Clearing only affects the captured copy, so the callback runs at most once per
+                // tween.
+                OnComplete = null;
+            }
+        });
+
+    }
+
+    /// <summary>
+    /// Hide only animates to scale 0 and alpha 0. It never deactivates the GameObject.
+    /// </summary>
+    public void Hide(Action OnComplete = null)
+    {
+        ResetHide();
+
+        ImgBlackBg.DOColor(COLOR_TRANSPARENT, effect_time);
+        canvasGroup.DOFade(0, effect_time);
+        root.DOScale(Vector3.zero, effect_time).SetEase(Ease.InBack).OnComplete(() =>
+        {
+            if (OnComplete != null)
+            {
+                OnComplete();
+                OnComplete = null;
+            }
+        });
+
+    }
+
+    void ResetShow()
+    {
+        root.localScale = Vector3.zero;
+        ImgBlackBg.color = COLOR_TRANSPARENT;
+        canvasGroup.alpha = 0f;
+        ImgBlackBg.gameObject.SetActive(true);
+        gameObject.SetActive(true);
+    }
+
+    void ResetHide()
+    {
+        root.localScale = Vector3.one;
+        ImgBlackBg.color = COLOR_BLACK;
+        canvasGroup.alpha = 1f;
+    }
+
+
+
+
+}

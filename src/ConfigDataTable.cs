@@ -1,0 +1,6 @@
+public interface ConfigDataTable  
+{
+	void LoadFromAssetPath (string path);
+
+	void Clear ();
+}

@@ -1,0 +1,11 @@
+namespace FancyScroll
+{
+    /// <summary>
+    /// Data for one online opponent cell; PlayerInfo supplies the shown name and avatar URL.
+    /// </summary>
+    public class ScrollDataListOnline
+    {
+        public string Message;
+        public PlayerInfo PlayerInfo;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// UnityEvent that carries a ContactData, so it can be bound in the inspector.
+/// </summary>
+public class FoundOpponent : UnityEvent<ContactData>
+{
+    
+}

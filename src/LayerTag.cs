@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// This is an empty behaviour, so it acts only as a marker component.
+/// </summary>
+public class LayerTag : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+
+	void Update () {
+	
+	}
+}

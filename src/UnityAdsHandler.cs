@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+
+/// <summary>
+/// Holds no members; it is present only as a component type.
+/// </summary>
+public class UnityAdsHandler : MonoBehaviour
+{
+}

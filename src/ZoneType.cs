@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum ZoneType {
+    None,
+    ZoneIncrease,
+    ZoneDecrease,
+    ZoneTop,
+    ZoneCrazy
+}
