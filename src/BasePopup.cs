@@ -3,11 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using DG.Tweening.Core;
+using Zalvevik.Common.Popup;
 
 /// <summary>
 /// Shared show/hide animation for popups: a dimmed backdrop, a fade and a scale bounce over 0.15 s.
+/// PopupManager creates a fresh copy from its prefab for every show, and Hide() destroys it once
+/// the hide animation ends.
 /// </summary>
-public abstract class BasePopup : MonoBehaviour
+public abstract class BasePopup : BaseView
 {
     public RectTransform root;
     public CanvasGroup canvasGroup;
@@ -21,14 +24,94 @@ public abstract class BasePopup : MonoBehaviour
     /// </summary>
     private Color32 COLOR_BLACK = new Color32(0, 0, 0, 200);
     private Color32 COLOR_TRANSPARENT = new Color32(0, 0, 0, 0);
-    
-    // Use this for initialization
-    public virtual void Start()
+
+    private PopupManager _popupManager;
+    private bool _isHiding;
+
+    public abstract string PopupName { get; }
+
+    public virtual bool HasSupportBackKey
     {
-        BtnClose.onClick.AddListener(() =>
+        get
+        {
+            return true;
+        }
+    }
+
+    // Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+        if (BtnClose != null)
+        {
+            BtnClose.onClick.AddListener(() =>
+            {
+                HidePopupSelf();
+            });
+        }
+    }
+
+    public void InitRoot(PopupManager popupManager)
+    {
+        _popupManager = popupManager;
+    }
+
+    /// <summary>
+    /// PopupManager has already waited the delay before creating this copy, so the popup shows at
+    /// once.
+    /// </summary>
+    public void Show(object data, float delay)
+    {
+        OnShow(data);
+        Show();
+    }
+
+    /// <summary>
+    /// Called by PopupManager once the popup is off its list: plays the hide animation, then
+    /// destroys the popup.
+    /// </summary>
+    public void Hide()
+    {
+        // A popup that destroyed itself can still get the manager's pending hide.
+        if (_isHiding || this == null)
+        {
+            return;
+        }
+        _isHiding = true;
+        Hide(() =>
+        {
+            Destroy(gameObject);
+        });
+    }
+
+    /// <summary>
+    /// Asks the manager to hide this popup, so its name leaves the manager's list too.
+    /// </summary>
+    protected void HidePopupSelf()
+    {
+        if (_popupManager != null)
+        {
+            _popupManager.HidePopup(this);
+        }
+        else
         {
             Hide();
-        });
+        }
+    }
+
+    protected virtual void OnShow(object data)
+    {
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // A popup destroyed by other code (CallVideoPopup unloads itself) would otherwise stay
+        // listed, and the manager would ignore the next show of the same name.
+        if (!_isHiding && _popupManager != null && _popupManager.PopupActive(PopupName))
+        {
+            _popupManager.HidePopup(this);
+        }
     }
     
     /// <summary> 显示 </summary>

@@ -108,4 +108,13 @@ public static class SaveTag
 	public static string playSingleTimeCount = "playSingleTimeCount";
 	public static string playMultiTimeCount = "playMultiTimeCount";
 	public static string playQuickPlayCount = "playQuickPlayCount";
+
+	public static string GuideIndex = "GuideIndex";
+	public static string NumberColorCurrent = "NumberColorCurrent";
+	public static string SHOW_TUTORIAL_HISTORY = "ShowTutorialHistory";
+	/// <summary>
+	/// The face setting a match search sends is the blur switch Model saves under this key, read
+	/// back as 1 (on) or 0 (off).
+	/// </summary>
+	public static string CHECK_BLUR_FACE = "BLUR_SETTING";
 }

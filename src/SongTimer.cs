@@ -203,7 +203,7 @@ public class SongTimer : MonoBehaviour
                 _slider.value = SongManager.Instance.GetCurrentTime() / length;
 
                 // tracking 0 emotion
-                if (_slider.value > 0.5f && SDKFaceDance.AnalyticTrackingManager.Instance.is_0_emotion == false)
+                if (_slider.value > 0.5f && AnalyticTrackingManager.Instance.is_0_emotion == false)
                 {
                     // The zero-emotion event fires at most once, the first time more than half the
                     // song has played with no rated hits, crazy score or bonus combo.
@@ -211,8 +211,8 @@ public class SongTimer : MonoBehaviour
                     var rank = 50 * rankint + GameValue.MaxCrazyScore + GameValue.TotalBonusCombo;
                     if (rank == 0)
                     {
-                        SDKFaceDance.AnalyticTrackingManager.Instance.is_0_emotion = true;
-                        SDKFaceDance.AnalyticTrackingManager.Instance.LogTracking(SDKFaceDance.EnumTrackingStage.play_how_to_play_0_emotions);
+                        AnalyticTrackingManager.Instance.is_0_emotion = true;
+                        AnalyticTrackingManager.Instance.LogTracking(EnumTrackingStage.play_how_to_play_0_emotions);
                     }
                 }
 

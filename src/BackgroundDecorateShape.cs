@@ -1,0 +1,11 @@
+/// <summary>
+/// Background walks the values 0..4.
+/// </summary>
+public enum BackgroundDecorateShape
+{
+    TRIANGLE,
+    SQUARE,
+    CIRCLE,
+    X,
+    HEART
+}

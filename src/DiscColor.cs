@@ -1,0 +1,7 @@
+public enum DiscColor
+{
+    PINK,
+    GREEN,
+    BLUE,
+    YELLOW
+}

@@ -1,0 +1,17 @@
+public enum FaceActionType
+{
+    FACE_LEFT,
+    FACE_RIGHT,
+    FACE_UP,
+    FACE_DOWN,
+    FACE_SMILE_1,
+    FACE_SMILE_2,
+    FACE_SAD,
+    MOUTH_LEFT,
+    MOUTH_RIGHT,
+    MOUTH_LEFT_TILT,
+    MOUTH_RIGHT_TILT,
+    OPEN_MOUTH,
+    CLOSE_EYE_LEFT,
+    CLOSE_EYE_RIGHT
+}

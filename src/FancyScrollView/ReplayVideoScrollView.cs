@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace FancyScrollView
+{
+    /// <summary>
+    /// Carousel of the saved replay videos. A pressed cell scrolls to the center.
+    /// </summary>
+    public class ReplayVideoScrollView : FancyScrollView<VideoData, ReplayVideoContext>
+    {
+        [SerializeField] ScrollPositionController scrollPositionController = default;
+        [SerializeField] float scrollToDuration = 0.4f;
+
+        void Awake()
+        {
+            scrollPositionController.OnUpdatePosition(UpdatePosition);
+            scrollPositionController.OnItemSelected(HandleItemSelected);
+        }
+
+        /// <summary>
+        /// Must run before UpdateSelection, which writes to the context set here.
+        /// </summary>
+        public void UpdateData(List<VideoData> data, ReplayVideoContext context)
+        {
+            context.OnPressedCell = OnPressedCell;
+            SetContext(context);
+            cellData = data;
+            scrollPositionController.SetDataCount(cellData.Count);
+            UpdateContents();
+        }
+
+        public void UpdateSelection(int selectedCellIndex)
+        {
+            scrollPositionController.ScrollTo(selectedCellIndex, scrollToDuration);
+            context.SelectedIndex = selectedCellIndex;
+            UpdateContents();
+        }
+
+        void HandleItemSelected(int selectedItemIndex)
+        {
+            context.SelectedIndex = selectedItemIndex;
+            UpdateContents();
+        }
+
+        void OnPressedCell(ReplayVideoCell cell)
+        {
+            UpdateSelection(cell.DataIndex);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+public enum Language
+{
+    English,
+    Vietnamese,
+    Japanese,
+    Chinese,
+    Korean
+}

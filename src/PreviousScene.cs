@@ -1,0 +1,6 @@
+public enum PreviousScene
+{
+    MENU,
+    ONLINE_REGISTER,
+    QUICK
+}

@@ -1,0 +1,9 @@
+public enum Ranking
+{
+    PERFECT,
+    EXCELLENT,
+    GREAT,
+    COOL,
+    OK,
+    MISS
+}

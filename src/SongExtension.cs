@@ -1,0 +1,5 @@
+public enum SongExtension
+{
+    MP3,
+    OGG
+}

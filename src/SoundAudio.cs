@@ -1,0 +1,27 @@
+public enum SoundAudio
+{
+    Bad,
+    Great,
+    Perfect_1,
+    Perfect_2,
+    Perfect_3,
+    ButtonClicked,
+    Cooldown,
+    ExitPanel,
+    IconClicked,
+    PlayClicked,
+    ScoreUp,
+    ScoreEnd,
+    SelectSong,
+    Star,
+    Clapping,
+    Reach45stars,
+    CrazySuccess,
+    Popup,
+    ShopOpen,
+    FilterClick,
+    ChangeScene,
+    ShareVideo,
+    BuySuccess,
+    ChallengeFail
+}

@@ -1,0 +1,7 @@
+public enum StatusChallenge
+{
+    Waiting,
+    Retry,
+    NotEnoughChallenge,
+    ReChallengeMe
+}

@@ -1,0 +1,4 @@
+public enum StatusRewarderAds
+{
+    none
+}

@@ -1,0 +1,16 @@
+// Stand-in for Stan's Assets Android Native: SA.Common.Models and SA.Android.App are only imported
+// by the program (ManagerItemSong.cs, VerticleScrollManager.cs), which calls nothing in them, so
+// these classes hold no members.
+namespace SA.Common.Models
+{
+    public class Result
+    {
+    }
+}
+
+namespace SA.Android.App
+{
+    public static class AN_Activity
+    {
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * Stand-in for the FaceCoreUnityPlugin native face tracker: the entry points the Twilio
+ * stand-in (stubs/Twilio/twilio.c) reads to report the remote peer's face.
+ * Booleans are 4-byte ints, as default P/Invoke marshaling passes them.
+ */
+#ifndef FACECORE_STANDIN_H
+#define FACECORE_STANDIN_H
+
+/* Marks "no face" in GetLegacyHeadPose's tx and GetNativeFaceDetection's x: FaceData and
+   FaceCore treat values above 1000 as no tracked face. */
+#define FACECORE_NO_FACE_MARK 10000
+
+int FaceCoreStandIn_HasFace(void);
+
+void GetLegacyHeadPose(float *tx, float *ty, float *tz, float *rx, float *ry, float *rz);
+
+void GetMorphedFaceHd(int *vert_count, float *vertices, int *triangle_count, int *triangles,
+    int *uv_count, float *texture_coordinates);
+
+#endif

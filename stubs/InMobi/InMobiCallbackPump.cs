@@ -1,0 +1,63 @@
+// Part of the InMobi plugin stand-in: runs its callbacks on a later frame, as the
+// native side does through its hidden receiver object.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace InMobiAds.Api
+{
+    internal sealed class InMobiCallbackPump : MonoBehaviour
+    {
+        private static InMobiCallbackPump _instance;
+        private static readonly List<KeyValuePair<int, Action>> Pending = new List<KeyValuePair<int, Action>>();
+
+        public static void Post(Action callback)
+        {
+            if (_instance == null)
+            {
+                GameObject receiver = new GameObject("InMobiPluginReceiver");
+                DontDestroyOnLoad(receiver);
+                _instance = receiver.AddComponent<InMobiCallbackPump>();
+            }
+            Pending.Add(new KeyValuePair<int, Action>(Time.frameCount, callback));
+        }
+
+        private void Update()
+        {
+            // Only what was posted before this frame runs now.
+            List<Action> due = new List<Action>();
+            for (int i = 0; i < Pending.Count;)
+            {
+                if (Pending[i].Key < Time.frameCount)
+                {
+                    due.Add(Pending[i].Value);
+                    Pending.RemoveAt(i);
+                }
+                else
+                {
+                    i++;
+                }
+            }
+            foreach (Action callback in due)
+            {
+                try
+                {
+                    callback();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (_instance == this)
+            {
+                _instance = null;
+                Pending.Clear();
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the image/video/contact picker plugins (namespaces ImageAndVideoPicker and
+// ImageVideoContactPicker). The program only imports the namespaces (FaceDrawManager.cs,
+// HomeView.cs) and calls nothing in them, so the classes hold no members.
+namespace ImageAndVideoPicker
+{
+    public static class AndroidPicker
+    {
+    }
+}
+
+namespace ImageVideoContactPicker
+{
+    public static class AndroidPicker
+    {
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for Unity's RenderTexture: a texture cameras and Graphics.Blit draw into. Nothing is
+// rendered: it keeps its size and the pixels that Blit copied into it; `active` is the target
+// Texture2D.ReadPixels reads.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RenderTexture : Texture
+    {
+        private static readonly List<RenderTexture> _temporaryPool = new List<RenderTexture>();
+        private int _depth;
+        private RenderTextureFormat _format;
+        private bool _created;
+
+        public static RenderTexture active { get; set; }
+
+        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default)
+        {
+        }
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            SetSize(width, height);
+            _depth = depth;
+            _format = format;
+        }
+
+        public int depth
+        {
+            get { return _depth; }
+            set { _depth = value; }
+        }
+
+        public RenderTextureFormat format
+        {
+            get { return _format; }
+            set { _format = value; }
+        }
+
+        public bool Create()
+        {
+            _created = true;
+            return true;
+        }
+
+        public void Release()
+        {
+            _created = false;
+        }
+
+        public bool IsCreated()
+        {
+            return _created;
+        }
+
+        public static RenderTexture GetTemporary(int width, int height)
+        {
+            return GetTemporary(width, height, 0, RenderTextureFormat.Default, RenderTextureReadWrite.Default);
+        }
+
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+        {
+            for (int i = 0; i < _temporaryPool.Count; i++)
+            {
+                RenderTexture rt = _temporaryPool[i];
+                if (rt && rt.width == width && rt.height == height && rt._depth == depthBuffer && rt._format == format)
+                {
+                    _temporaryPool.RemoveAt(i);
+                    return rt;
+                }
+            }
+            var created = new RenderTexture(width, height, depthBuffer, format);
+            created.name = "TempBuffer " + created.GetInstanceID() + " " + width + "x" + height;
+            created.Create();
+            return created;
+        }
+
+        // A released temporary goes back to the pool for a later GetTemporary of the same kind.
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+            if (temp != null && !_temporaryPool.Contains(temp))
+            {
+                _temporaryPool.Add(temp);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's TextureWrapMode: how a texture repeats (kept as a value, nothing is drawn).
+namespace UnityEngine
+{
+    public enum TextureWrapMode
+    {
+        Repeat = 0,
+        Clamp = 1,
+        Mirror = 2,
+        MirrorOnce = 3
+    }
+}

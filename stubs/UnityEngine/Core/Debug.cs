@@ -1,0 +1,126 @@
+// Stand-in for Unity's Debug: log lines go to standard error (the host's output stays the screen),
+// each with its level, as the player's log would hold them.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        // Every line logged; the host and the tests read it.
+        public static event Action<LogType, string> LogWritten;
+
+        public static bool Quiet { get; set; }
+
+        private static void Write(LogType type, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            LogWritten?.Invoke(type, text);
+            if (!Quiet)
+            {
+                Console.Error.WriteLine("[" + type + "] " + text);
+            }
+        }
+
+        public static void Log(object message)
+        {
+            Write(LogType.Log, message);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Write(LogType.Log, message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write(LogType.Log, string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write(LogType.Warning, message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            Write(LogType.Warning, message);
+        }
+
+        public static void LogWarningFormat(string format, params object[] args)
+        {
+            Write(LogType.Warning, string.Format(format, args));
+        }
+
+        public static void LogError(object message)
+        {
+            Write(LogType.Error, message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            Write(LogType.Error, message);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            Write(LogType.Error, string.Format(format, args));
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Write(LogType.Exception, exception);
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            Write(LogType.Exception, exception);
+        }
+
+        public static void LogAssertion(object message)
+        {
+            Write(LogType.Assert, message);
+        }
+
+        public static void Assert(bool condition)
+        {
+            if (!condition)
+            {
+                Write(LogType.Assert, "Assertion failed");
+            }
+        }
+
+        public static void Assert(bool condition, object message)
+        {
+            if (!condition)
+            {
+                Write(LogType.Assert, message);
+            }
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f)
+        {
+        }
+
+        public static void Break()
+        {
+        }
+
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
+    }
+
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
+}

@@ -1,0 +1,177 @@
+// Stand-in for Unity's renderers: Renderer (enabled, materials, sorting), MeshRenderer,
+// SkinnedMeshRenderer (the mesh it skins) and SpriteRenderer (sprite, colour, flips). Nothing is
+// drawn; `material` gives this renderer's own copy of its material, as Unity does.
+using System;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private Material[] m_Materials = Array.Empty<Material>();
+        [SerializeField] private int m_SortingOrder;
+        [SerializeField] private string m_SortingLayerName = "Default";
+        // Which slots hold a copy made for this renderer (a copy is made on first `material` read).
+        private bool[] _owned = Array.Empty<bool>();
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        public bool isVisible
+        {
+            get { return m_Enabled && gameObject.activeInHierarchy; }
+        }
+
+        public int sortingOrder
+        {
+            get { return m_SortingOrder; }
+            set { m_SortingOrder = value; }
+        }
+
+        public string sortingLayerName
+        {
+            get { return m_SortingLayerName; }
+            set { m_SortingLayerName = value ?? "Default"; }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return m_Materials.Length == 0 ? null : m_Materials[0]; }
+            set { SetSlot0(value); }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])m_Materials.Clone(); }
+            set { SetAll(value); }
+        }
+
+        // This renderer's own copy of the first material; a renderer without one gets a default
+        // material, as a renderer from a scene file would have.
+        public Material material
+        {
+            get
+            {
+                if (m_Materials.Length == 0)
+                {
+                    SetSlot0(new Material(Shader.Find("Standard")) { name = "Default-Material" });
+                }
+                return Owned(0);
+            }
+            set { SetSlot0(value); }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                var result = new Material[m_Materials.Length];
+                for (int i = 0; i < result.Length; i++)
+                {
+                    result[i] = Owned(i);
+                }
+                return result;
+            }
+            set { SetAll(value); }
+        }
+
+        private Material Owned(int index)
+        {
+            if (_owned.Length != m_Materials.Length)
+            {
+                Array.Resize(ref _owned, m_Materials.Length);
+            }
+            Material m = m_Materials[index];
+            if (!_owned[index] && m != null)
+            {
+                m = new Material(m) { name = m.name + " (Instance)" };
+                m_Materials[index] = m;
+                _owned[index] = true;
+            }
+            return m;
+        }
+
+        private void SetSlot0(Material value)
+        {
+            if (m_Materials.Length == 0)
+            {
+                m_Materials = new Material[1];
+            }
+            m_Materials[0] = value;
+            if (_owned.Length != m_Materials.Length)
+            {
+                Array.Resize(ref _owned, m_Materials.Length);
+            }
+            _owned[0] = false;
+        }
+
+        private void SetAll(Material[] value)
+        {
+            m_Materials = value == null ? Array.Empty<Material>() : (Material[])value.Clone();
+            _owned = new bool[m_Materials.Length];
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        [SerializeField] private Mesh m_Mesh;
+
+        public Mesh sharedMesh
+        {
+            get { return m_Mesh; }
+            set { m_Mesh = value; }
+        }
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private bool m_FlipX;
+        [SerializeField] private bool m_FlipY;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public bool flipX
+        {
+            get { return m_FlipX; }
+            set { m_FlipX = value; }
+        }
+
+        public bool flipY
+        {
+            get { return m_FlipY; }
+            set { m_FlipY = value; }
+        }
+
+        // The sprite's size in world units.
+        public Vector2 size
+        {
+            get
+            {
+                if (m_Sprite == null || m_Sprite.pixelsPerUnit == 0f)
+                {
+                    return Vector2.zero;
+                }
+                return new Vector2(m_Sprite.rect.width / m_Sprite.pixelsPerUnit, m_Sprite.rect.height / m_Sprite.pixelsPerUnit);
+            }
+        }
+    }
+}
