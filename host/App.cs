@@ -117,7 +117,12 @@ namespace Host
         public void Click(string path)
         {
             GameObject target = Find(path);
-            var data = new PointerEventData(EventSystem.current) { position = target.transform.position };
+            // UI objects sit on a screen-space canvas, where world and screen points agree.
+            Vector3 point = target.transform is RectTransform || Camera.main == null
+                ? target.transform.position
+                : Camera.main.WorldToScreenPoint(target.transform.position);
+            EngineHost.Touch(point);
+            var data = new PointerEventData(EventSystem.current) { position = point, pressPosition = point };
             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
@@ -157,6 +162,11 @@ namespace Host
                 if (text != null && !string.IsNullOrEmpty(text.text) && text.enabled && (input == null || text != input.textComponent))
                 {
                     shown.Add("\"" + text.text + "\"");
+                }
+                TMPro.TextMeshProUGUI tmp = go.GetComponent<TMPro.TextMeshProUGUI>();
+                if (tmp != null && !string.IsNullOrEmpty(tmp.text) && tmp.enabled)
+                {
+                    shown.Add("\"" + tmp.text + "\"");
                 }
                 Toggle toggle = go.GetComponent<Toggle>();
                 if (toggle != null)

@@ -285,7 +285,7 @@ public class BottomBarOnlineRegister : MonoBehaviour
             OnlineManager.Instance.PanelFinding.StopFinding(() => { OnlineManager.Instance.PanelFinding.GetComponent<Canvas>().sortingOrder = -1; });
 
             SwitchScene(StatusScene.Quick);
-            BlackPanel.StopAndFade();
+            BlackPanel.StopAndFade(OnlineManagerVariable.TIME_FADE_TURN_OFF);
             OnlineManager.Instance.IsGetResultFromServerSuccess = false;
             OnlineManager.Instance.listItemInfoUser.KillTweenLoadAvatar();
             // Swaps in an empty handler so a late server reply from an abandoned search does

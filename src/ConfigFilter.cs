@@ -5,7 +5,7 @@ public class ConfigFilterRecord
 {
     public int id;
     public string name;
-    public FaceEffect type;
+    public int type;
     public FilterCategory category;
     public string package;
     public bool isEnable;

@@ -28,6 +28,21 @@ public class GameManager : SingletonMono<GameManager>
     public List<SongProperty> ListCurrentSong = new List<SongProperty>();
     [HideInInspector]
     public JsonDataFromServer jsonDataFromServer = new JsonDataFromServer();
+    [HideInInspector]
+    public List<CurrentQuest> list_current_quest = new List<CurrentQuest>();
+    [HideInInspector]
+    public CurrentMode CurrentMode = CurrentMode.Classic;
+    [HideInInspector]
+    public RuleShowAds RuleShowAds = new RuleShowAds();
+    /// <summary>
+    /// Avatars already fetched, by player id.
+    /// </summary>
+    public Dictionary<string, Sprite> DictionarySpriteAvatarCache = new Dictionary<string, Sprite>();
+
+    /// <summary>
+    /// Notes the tutorial gives the player.
+    /// </summary>
+    public static int Notes;
 
     private bool _isFirstLaunch;
     private bool _isCheckFirstLaunch;
@@ -198,8 +213,16 @@ public class GameManager : SingletonMono<GameManager>
                 }
             }
         }
+        // The quests' progress, as ItemQuest saves it.
+        string quests = PlayerPrefs.GetString(KEY_DATA_LIST_CURRENT_QUEST, string.Empty);
+        if (!string.IsNullOrEmpty(quests))
+        {
+            list_current_quest = JsonConvert.DeserializeObject<List<CurrentQuest>>(quests) ?? new List<CurrentQuest>();
+        }
         DontDestroyOnLoad(gameObject);
     }
+
+    private const string KEY_DATA_LIST_CURRENT_QUEST = "KEY_DATA_LIST_CURRENT_QUEST";
 
 
 
@@ -351,14 +374,6 @@ public class GameManager : SingletonMono<GameManager>
         GameValue.Reset();
         CurrentScene = GameScene.PLAY_SOLO;
         SingletonMono<FaceDanceManager>.Instance.Active();
-    }
-
-    public void Duel()
-    {
-        SingletonMono<PopupConfirmPanel>.Instance.Stop();
-        GameValue.Reset();
-        CurrentScene = GameScene.PLAY_DUEL;
-        SingletonMono<DuelManager>.Instance.Active();
     }
 
     public void Menu()

@@ -45,10 +45,14 @@ namespace TelviTor.Ecs
 {
 }
 
-namespace RestClient.Core.Common
+namespace VelneRen
 {
 }
 
-namespace RestClient.Core.Utils
+namespace VelneRen.IDImage
+{
+}
+
+namespace FDSDK
 {
 }

@@ -67,9 +67,8 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
                 }
                 else
                 {
-                    // Gender "1" gives the male default and anything else the female one.
-                    // int.Parse throws on non-numeric text.
-                    if (int.Parse(playerInfo.gender) == 1)
+                    // Gender 1 gives the male default and anything else the female one.
+                    if (playerInfo.gender == 1)
                     {
                         ImgAvatar.sprite = OnlineManager.Instance.SpriteMale;
                     }

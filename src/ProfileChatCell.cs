@@ -1,6 +1,7 @@
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
+using Zalvevik.Common.Popup;
 
 /// <summary>
 /// Profile card shown as the first row of a chat.

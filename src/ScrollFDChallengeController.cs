@@ -23,11 +23,13 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
     public EnhancedScroller myChallengeScroller;
     public EnhancedScroller myFriendsScroller;
     public EnhancedScroller myPendingScroller;
+    public EnhancedScroller mySearchScroller;
 
     public FDChallengerCellView CellViewPrefab;
     public List<FDPlayer> _data = new List<FDPlayer>(); //scroller challenger
     public List<FDPlayer> _friendList = new List<FDPlayer>();
     public List<FDPlayer> _PendingList = new List<FDPlayer>();
+    public List<FDPlayer> _SearchList = new List<FDPlayer>(); //scroller search result
     public bool isShowing = false;
 
     bool isLoadChallengeData = false;
@@ -182,6 +184,26 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
         // GetCellViewSize.
         myPendingScroller.Container.GetComponent<HorizontalOrVerticalLayoutGroup>().childForceExpandHeight = false;
         myPendingScroller.ReloadData();
+    }
+
+    /// <summary>
+    /// Shows _SearchList, which SearchFriend fills.
+    /// </summary>
+    public void InitDataSearching()
+    {
+        if (mySearchScroller.act == null)
+        {
+            mySearchScroller.act = ReloadSearching;
+        }
+        mySearchScroller.isFirstUpdate = true;
+        ReloadSearching();
+    }
+
+    public void ReloadSearching()
+    {
+        mySearchScroller.isFirstUpdate = true;
+        mySearchScroller.Delegate = this;
+        mySearchScroller.ReloadData();
     }
 
     public void AddInvitedPlayer(string id, string name)
@@ -340,6 +362,10 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
 
             cell.Init(_PendingList[dataIndex], cellIndex);
         }
+        else if (SingletonMono<FDPanel>.Instance.typePanel == FDPanelAchord.TYPEPANEL.Searching)
+        {
+            cell.Init(_SearchList[dataIndex], cellIndex);
+        }
         return cell;
     }
 
@@ -363,6 +389,10 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
         else if (SingletonMono<FDPanel>.Instance.typePanel == FDPanelAchord.TYPEPANEL.PENDING)
         {
             return _PendingList.Count;
+        }
+        else if (SingletonMono<FDPanel>.Instance.typePanel == FDPanelAchord.TYPEPANEL.Searching)
+        {
+            return _SearchList.Count;
         }
         return 0;
     }

@@ -165,7 +165,7 @@ public class UIFilterItem : MonoBehaviour
         {
             Sounds.PlaySound(SoundAudio.BuySuccess);
             SingletonMono<CoinManager>.Instance.AddUnlockId(info.id);
-            if (info.type == FaceEffect.Set)
+            if (info.type == 0)
             {
                 // A bundle stores its member ids as a comma-separated list such as "12,105,207".
                 // Each member is unlocked on purchase, and a non-numeric entry throws.
@@ -184,7 +184,7 @@ public class UIFilterItem : MonoBehaviour
                 SingletonMono<UISceneFilter>.Instance.buyBtn.gameObject.SetActive(false);
                 iconLockPremium.SetActive(false);
                 iconLockSet.SetActive(false);
-                if (info.type == FaceEffect.Set)
+                if (info.type == 0)
                 {
                     SingletonMono<UISceneFilter>.Instance.onRemoveAll();
                     CheckSetFilter(info.id);

@@ -68,6 +68,11 @@ public class VerticleScrollManager : MonoBehaviour
     public Example04CellDto example04CellDto;
     public Example04Scene example04Scene;
     public Sprite[] ListSpriteBtnPlay;
+    /// <summary>
+    /// The mode button and its sprites, indexed by CurrentMode (Classic, Endless).
+    /// </summary>
+    public Button BtnEndless;
+    public Sprite[] ListSpriteMode;
 
     public static VerticleScrollManager Instance { get; private set; }
 

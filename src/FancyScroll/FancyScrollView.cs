@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using CommonUnity;
 
-namespace FancyScroll
+namespace FancyScrollView
 {
     /// <summary>
     /// Empty type that fills TContext for the context-free variants and meets the class constraint.

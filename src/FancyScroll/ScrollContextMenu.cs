@@ -1,6 +1,6 @@
 using System;
 
-namespace FancyScroll
+namespace FancyScrollView
 {
     public class ScrollContextMenu
     {

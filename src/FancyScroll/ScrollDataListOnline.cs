@@ -1,4 +1,4 @@
-namespace FancyScroll
+namespace FancyScrollView
 {
     /// <summary>
     /// Data for one online opponent cell; PlayerInfo supplies the shown name and avatar URL.

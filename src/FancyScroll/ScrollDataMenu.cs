@@ -1,4 +1,4 @@
-namespace FancyScroll
+namespace FancyScrollView
 {
     /// <summary>
     /// Data for one menu cell; ScrollItemMenu's UpdateContent leaves it unread.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using CommonUnity;
 
-namespace FancyScroll
+namespace FancyScrollView
 {
     public class ScrollItemListOnline : FancyScrollViewCell<ScrollDataListOnline, ScrollContextListOnline>
     {

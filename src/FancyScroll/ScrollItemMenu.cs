@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace FancyScroll
+namespace FancyScrollView
 {
     public class ScrollItemMenu : FancyScrollViewCell<ScrollDataMenu, ScrollContextMenu>
     {

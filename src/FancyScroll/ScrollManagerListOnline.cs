@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace FancyScroll
+namespace FancyScrollView
 {
     public class ScrollManagerListOnline : PanelObject
     {

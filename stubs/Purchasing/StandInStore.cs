@@ -94,7 +94,7 @@ namespace UnityEngine.Purchasing
                 {
                     { "Store", "fake" },
                     { "TransactionID", transactionId },
-                    { "Payload", "stand-in store receipt for " + product.definition.id + " (" + payload + ")" }
+                    { "Payload", "stand-in store receipt for " + product.definition.id + (string.IsNullOrEmpty(payload) ? string.Empty : ", payload " + payload) }
                 });
                 PurchaseProcessingResult result = _listener.ProcessPurchase(new PurchaseEventArgs(product));
                 Debug.Log("UnityIAP: purchase of " + product.definition.id + " paid, " + result);

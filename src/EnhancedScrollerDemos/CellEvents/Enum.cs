@@ -7,12 +7,18 @@ public enum StatusGamePlay
     // Send || Recive data form server
     ready = 1,
     /// <summary>
+    /// The ready of a new round is sent as ready, and answered with start.
+    /// </summary>
+    ready_round = 1,
+    /// <summary>
     /// Numbers are on the wire, so they must not be renumbered or both players stop agreeing.
     /// </summary>
     start = 2,
     send_voice = 3,
+    send_send_voice = 3,
     recive_send_voice = 4,
     stop_voice = 5,
+    send_stop_voice = 5,
     recive_stop_voice = 6,
     send_score = 7,
     recive_score = 8,
@@ -33,7 +39,13 @@ public enum SlotPlay
     /// Values 0 and 1 let a slot double as an index into two-player arrays.
     /// </summary>
     me = 0,
-    opponent = 1
+    opponent = 1,
+    /// <summary>
+    /// The real-time session's peer ids of the two players, which the server's game data gives as
+    /// slotPlay.
+    /// </summary>
+    PLAYER_1 = 1,
+    PLAYER_2 = 2
 }
 public enum UploadImageType
 {

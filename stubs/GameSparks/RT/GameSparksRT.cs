@@ -35,6 +35,12 @@ namespace GameSparks.RT
             return this;
         }
 
+        public RTData SetVector3(uint index, UnityEngine.Vector3 value)
+        {
+            _values[index] = value;
+            return this;
+        }
+
         public int? GetInt(uint index)
         {
             object value;

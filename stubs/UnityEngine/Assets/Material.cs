@@ -11,7 +11,7 @@ namespace UnityEngine
         private Dictionary<string, Color> _colors = new Dictionary<string, Color>();
         private Dictionary<string, float> _floats = new Dictionary<string, float>();
 
-        // A material as a scene file would hold it: the standard shader, white.
+        // A blank material for a scene's reference: the standard shader, white.
         internal Material() : this(Shader.Find("Standard"))
         {
         }
@@ -53,16 +53,6 @@ namespace UnityEngine
             _textures = new Dictionary<string, Texture>(mat._textures);
             _colors = new Dictionary<string, Color>(mat._colors);
             _floats = new Dictionary<string, float>(mat._floats);
-        }
-
-        public bool HasProperty(string name)
-        {
-            return _textures.ContainsKey(name) || _colors.ContainsKey(name) || _floats.ContainsKey(name);
-        }
-
-        public bool HasProperty(int nameID)
-        {
-            return HasProperty(Shader.PropertyName(nameID));
         }
 
         public void SetTexture(string name, Texture value)
@@ -123,16 +113,6 @@ namespace UnityEngine
         public float GetFloat(int nameID)
         {
             return GetFloat(Shader.PropertyName(nameID));
-        }
-
-        public void SetInt(string name, int value)
-        {
-            SetFloat(name, value);
-        }
-
-        public int GetInt(string name)
-        {
-            return (int)GetFloat(name);
         }
     }
 }

@@ -10,9 +10,21 @@ namespace UnityEngine
         private static readonly List<RenderTexture> _temporaryPool = new List<RenderTexture>();
         private int _depth;
         private RenderTextureFormat _format;
-        private bool _created;
 
         public static RenderTexture active { get; set; }
+
+        // A fresh start of the player: no active target, no pooled temporaries.
+        internal static void ResetState()
+        {
+            active = null;
+            _temporaryPool.Clear();
+        }
+
+        // A blank render texture asset for a scene's reference: 256x256, as a
+        // new render texture asset is.
+        internal RenderTexture() : this(256, 256, 24)
+        {
+        }
 
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default)
         {
@@ -37,20 +49,16 @@ namespace UnityEngine
             set { _format = value; }
         }
 
+        // No GPU memory to allocate: the pixels are made when first read.
         public bool Create()
         {
-            _created = true;
             return true;
         }
 
+        // Frees the contents: the pixels are blank again.
         public void Release()
         {
-            _created = false;
-        }
-
-        public bool IsCreated()
-        {
-            return _created;
+            SetSize(width, height);
         }
 
         public static RenderTexture GetTemporary(int width, int height)

@@ -57,11 +57,6 @@ namespace UnityEngine
             get { return _rect; }
         }
 
-        public Rect textureRect
-        {
-            get { return _rect; }
-        }
-
         public Vector2 pivot
         {
             get { return _pivot; }

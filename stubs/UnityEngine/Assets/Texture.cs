@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
 
         internal Texture()
         {
@@ -30,11 +29,6 @@ namespace UnityEngine
         {
             get { return _height; }
             set { SetSize(_width, value); }
-        }
-
-        public Vector2 texelSize
-        {
-            get { return new Vector2(_width == 0 ? 0f : 1f / _width, _height == 0 ? 0f : 1f / _height); }
         }
 
         // A stable stand-in for the GPU handle: the object's instance id.

@@ -151,11 +151,6 @@ namespace UnityEngine
 
         public void SetPixels32(Color32[] colors)
         {
-            SetPixels32(colors, 0);
-        }
-
-        public void SetPixels32(Color32[] colors, int miplevel)
-        {
             if (colors == null || colors.Length < width * height)
             {
                 throw new ArgumentException("Array size must be at least width*height");

@@ -1,8 +1,9 @@
 // Stand-in for Unity's AudioClip: a sound's name and timing (length, samples, frequency, channels),
 // read from the sound file: WAV from its header, other formats (MP3, OGG, ...) through TagLib.
-// No sound data is decoded: GetData gives silence.
+// No sound data is decoded.
 using System;
 using System.IO;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -11,8 +12,8 @@ namespace UnityEngine
         private int _samples;
         private int _frequency = 44100;
         private int _channels = 2;
-        private AudioDataLoadState _loadState = AudioDataLoadState.Loaded;
 
+        // A blank (silent, zero-length) clip for a scene's reference.
         internal AudioClip()
         {
         }
@@ -53,9 +54,9 @@ namespace UnityEngine
                 {
                     return false;
                 }
-                string riff = new string(reader.ReadChars(4));
+                string riff = Encoding.ASCII.GetString(reader.ReadBytes(4));
                 reader.ReadInt32();
-                string wave = new string(reader.ReadChars(4));
+                string wave = Encoding.ASCII.GetString(reader.ReadBytes(4));
                 if (riff != "RIFF" || wave != "WAVE")
                 {
                     return false;
@@ -64,7 +65,7 @@ namespace UnityEngine
                 int blockAlign = 0;
                 while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
                 {
-                    string id = new string(reader.ReadChars(4));
+                    string id = Encoding.ASCII.GetString(reader.ReadBytes(4));
                     int size = reader.ReadInt32();
                     long next = reader.BaseStream.Position + size + (size & 1);
                     if (id == "fmt ")
@@ -124,11 +125,6 @@ namespace UnityEngine
         public int channels
         {
             get { return _channels; }
-        }
-
-        public AudioDataLoadState loadState
-        {
-            get { return _loadState; }
         }
     }
 }

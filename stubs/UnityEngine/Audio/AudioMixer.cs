@@ -8,8 +8,8 @@ namespace UnityEngine.Audio
     {
         private readonly Dictionary<string, float> _values = new Dictionary<string, float>();
 
-        // A mixer as a project asset would give it (made blank for the scene's references).
-        public AudioMixer()
+        // A blank mixer for a scene's reference.
+        internal AudioMixer()
         {
         }
 
@@ -24,19 +24,13 @@ namespace UnityEngine.Audio
         {
             return _values.TryGetValue(name, out value);
         }
-
-        public bool ClearFloat(string name)
-        {
-            return _values.Remove(name);
-        }
     }
 
     public class AudioMixerGroup : Object
     {
-        public AudioMixerGroup()
+        // A blank group for a scene's reference.
+        internal AudioMixerGroup()
         {
         }
-
-        public AudioMixer audioMixer { get; internal set; }
     }
 }

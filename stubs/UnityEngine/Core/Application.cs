@@ -7,6 +7,13 @@ using System.IO;
 
 namespace UnityEngine
 {
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
     public static class Application
     {
         private static string _dataDir;
@@ -16,6 +23,12 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
 
         public static bool IsQuitting { get; private set; }
+
+        // The device is online: the program's server is the GameSparks stand-in on this machine.
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
 
         public static RuntimePlatform platform
         {

@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        // Destroys every object and clears the engine's state: a fresh start of the player.
+        // Destroys every object and clears the engine's and the stand-ins' state: a fresh start of
+        // the player on a fresh device.
         public static void Reset(string dataDir = null)
         {
             foreach (GameObject go in Engine.RootObjects().ToList())
@@ -26,6 +27,15 @@ namespace UnityEngine
             TouchScreenKeyboard.Close();
             Application.Configure(dataDir);
             PlayerPrefs.Forget();
+            RenderTexture.ResetState();
+            UnityEngine.Android.DevicePermissions.Reset();
+            Facebook.Unity.FB.ResetState();
+            GoogleMobileAds.Api.RewardBasedVideoAd.ResetState();
+            global::Everyplay.ResetState();
+            Firebase.RemoteConfig.FirebaseRemoteConfig.ResetState();
+            GameSparks.Core.GSServerStandIn.Reset();
+            FaceCoreStandIn.FaceTrackerStandIn.Reset();
+            TwilioStandIn.TwilioPeerStandIn.Reset();
         }
 
         // A scene of the build: the builder creates the scene's objects, as its scene file would.
@@ -74,9 +84,9 @@ namespace UnityEngine
 
         // Gives each serialized reference of the component that is still empty a blank object of
         // its type, as the scene file would have set it.
-        public static void Fill(Component component)
+        public static void Fill(Component component, params string[] leaveEmpty)
         {
-            Filler.Fill(component, 0);
+            Filler.Fill(component, 0, leaveEmpty);
         }
 
         // The concrete component a blank reference of an abstract type gets (Graphic: Image, ...).
@@ -93,6 +103,13 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             Input.Press(key);
+        }
+
+        // A touch at a screen point: the pointer moves there and is down for one frame.
+        public static void Touch(Vector3 screenPoint)
+        {
+            Input.mousePosition = screenPoint;
+            Input.Press(KeyCode.Mouse0);
         }
 
         public static IEnumerable<GameObject> RootObjects()

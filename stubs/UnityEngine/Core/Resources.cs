@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -164,9 +165,10 @@ namespace UnityEngine
                 return EngineHost.NewPrefab(name);
             }
             if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
-                && type.GetConstructor(Type.EmptyTypes) != null && type != typeof(TextAsset))
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                && type != typeof(TextAsset))
             {
-                Object o = (Object)Activator.CreateInstance(type);
+                Object o = (Object)Activator.CreateInstance(type, true);
                 o.name = name;
                 return o;
             }

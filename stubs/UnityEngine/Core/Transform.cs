@@ -342,6 +342,11 @@ namespace UnityEngine
             }
         }
 
+        public void Rotate(Vector3 axis, float angle)
+        {
+            localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        }
+
         public void Rotate(float x, float y, float z)
         {
             Rotate(new Vector3(x, y, z));

@@ -49,11 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public bool orthographic
         {
             get { return m_Orthographic; }
@@ -129,11 +124,6 @@ namespace UnityEngine
         {
             get { return _aspect > 0f ? _aspect : pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; }
             set { _aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            _aspect = -1f;
         }
 
         // Half the view's height at distance 1 (perspective) or its half height (orthographic).

@@ -22,12 +22,22 @@ namespace UnityEngine
             private readonly ParticleSystemGradientMode _mode;
             private readonly Color _colorMin;
             private readonly Color _colorMax;
+            private readonly Gradient _gradient;
+
+            public MinMaxGradient(Gradient gradient)
+            {
+                _mode = ParticleSystemGradientMode.Gradient;
+                _colorMin = Color.white;
+                _colorMax = Color.white;
+                _gradient = gradient;
+            }
 
             public MinMaxGradient(Color color)
             {
                 _mode = ParticleSystemGradientMode.Color;
                 _colorMin = color;
                 _colorMax = color;
+                _gradient = null;
             }
 
             public MinMaxGradient(Color min, Color max)
@@ -35,6 +45,7 @@ namespace UnityEngine
                 _mode = ParticleSystemGradientMode.TwoColors;
                 _colorMin = min;
                 _colorMax = max;
+                _gradient = null;
             }
 
             public ParticleSystemGradientMode mode

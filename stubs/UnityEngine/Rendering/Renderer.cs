@@ -20,11 +20,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
-        }
-
         public int sortingOrder
         {
             get { return m_SortingOrder; }

@@ -52,7 +52,7 @@ namespace UnityEngine.Video
             {
                 r.BaseStream.Position = pos;
                 long size = ReadUInt32(r);
-                string type = new string(r.ReadChars(4));
+                string type = System.Text.Encoding.ASCII.GetString(r.ReadBytes(4));
                 long header = 8;
                 if (size == 1)
                 {

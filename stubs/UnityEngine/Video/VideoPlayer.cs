@@ -117,11 +117,6 @@ namespace UnityEngine.Video
             m_EnabledAudioTracks[trackIndex] = enabled;
         }
 
-        public bool IsAudioTrackEnabled(ushort trackIndex)
-        {
-            return trackIndex < m_EnabledAudioTracks.Length && m_EnabledAudioTracks[trackIndex];
-        }
-
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source)
         {
             if (trackIndex >= m_TargetAudioSources.Length)
@@ -129,11 +124,6 @@ namespace UnityEngine.Video
                 Array.Resize(ref m_TargetAudioSources, trackIndex + 1);
             }
             m_TargetAudioSources[trackIndex] = source;
-        }
-
-        public AudioSource GetTargetAudioSource(ushort trackIndex)
-        {
-            return trackIndex < m_TargetAudioSources.Length ? m_TargetAudioSources[trackIndex] : null;
         }
 
         // ---- preparing ----
@@ -237,11 +227,6 @@ namespace UnityEngine.Video
         public bool isPlaying
         {
             get { return _playing && !_paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return _playing && _paused; }
         }
 
         public double time

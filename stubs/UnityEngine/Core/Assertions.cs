@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Assertions namespace: the code only imports it.
+namespace UnityEngine.Assertions
+{
+    internal static class Assert
+    {
+    }
+}
