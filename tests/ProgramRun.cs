@@ -71,6 +71,23 @@ namespace Tests
             return Start(NewDevice(), null, commands);
         }
 
+        // The first start on a device: the permissions granted on Welcome, then Login.
+        public static readonly string[] GrantPermissions =
+        {
+            "wait 3", "click btnRequestCamera", "click btnRequestMicrophone", "click btnRequestStorage", "wait 2"
+        };
+
+        // A player who already has a profile on the server signs up on a new device: Home.
+        public static ProgramRun StartReturningPlayer(params string[] commands)
+        {
+            var settings = new Dictionary<string, string>
+            {
+                ["GS_REPLY_FILE"] = Path.Combine(AppContext.BaseDirectory, "data", "returning-player.json") + Path.PathSeparator
+                    + Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json")
+            };
+            return Start(NewDevice(), settings, GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).Concat(commands).ToArray());
+        }
+
         public string LastScreen
         {
             get { return Screens.Last(); }

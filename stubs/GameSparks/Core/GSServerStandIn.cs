@@ -5,7 +5,8 @@
 // arrive on later frames through a hidden persistent object, on the main thread, as the SDK
 // delivers them in Unity. Push injects a message as if the server had sent it.
 //
-// Reply file: { "replies": [ {
+// Reply file (the setting may name several, separated as in PATH; earlier ones come first):
+// { "replies": [ {
 //     "request": ".DeviceAuthenticationRequest",   (optional) the request's "@class"
 //     "event": "getPlayerInfo",                     (optional) the request's eventKey
 //     "when": { "target_id": "p2" },               (optional) request fields that must be equal
@@ -355,13 +356,14 @@ namespace GameSparks.Core
                 return;
             }
             _replies = new List<JObject>();
-            string path = ReplyFilePath;
-            if (!File.Exists(path))
+            // The setting may name several files (separated as in PATH); earlier files come first.
+            foreach (string path in ReplyFilePath.Split(Path.PathSeparator))
             {
-                Debug.LogError("GameSparks: reply file not found: " + path);
-            }
-            else
-            {
+                if (!File.Exists(path))
+                {
+                    Debug.LogError("GameSparks: reply file not found: " + path);
+                    continue;
+                }
                 try
                 {
                     JObject root = JObject.Parse(File.ReadAllText(path));
