@@ -151,7 +151,7 @@ public class CallVideoPopup : BasePopup
 
     void LoadCallVideoWithFriend()
     {
-        Utilities.UnloadGameObject(gameObject);
+        HidePopupSelf();
         VideoQuickMatchManager.Instance.SetParner(_contact, true);
         Controller.Instance.GotoVideoConnect();
     }
@@ -163,9 +163,8 @@ public class CallVideoPopup : BasePopup
         SoundManager.instance.PlaySound(SoundManager.AUDIOLIST.btn_tap);
         Debug.Log("onAcceptCallVideo");
         acceptCallVideoBtn.interactable = false;
-        // A new enumerator is passed here, not the one started in OnShow, so the running countdown
-        // keeps going.
-        StopCoroutine(timeOutCall());
+        // Stops the ring countdown started in OnShow, so it cannot decline the accepted call.
+        StopAllCoroutines();
         GameSparks.Api.Requests.LogEventRequest_onAcceptVideoCall request_onAcceptVideoCall = new GameSparks.Api.Requests.LogEventRequest_onAcceptVideoCall();
         request_onAcceptVideoCall.Set_targetId(_contact.id);
         request_onAcceptVideoCall.Send((res) =>

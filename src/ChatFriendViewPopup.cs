@@ -375,6 +375,7 @@ public class ChatFriendViewPopup : BasePopup, IEnhancedScrollerDelegate
     private bool _isFriend;
 
     private bool _openVirtual;
+    private bool _loadingPage;
 
     public void LoadChatLog()
     {
@@ -416,14 +417,16 @@ public class ChatFriendViewPopup : BasePopup, IEnhancedScrollerDelegate
             // table.Count keeps the view near the row that was on top before.
             TableView.JumpToDataIndex(table.Count);
         }
+        _loadingPage = false;
     }
 
     public void ScrollEvent(EnhancedScroller scroller, Vector2 val, float scrollPosition)
     {
         // A normalized y above 1 means the list was pulled past its top, which asks for older
-        // messages.
-        if (val.y > 1)
+        // messages, one page at a time.
+        if (val.y > 1 && !_loadingPage)
         {
+            _loadingPage = true;
             StartCoroutine(LoadNextChatLog());
         }
     }

@@ -29,6 +29,8 @@ public class ContactViewController : BaseView, IEnhancedScrollerDelegate
     private List<BaseDataCollectionRow> datasource = new List<BaseDataCollectionRow>();
     public InputField InputSearch;
     private List<string> listSearch = new List<string>();
+    // The ids the rows show: the list ReLoadScroll last sized the scroller from.
+    private List<string> listShown = new List<string>();
 
     TouchScreenKeyboard virtualKeyboard;
 
@@ -74,6 +76,7 @@ public class ContactViewController : BaseView, IEnhancedScrollerDelegate
         {
             listContact = FriendManager.Instance.friends;
         }
+        listShown = listContact;
         datasource.Clear();
         BaseDataCollectionRow data = new BaseDataCollectionRow();
         // Row height is read from the prefab's RectTransform, so changing the prefab size changes
@@ -89,8 +92,7 @@ public class ContactViewController : BaseView, IEnhancedScrollerDelegate
 
 
     /// <summary>
-    /// The id source must match the list ReLoadScroll was last called with: friends when the search
-    /// box is empty, otherwise listSearch.
+    /// Rows read the list ReLoadScroll was last called with, whatever the search box holds now.
     /// </summary>
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex)
     {
@@ -101,14 +103,7 @@ public class ContactViewController : BaseView, IEnhancedScrollerDelegate
         {
             case RowType.Normal:
                 ContactCollectionRow rowView = scroller.GetCellView(ContactCollectionRowPrefab) as ContactCollectionRow;
-                if (String.IsNullOrEmpty(InputSearch.text))
-                {
-                    rowView.SetData(FriendManager.Instance.friends[dataIndex]);
-                }
-                else
-                {
-                    rowView.SetData(listSearch[dataIndex]);
-                }
+                rowView.SetData(listShown[dataIndex]);
                 cellView = rowView;
                 break;
             case RowType.Empty:

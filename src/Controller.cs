@@ -214,7 +214,8 @@ public class Controller : BaseView
         {
             "Notice".Confirm("You need [COIN] coins to send friend request".Replace("[COIN]", Config.GEM_REQUEST_FRIEND.ToString()), delegate(bool oke)
             {
-                PopupManager.Instance.ShowPopup("Shop");
+                if (oke)
+                    PopupManager.Instance.ShowPopup("Shop");
             });
             if (callback != null)
                 callback(false);

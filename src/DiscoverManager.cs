@@ -123,7 +123,8 @@ public class DiscoverManager : BaseMananger
         for (int i = _inviteDiscovers.Count - 1; i >= 0; i--) {
             // An id with no saved time reads as 0 and so counts as expired.
             if (GetTime (_inviteDiscovers[i]) <= currentTime) {
-                RemoveTime (_inviteDiscovers[i]);
+                // A chat user's time is left for the chat check below, which removes it.
+                if (!MessageManager.Instance.ChatUsers.Contains (_inviteDiscovers[i])) RemoveTime (_inviteDiscovers[i]);
                 _inviteDiscovers.RemoveAt (i);
                 updated = true;
             }

@@ -255,6 +255,7 @@ public class FaceObject : MonoBehaviour
             {
                 Debug.Log("Effect by type Found: " + effects[i].Id + ", start remove");
 
+                faceEffects.Remove(effects[i]);
                 Destroy(effects[i].gameObject);
 
                 return;
@@ -274,6 +275,7 @@ public class FaceObject : MonoBehaviour
             {
                 Debug.Log("Effect by id Found: " + effects[i].Id + ", start remove");
 
+                faceEffects.Remove(effects[i]);
                 Destroy(effects[i].gameObject);
 
                 return;
@@ -288,6 +290,7 @@ public class FaceObject : MonoBehaviour
         Transform child = transform.GetChild(index);
         if ( child != null)
         {
+            faceEffects.Remove(child.GetComponent<FaceEffect>());
             Destroy(child.gameObject);
         }
         else

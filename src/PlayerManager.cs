@@ -77,7 +77,7 @@ public class PlayerManager : BaseMananger
     /// <summary>
     /// getPlayerInfo without a target answers with the signed-in player.
     /// </summary>
-    private void GetPlayerInfo()
+    public void GetPlayerInfo()
     {
         new LogEventRequest_getPlayerInfo().Send(res =>
         {

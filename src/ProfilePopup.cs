@@ -185,6 +185,12 @@ public class ProfilePopup : BasePopup
         PopupManager.Instance.ShowPopup("UpdateInfo");
     }
 
+    // The name and age edit (EditProfile), wired in the scene.
+    public void onEditProfileClick()
+    {
+        PopupManager.Instance.ShowPopup(PopupConfig.EDIT_PROFILE);
+    }
+
     public void LogoutClicked()
     {
         Controller.Instance.Logout();

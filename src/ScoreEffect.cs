@@ -27,7 +27,8 @@ public class ScoreEffect : MonoBehaviour{
         PERFECT, EXCELLENT, GREAT, COOL, MISS
     };
 
-    Rank curRank;
+    // The last hit's rank; before any hit it counts as a miss, so the first hit starts no combo.
+    Rank curRank = Rank.MISS;
     Rank lastRank;
 
     void Start()
@@ -43,9 +44,9 @@ public class ScoreEffect : MonoBehaviour{
     public int Perfect()
     {
         ShowSFX("SFX Perfect");
-        // Combo grows only when the two previously recorded ranks match; any other pair resets it
+        // Combo grows only when this hit's rank matches the last hit's; any other rank resets it
         // to 1 before scoring.
-        if (curRank == lastRank)
+        if (curRank == Rank.PERFECT)
         {
             combo += 1;
         }else{
@@ -54,8 +55,7 @@ public class ScoreEffect : MonoBehaviour{
         // Score is base times combo times COMBO_MOD, truncated toward zero. With defaults, combo 1
         // gives 100*1*1.2 = 120 and combo 2 gives 240.
         int score = (int)(PERFECT * combo * COMBO_MOD);
-        // The rank history shifts after scoring, so this hit's rank is compared on the next call,
-        // not this one.
+        // This hit's rank becomes the last rank the next call compares with.
         lastRank = curRank;
         curRank = Rank.PERFECT;
         return score;
@@ -65,7 +65,7 @@ public class ScoreEffect : MonoBehaviour{
     public int Excellent()
     {
         ShowSFX("SFX Excellent");
-        if (curRank == lastRank)
+        if (curRank == Rank.EXCELLENT)
         {
             combo += 1;
         }
@@ -82,7 +82,7 @@ public class ScoreEffect : MonoBehaviour{
     public int Great()
     {
         ShowSFX("SFX Great");
-        if (curRank == lastRank)
+        if (curRank == Rank.GREAT)
         {
             combo += 1;
         }
@@ -99,7 +99,7 @@ public class ScoreEffect : MonoBehaviour{
     public int Cool()
     {
         ShowSFX("SFX Cool");
-        if (curRank == lastRank)
+        if (curRank == Rank.COOL)
         {
             combo += 1;
         }
@@ -115,8 +115,8 @@ public class ScoreEffect : MonoBehaviour{
 
     public void Miss()
     {
-        // Miss returns no score and sets both ranks to MISS, so the next rated hit's check
-        // compares MISS with MISS.
+        // Miss returns no score and sets both ranks to MISS, so the next rated hit starts a new
+        // combo.
         ResetCombo();
         curRank = Rank.MISS;
         lastRank = curRank;

@@ -85,13 +85,12 @@ public class ShopPopup : BasePopup
 
     void onGetDataShop()
     {
-        // listShopData is never cleared, so each OnShow appends five more packs; onLoadUI still
-        // fills only the first slots, from the earliest entries.
         new LogEventRequest_getShopDetail().Send((res) =>
         {
             if (!res.HasErrors)
             {
                 Debug.Log("onGetDataShop Success !!!");
+                listShopData.Clear();
                 List<GSData> listPack = res.ScriptData.GetGSDataList("retail_products");
                 // Exactly five packs are read; if the server returns fewer, indexing listPack
                 // throws.
@@ -137,7 +136,7 @@ public class ShopPopup : BasePopup
         {
             if (PlayerManager.Instance.Player.like >= data.price)
             {
-                onBuyProductLike();
+                onBuyProductLike(data);
             }
             else
             {
@@ -154,9 +153,9 @@ public class ShopPopup : BasePopup
         }
     }
 
-    void onBuyProductLike()
+    void onBuyProductLike(ShopData data)
     {
-        new LogEventRequest_BuyProductByLike().Send((res) =>
+        new LogEventRequest_BuyProductByLike().Set_pack_id(data.pack_id).Send((res) =>
         {
             if (!res.HasErrors)
             {
@@ -165,6 +164,8 @@ public class ShopPopup : BasePopup
                 if (isSucess)
                 {
                     Debug.Log("buy success");
+                    // The likes spent and the coins gained come with the profile read again.
+                    PlayerManager.Instance.GetPlayerInfo();
                 }
                 else
                 {

@@ -45,6 +45,7 @@ public class VideoLocalManager
         VideoData data = new VideoData();
         data.name = $"{_nameFile}";
         data.id = videoLocal.Count.ToString();
+        data.type = GameType;
         if (videoLocal.Count < 5)
         {
             data.name = $"{_nameFile}";

@@ -72,6 +72,11 @@ public class VideoQuickMatchManager : BaseMananger
         _callStartTime = Time.time;
         CountdownTime = Config.LIMIT_TIME_DISCOVER;
         MessageManager.Instance.ResetChatOnConnect();
+        // The partner joins the recent players ("HistoryFriendRequest").
+        if (contact != null)
+        {
+            FriendManager.Instance.SaveRecordHistory(contact);
+        }
     }
 
     public void UpdateCountdownTime()

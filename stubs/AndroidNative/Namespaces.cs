@@ -3,14 +3,14 @@
 // these classes hold no members.
 namespace SA.Common.Models
 {
-    public class Result
+    internal static class Result
     {
     }
 }
 
 namespace SA.Android.App
 {
-    public static class AN_Activity
+    internal static class AN_Activity
     {
     }
 }

@@ -3,14 +3,14 @@
 // HomeView.cs) and calls nothing in them, so the classes hold no members.
 namespace ImageAndVideoPicker
 {
-    public static class AndroidPicker
+    internal static class AndroidPicker
     {
     }
 }
 
 namespace ImageVideoContactPicker
 {
-    public static class AndroidPicker
+    internal static class AndroidPicker
     {
     }
 }

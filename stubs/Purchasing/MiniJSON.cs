@@ -2,7 +2,7 @@
 // namespace (UpdateView.cs) and calls nothing in it, so the class holds no members.
 namespace UnityEngine.Purchasing.MiniJSON
 {
-    public static class Json
+    internal static class Json
     {
     }
 }

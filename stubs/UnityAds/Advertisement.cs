@@ -2,7 +2,7 @@
 // (UnityAdsHandler.cs) and calls nothing in it, so the class holds no members.
 namespace UnityEngine.Advertisements
 {
-    public static class Advertisement
+    internal static class Advertisement
     {
     }
 }
