@@ -88,23 +88,36 @@ namespace Host
 
         // ---- finding what is on screen ----
 
+        // The object's path from its root; a name that several siblings share gets "#2", "#3", ...
+        // after it on the second and later ones (rows of a list, say).
         public static string PathOf(GameObject go)
         {
             var parts = new List<string>();
             for (Transform t = go.transform; t != null; t = t.parent)
             {
-                parts.Insert(0, t.name);
+                int same = 1;
+                if (t.parent != null)
+                {
+                    for (int i = 0; i < t.GetSiblingIndex(); i++)
+                    {
+                        if (t.parent.GetChild(i).name == t.name)
+                        {
+                            same++;
+                        }
+                    }
+                }
+                parts.Insert(0, same > 1 ? t.name + "#" + same : t.name);
             }
             return string.Join("/", parts);
         }
 
-        // The active object named by a path (its end) or a name; the last one on screen wins, as the
-        // topmost one takes a tap.
+        // The active object named by a path (its end, as `screen` prints it) or a name; the last one
+        // on screen wins, as the topmost one takes a tap.
         public static GameObject Find(string path)
         {
             GameObject found = EngineHost.AllObjects()
                 .Where(g => g.activeInHierarchy)
-                .LastOrDefault(g => g.name == path || PathOf(g).EndsWith("/" + path) || PathOf(g) == path);
+                .LastOrDefault(g => g.name == path || PathOf(g) == path || PathOf(g).EndsWith("/" + path));
             if (found == null)
             {
                 throw new ArgumentException("nothing on screen at " + path);

@@ -20,65 +20,39 @@ namespace Tests
             "click btnSend", "wait 1", "type inputFieldMessage Hi!", "click btnSendMessage", "wait 1"
         };
 
-        // The reply files of a returning player's server, after the given ones of tests/data.
-        private static Dictionary<string, string> ReturningPlayer(params string[] firstReplies)
-        {
-            IEnumerable<string> files = firstReplies.Append("returning-player.json").Select(f => Path.Combine(AppContext.BaseDirectory, "data", f))
-                .Append(Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json"));
-            return new Dictionary<string, string> { ["GS_REPLY_FILE"] = string.Join(Path.PathSeparator, files) };
-        }
-
         // The first start of a returning player on the device: Home after sign-up.
         private static ProgramRun FirstStart(string device, params string[] commands)
         {
-            return FirstStart(device, ReturningPlayer(), commands);
-        }
-
-        private static ProgramRun FirstStart(string device, Dictionary<string, string> settings, params string[] commands)
-        {
-            string[] start = ProgramRun.GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).ToArray();
-            return ProgramRun.Start(device, settings, start.Concat(commands).ToArray());
+            return ProgramRun.StartReturningPlayer(device, ProgramRun.ReturningPlayer(), commands);
         }
 
         // A later start on the same device: the saved login goes straight to Home.
         private static ProgramRun NextStart(string device, params string[] commands)
         {
-            return ProgramRun.Start(device, ReturningPlayer(), new[] { "wait 3" }.Concat(commands).ToArray());
-        }
-
-        private static string[] Requests(ProgramRun run, string eventKey)
-        {
-            return run.Log.Split('\n')
-                .Where(l => l.Contains("GameSparks request:") && l.Contains("\"eventKey\":\"" + eventKey + "\""))
-                .ToArray();
+            return ProgramRun.Start(device, ProgramRun.ReturningPlayer(), new[] { "wait 3" }.Concat(commands).ToArray());
         }
 
         // The coins each discover invite of the run was sent with.
         private static int[] InviteCoins(ProgramRun run)
         {
-            return Requests(run, "SendInviteDiscover").Select(l => int.Parse(Regex.Match(l, "\"coin\":(\\d+)").Groups[1].Value)).ToArray();
+            return run.Requests("SendInviteDiscover").Select(l => int.Parse(Regex.Match(l, "\"coin\":(\\d+)").Groups[1].Value)).ToArray();
         }
 
         // The screen lines of the card that shows the given name and age.
         private static string[] Card(string screen, string nameAndAge)
         {
-            string[] lines = screen.Split('\n');
-            int start = Array.FindIndex(lines, l => l.EndsWith("/nameAndAge \"" + nameAndAge + "\""));
-            Assert.True(start >= 0, "no card of " + nameAndAge);
-            return lines.Skip(start).TakeWhile((l, i) => i == 0 || l.Contains("/DiscoverCell(Clone)/") && !l.Contains("/nameAndAge ")).ToArray();
-        }
-
-        private static JsonObject Prefs(string device)
-        {
-            return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(device, "PlayerPrefs.json")));
+            string name = ProgramRun.Lines(screen, "/nameAndAge \"" + nameAndAge + "\"").FirstOrDefault();
+            Assert.True(name != null, "no card of " + nameAndAge);
+            string cell = name.Substring(0, name.LastIndexOf("/nameAndAge ", StringComparison.Ordinal) + 1);
+            return screen.Split('\n').Where(l => l.StartsWith(cell, StringComparison.Ordinal)).ToArray();
         }
 
         // The device's clock passes a saved moment: the value is moved a day back.
         private static void DayPasses(string device, string key, Func<long, long> dayBack)
         {
-            JsonObject prefs = Prefs(device);
+            JsonObject prefs = ProgramRun.Prefs(device);
             prefs[key] = dayBack(long.Parse((string)prefs[key])).ToString();
-            File.WriteAllText(Path.Combine(device, "PlayerPrefs.json"), prefs.ToJsonString());
+            File.WriteAllText(ProgramRun.PrefsFile(device), prefs.ToJsonString());
         }
 
         // The Discover tab lists the server's players as cards; the notification opt-in shows on
@@ -91,7 +65,7 @@ namespace Tests
                 "click btnDiscover", "wait 2", "screen", "click btnRequestNotification", "wait 1", "screen",
                 "click btnHome", "wait 1", "click btnDiscover", "wait 2", "screen", "click btnReport", "wait 1", "screen");
 
-            Assert.Equal(2, Requests(run, "GetDiscover").Length);
+            Assert.Equal(2, run.Requests("GetDiscover").Length);
             string first = run.Screens[0];
             Assert.Contains("== scene Discover ==", first);
             Assert.Contains("popupNotification/btnRequestNotification [button]", first);
@@ -104,7 +78,7 @@ namespace Tests
             Assert.NotEmpty(Card(first, "Emma, 24"));
 
             Assert.DoesNotContain("popupNotification", run.Screens[1]);
-            Assert.Equal(1, (int)Prefs(device)["NOTIFICATION_ON"]);
+            Assert.Equal(1, (int)ProgramRun.Prefs(device)["NOTIFICATION_ON"]);
             Assert.Contains("== scene Discover ==", run.Screens[2]);
             Assert.DoesNotContain("popupNotification", run.Screens[2]);
             Assert.NotEmpty(Card(run.Screens[2], "Chloe, 22"));
@@ -124,11 +98,11 @@ namespace Tests
 
             Assert.Contains("popupChatMessage/inputFieldMessage [input] \"\"", run.Screens[0]);
             Assert.Contains("popupChatMessage/btnSendMessage [button]", run.Screens[0]);
-            Assert.Contains("\"coin\":0,\"message\":\"Hi Emma!\",\"target_id\":\"p_emma\"", Requests(run, "SendInviteDiscover").Single());
+            Assert.Contains("\"coin\":0,\"message\":\"Hi Emma!\",\"target_id\":\"p_emma\"", run.Requests("SendInviteDiscover").Single());
             Assert.DoesNotContain("popupChatMessage", run.LastScreen);
             Assert.DoesNotContain(Card(run.LastScreen, "Emma, 24"), l => l.Contains("/btnSend "));
             Assert.Contains(Card(run.LastScreen, "Dan, 30"), l => l.EndsWith("/btnSend [button]"));
-            JsonObject prefs = Prefs(device);
+            JsonObject prefs = ProgramRun.Prefs(device);
             Assert.Equal(9, (int)prefs["COUNT_TIME_FREE_INVITE_DISCOVER"]);
             Assert.Contains("p_emma", (string)prefs["CHAT_USERS"]);
         }
@@ -139,13 +113,13 @@ namespace Tests
         public void RefusedInviteStartsNoChat()
         {
             string device = ProgramRun.NewDevice();
-            ProgramRun run = FirstStart(device, ReturningPlayer("discover-send-fails.json"),
+            ProgramRun run = ProgramRun.StartReturningPlayer(device, ProgramRun.ReturningPlayer("discover-send-fails.json"),
                 ToDiscover.Append("click btnRequestNotification").Concat(SendFromCard).Append("screen").ToArray());
 
             Assert.Contains("\"error\":{\"target_id\":\"NOT_AVAILABLE\"}", run.Log);
             Assert.DoesNotContain("popupChatMessage", run.LastScreen);
             Assert.DoesNotContain(Card(run.LastScreen, "Emma, 24"), l => l.Contains("/btnSend "));
-            JsonObject prefs = Prefs(device);
+            JsonObject prefs = ProgramRun.Prefs(device);
             Assert.Equal(9, (int)prefs["COUNT_TIME_FREE_INVITE_DISCOVER"]);
             Assert.DoesNotContain("p_emma", (string)prefs["CHAT_USERS"] ?? "");
         }
@@ -160,17 +134,17 @@ namespace Tests
             string[] sendThree = SendFromCard.Concat(SendFromCard).Concat(SendFromCard).ToArray();
             var coins = new List<int>();
             coins.AddRange(InviteCoins(FirstStart(device, ToDiscover.Append("click btnRequestNotification").Concat(sendThree).ToArray())));
-            Assert.Equal(7, (int)Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
+            Assert.Equal(7, (int)ProgramRun.Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
             coins.AddRange(InviteCoins(NextStart(device, ToDiscover.Concat(sendThree).ToArray())));
             coins.AddRange(InviteCoins(NextStart(device, ToDiscover.Concat(sendThree).ToArray())));
             coins.AddRange(InviteCoins(NextStart(device, ToDiscover.Concat(SendFromCard).Concat(SendFromCard).ToArray())));
             Assert.Equal(Enumerable.Repeat(0, 10).Append(10), coins);
-            Assert.Equal(0, (int)Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
+            Assert.Equal(0, (int)ProgramRun.Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
 
             DayPasses(device, "TIME_FREE_INVITE_DISCOVER", ticks => ticks - TimeSpan.TicksPerDay);
             ProgramRun nextDay = NextStart(device, ToDiscover.Concat(SendFromCard).ToArray());
             Assert.Equal(new[] { 0 }, InviteCoins(nextDay));
-            Assert.Equal(9, (int)Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
+            Assert.Equal(9, (int)ProgramRun.Prefs(device)["COUNT_TIME_FREE_INVITE_DISCOVER"]);
         }
 
         // A pushed invite from a stranger is listed with its day-long countdown and opens the chat;
@@ -191,15 +165,15 @@ namespace Tests
             Assert.Matches("timeText \"23h 59m \\d\\ds \"$", Assert.Single(invites));
             Assert.Contains("popups: ChatFriend", first.LastScreen);
             Assert.Contains("ChatFriendViewPopup(Clone)/nameTxt \"Dan\"", first.LastScreen);
-            Assert.Equal("[\"p_dan\"]", (string)Prefs(device)["INVITE_DISCOVER"]);
-            Assert.Contains("p_dan", (string)Prefs(device)["CHAT_USERS"]);
+            Assert.Equal("[\"p_dan\"]", (string)ProgramRun.Prefs(device)["INVITE_DISCOVER"]);
+            Assert.Contains("p_dan", (string)ProgramRun.Prefs(device)["CHAT_USERS"]);
 
             DayPasses(device, "DISCOVER_INVITE_TIME_KEY_p_dan", ms => ms - (long)TimeSpan.FromDays(1).TotalMilliseconds);
             ProgramRun nextDay = NextStart(device, "click btnNotification", "wait 1", "screen");
             Assert.Contains("== scene Notification ==", nextDay.LastScreen);
             Assert.DoesNotContain("InviteCell", nextDay.LastScreen);
-            Assert.Equal("[]", (string)Prefs(device)["INVITE_DISCOVER"]);
-            Assert.DoesNotContain("p_dan", (string)Prefs(device)["CHAT_USERS"]);
+            Assert.Equal("[]", (string)ProgramRun.Prefs(device)["INVITE_DISCOVER"]);
+            Assert.DoesNotContain("p_dan", (string)ProgramRun.Prefs(device)["CHAT_USERS"]);
         }
     }
 }

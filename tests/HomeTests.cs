@@ -1,9 +1,7 @@
 // Job 3: Home and its menu bar, the own profile, the name and age edit, the about/interests/photos
 // edit, the blur switch and the search-gender setting with its coin rule.
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -14,35 +12,6 @@ namespace Tests
         private static string CoinsBecome(int gem)
         {
             return "push {\"@class\":\".ScriptMessage\",\"extCode\":\"player_info_change\",\"data\":{\"gem\":" + gem + "}}";
-        }
-
-        // A returning player on Home, on the given device, with more settings if any.
-        private static ProgramRun StartReturningPlayerOn(string device, IDictionary<string, string> more, params string[] commands)
-        {
-            var settings = new Dictionary<string, string>(more ?? new Dictionary<string, string>())
-            {
-                ["GS_REPLY_FILE"] = Path.Combine(AppContext.BaseDirectory, "data", "returning-player.json") + Path.PathSeparator
-                    + Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json")
-            };
-            string[] start = ProgramRun.GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).ToArray();
-            return ProgramRun.Start(device, settings, start.Concat(commands).ToArray());
-        }
-
-        private static string[] Requests(ProgramRun run, string eventKey)
-        {
-            return run.Log.Split('\n')
-                .Where(l => l.Contains("GameSparks request:") && l.Contains("\"eventKey\":\"" + eventKey + "\""))
-                .ToArray();
-        }
-
-        private static string Popups(string screen)
-        {
-            return screen.Split('\n').Single(l => l.StartsWith("popups: "));
-        }
-
-        private static string Prefs(string device)
-        {
-            return File.ReadAllText(Path.Combine(device, "PlayerPrefs.json"));
         }
 
         // A returning player's Home: the coins, the badge for the pending friend request, no
@@ -63,7 +32,7 @@ namespace Tests
             Assert.DoesNotContain("HomeView/filterBtn ", run.Screens[1]);
             Assert.Contains("HomeView/filterBtn [button]", run.LastScreen);
             Assert.DoesNotContain("HomeView/filterCloseBtn", run.LastScreen);
-            Assert.Equal("popups: GameCenter", Popups(run.LastScreen));
+            Assert.Equal("popups: GameCenter", ProgramRun.Popups(run.LastScreen));
         }
 
         // The bar's tabs load their scenes; its filter button opens the search setting except on
@@ -90,13 +59,15 @@ namespace Tests
         public void ProfilePopupShowsThePlayerAndOpensItsPopups()
         {
             string device = ProgramRun.NewDevice();
-            ProgramRun run = StartReturningPlayerOn(device, null,
-                "click _profileButton", "wait 1", "screen",
+            ProgramRun run = ProgramRun.StartReturningPlayer(device, ProgramRun.ReturningPlayer(), ProgramRun.Script(ProgramRun.OpenProfile, new[]
+            {
+                "screen",
                 "click _switchButton/_button",
                 "click ProfilePopup(Clone)/btnVideoReplay", "wait 1", "screen",
                 "click ProfilePopup(Clone)/uploadImageBtn", "click ProfilePopup(Clone)/btnShop",
                 "click ProfilePopup(Clone)/btnGift", "click ProfilePopup(Clone)/btnHistory",
-                "click ProfilePopup(Clone)/btnGameCenter", "wait 1", "screen");
+                "click ProfilePopup(Clone)/btnGameCenter", "wait 1", "screen"
+            }));
 
             string profile = run.Screens[0];
             Assert.Contains("popups: Profile", profile);
@@ -107,12 +78,12 @@ namespace Tests
             Assert.Contains("ProfilePopup(Clone)/locationTxt \"VN\"", profile);
             Assert.Contains("ProfilePopup(Clone)/idTxt \"ID: p_me\"", profile);
             Assert.Contains("\"No video to show\"", run.Screens[1]);
-            string popups = Popups(run.LastScreen);
+            string popups = ProgramRun.Popups(run.LastScreen);
             foreach (string name in new[] { "Profile", "UpdateInfo", "Shop", "DailyGift", "HistoryFriendRequest", "GameCenter" })
             {
                 Assert.Contains(name, popups);
             }
-            Assert.Contains("\"BLUR_SETTING\": 0", Prefs(device));
+            Assert.Equal(0, (int)ProgramRun.Prefs(device)["BLUR_SETTING"]);
         }
 
         // The name and age edit: a short name and an under-age age are refused and nothing is
@@ -120,23 +91,25 @@ namespace Tests
         [Fact]
         public void EditProfileRefusesBadNameAndAgeThenSavesAndTheProfileShowsIt()
         {
-            ProgramRun run = ProgramRun.StartReturningPlayer(
-                "click _profileButton", "wait 1", "click btnEditProfile", "wait 1", "screen",
+            ProgramRun run = ProgramRun.StartReturningPlayer(ProgramRun.Script(ProgramRun.OpenProfile, new[]
+            {
+                "click btnEditProfile", "wait 1", "screen",
                 "type nameIP Al", "click okBtn", "wait 1", "screen",
                 "type nameIP Alexandra", "type ageIP 15", "click okBtn", "wait 1", "screen",
                 "click MessagePopup(Clone)/_okeButton", "wait 1",
-                "type ageIP 30", "click okBtn", "wait 2", "screen");
+                "type ageIP 30", "click okBtn", "wait 2", "screen"
+            }));
 
             Assert.Contains("EditFrofilePopup(Clone)/nameIP [input] \"Alex\"", run.Screens[0]);
             Assert.Contains("EditFrofilePopup(Clone)/ageIP [input] \"24\"", run.Screens[0]);
             Assert.Contains("\"Your username must be bettween 3 and 20 characters long.\"", run.Screens[1]);
-            Assert.Equal("popups: Profile, EditProfile", Popups(run.Screens[1]));
+            Assert.Equal("popups: Profile, EditProfile", ProgramRun.Popups(run.Screens[1]));
             Assert.Contains("This dating app only for user above 18+", run.Screens[2]);
-            Assert.Contains("EditProfile", Popups(run.Screens[2]));
-            Assert.Equal("popups: Profile", Popups(run.LastScreen));
+            Assert.Contains("EditProfile", ProgramRun.Popups(run.Screens[2]));
+            Assert.Equal("popups: Profile", ProgramRun.Popups(run.LastScreen));
             Assert.Contains("ProfilePopup(Clone)/nameTxt \"Alexandra\"", run.LastScreen);
             Assert.Contains("ProfilePopup(Clone)/ageTxt \"30\"", run.LastScreen);
-            string update = Assert.Single(Requests(run, "updatePlayerInfo"));
+            string update = Assert.Single(run.Requests("updatePlayerInfo"));
             Assert.Contains("\"displayName\":\"Alexandra\"", update);
             Assert.Contains("\"age\":30", update);
         }
@@ -147,23 +120,25 @@ namespace Tests
         public void UpdateInfoSavesAboutInterestsAndPhoto()
         {
             string device = ProgramRun.NewDevice();
-            string photo = Path.Combine(Path.GetTempPath(), "apptest-photo-" + Guid.NewGuid().ToString("N") + ".png");
+            Dictionary<string, string> settings = ProgramRun.ReturningPlayer();
             // A one-pixel PNG.
-            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
-            ProgramRun run = StartReturningPlayerOn(device, new Dictionary<string, string> { ["GALLERY_IMAGE"] = photo },
-                "click _profileButton", "wait 1", "click uploadImageBtn", "wait 1", "screen",
+            settings["GALLERY_IMAGE"] = ProgramRun.GalleryPhoto("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
+            ProgramRun run = ProgramRun.StartReturningPlayer(device, settings, ProgramRun.Script(ProgramRun.OpenProfile, new[]
+            {
+                "click uploadImageBtn", "wait 1", "screen",
                 "type UpdateInfoPopup(Clone)/inputField I like hiking.", "click Interest2/toggle",
                 "click Photo1/_imagePick/_pickButton", "wait 2", "screen",
-                "click UpdateInfoPopup(Clone)/BtnClose", "wait 2", "screen");
+                "click UpdateInfoPopup(Clone)/BtnClose", "wait 2", "screen"
+            }));
 
             Assert.Contains("UpdateInfoPopup(Clone)/inputField [input] \"Hi, I'm Alex.\"", run.Screens[0]);
             Assert.Contains("Interest0/toggle [toggle on]", run.Screens[0]);
             Assert.Contains("Interest2/toggle [toggle off]", run.Screens[0]);
             Assert.Contains("Interest3/toggle [toggle on]", run.Screens[0]);
             Assert.True(File.Exists(Path.Combine(device, "avatar", "player_avatar_p_me_1")));
-            Assert.Contains("\"PLAYER_AVATAR_SLOTS_p_me\": \"[1]\"", Prefs(device));
-            Assert.Equal("popups: Profile", Popups(run.LastScreen));
-            string[] updates = Requests(run, "updatePlayerInfo");
+            Assert.Equal("[1]", (string)ProgramRun.Prefs(device)["PLAYER_AVATAR_SLOTS_p_me"]);
+            Assert.Equal("popups: Profile", ProgramRun.Popups(run.LastScreen));
+            string[] updates = run.Requests("updatePlayerInfo");
             Assert.Equal(2, updates.Length);
             Assert.All(updates, u => Assert.Contains("\"about\":\"I like hiking.\"", u));
             Assert.Contains("\"interesting\":{\"interesting\":[0,2,3]}", updates[1]);
@@ -176,10 +151,10 @@ namespace Tests
         public void SearchGenderNeedsCoinsAndIsSavedWhenPaid()
         {
             string device = ProgramRun.NewDevice();
-            ProgramRun run = StartReturningPlayerOn(device, null,
+            ProgramRun run = ProgramRun.StartReturningPlayer(device, ProgramRun.ReturningPlayer(),
                 CoinsBecome(5), "wait 1", "screen",
                 "click btnFilter", "wait 1", "click maleTg", "wait 1", "screen",
-                "click MessagePopup(Clone)/_okeButton", "wait 1", "screen",
+                "click MessagePopup(Clone)#2/_okeButton", "wait 1", "screen",
                 "click ShopPopup(Clone)/BtnClose", "click MessagePopup(Clone)/BtnClose", "wait 1",
                 CoinsBecome(100), "wait 1", "screen",
                 "click ReceiveCoinPopup(Clone)/BtnClose", "wait 1", "click maleTg", "wait 1", "screen",
@@ -192,14 +167,14 @@ namespace Tests
             Assert.Contains("SearchSettingPopup(Clone)/bothTg [toggle on]", refused);
             Assert.Contains("SearchSettingPopup(Clone)/maleTg [toggle off]", refused);
             Assert.Contains("\"Not enough gold\"", refused);
-            Assert.Contains("Shop", Popups(run.Screens[2]));
+            Assert.Contains("Shop", ProgramRun.Popups(run.Screens[2]));
             Assert.Contains("ReceiveCoinPopup(Clone)/_coinText \"95 Coins\"", run.Screens[3]);
             Assert.Contains("GenBox/_genText \"100\"", run.Screens[3]);
             Assert.Contains("SearchSettingPopup(Clone)/gemTxt \"100\"", run.Screens[3]);
             Assert.Contains("SearchSettingPopup(Clone)/maleTg [toggle on]", run.Screens[4]);
             Assert.Contains("SearchSettingPopup(Clone)/bothTg [toggle off]", run.Screens[4]);
             Assert.DoesNotContain("\"Not enough gold\"", run.Screens[4]);
-            Assert.Contains("\"SEARCH_GENDER\": 1", Prefs(device));
+            Assert.Equal(1, (int)ProgramRun.Prefs(device)["SEARCH_GENDER"]);
             Assert.Contains("RewardBasedVideoAd: showing", run.Log);
         }
     }

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Tests
 {
@@ -15,6 +17,11 @@ namespace Tests
 
         // The screens printed by each `screen` command, in order.
         public List<string> Screens { get; } = new List<string>();
+
+        public string LastScreen
+        {
+            get { return Screens.Last(); }
+        }
 
         public static string NewDevice()
         {
@@ -77,20 +84,90 @@ namespace Tests
             "wait 3", "click btnRequestCamera", "click btnRequestMicrophone", "click btnRequestStorage", "wait 2"
         };
 
+        // The first start of a player who already has a profile on the server: Home after sign-up.
+        public static readonly string[] SignUp = GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).ToArray();
+
+        // Home's own-profile button: the profile popup.
+        public static readonly string[] OpenProfile = { "click _profileButton", "wait 1" };
+
+        // Command sequences one after the other.
+        public static string[] Script(params IEnumerable<string>[] parts)
+        {
+            return parts.SelectMany(p => p).ToArray();
+        }
+
+        // The settings of a returning player's server: the given reply files of tests/data answer
+        // first, then the player's own, then the stand-in's.
+        public static Dictionary<string, string> ReturningPlayer(params string[] firstReplies)
+        {
+            IEnumerable<string> files = firstReplies.Append("returning-player.json").Select(f => Path.Combine(AppContext.BaseDirectory, "data", f))
+                .Append(Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json"));
+            return new Dictionary<string, string> { ["GS_REPLY_FILE"] = string.Join(Path.PathSeparator, files) };
+        }
+
         // A player who already has a profile on the server signs up on a new device: Home.
         public static ProgramRun StartReturningPlayer(params string[] commands)
         {
-            var settings = new Dictionary<string, string>
-            {
-                ["GS_REPLY_FILE"] = Path.Combine(AppContext.BaseDirectory, "data", "returning-player.json") + Path.PathSeparator
-                    + Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json")
-            };
-            return Start(NewDevice(), settings, GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).Concat(commands).ToArray());
+            return StartReturningPlayer(NewDevice(), ReturningPlayer(), commands);
         }
 
-        public string LastScreen
+        // The same, the server answering first from the given reply file of tests/data.
+        public static ProgramRun StartReturningPlayerWith(string replyFile, params string[] commands)
         {
-            get { return Screens.Last(); }
+            return StartReturningPlayer(NewDevice(), ReturningPlayer(replyFile), commands);
+        }
+
+        // The same on the given device with the given settings.
+        public static ProgramRun StartReturningPlayer(string dataDir, IDictionary<string, string> settings, params string[] commands)
+        {
+            return Start(dataDir, settings, SignUp.Concat(commands).ToArray());
+        }
+
+        // A picture in the device's gallery: the PNG given in base 64, in a new file.
+        public static string GalleryPhoto(string png)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "apptest-photo-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(path, Convert.FromBase64String(png));
+            return path;
+        }
+
+        // The PlayerPrefs the program saved in the device's data folder.
+        public static JsonObject Prefs(string dataDir)
+        {
+            return (JsonObject)JsonNode.Parse(File.ReadAllText(PrefsFile(dataDir)));
+        }
+
+        public static string PrefsFile(string dataDir)
+        {
+            return Path.Combine(dataDir, "PlayerPrefs.json");
+        }
+
+        // The requests of the given event the program sent to the server.
+        public string[] Requests(string eventKey)
+        {
+            return Log.Split('\n')
+                .Where(l => l.Contains("GameSparks request:") && l.Contains("\"eventKey\":\"" + eventKey + "\""))
+                .ToArray();
+        }
+
+        // The screen's list of open popups.
+        public static string Popups(string screen)
+        {
+            return screen.Split('\n').Single(l => l.StartsWith("popups: ")).Trim();
+        }
+
+        // The screen's lines that end with the text, in order.
+        public static List<string> Lines(string screen, string end)
+        {
+            return screen.Split('\n').Where(l => l.EndsWith(end)).ToList();
+        }
+
+        // The texts shown at the path's end in each row of a list, in order: the rows are the
+        // siblings named as the row is ("#2", "#3", ... after the later ones' names).
+        public static List<string> RowTexts(string screen, string row, string end)
+        {
+            var line = new Regex("(^|/)" + Regex.Escape(row) + "(#\\d+)?/" + Regex.Escape(end) + " \"([^\"]*)\"");
+            return screen.Split('\n').Select(l => line.Match(l)).Where(m => m.Success).Select(m => m.Groups[3].Value).ToList();
         }
     }
 }

@@ -1,7 +1,6 @@
 // Job 8: the daily gift, the profile bonus, the shop (the store answers unpaid) and the rewarded ad.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -11,34 +10,8 @@ namespace Tests
     {
         private const string OwnProfileRead = "{\"@class\":\".LogEventRequest\",\"eventKey\":\"getPlayerInfo\"}";
 
-        // A returning player on Home, the server answering first from the given test reply file.
-        private static ProgramRun StartReturningPlayerWith(string replyFile, params string[] commands)
-        {
-            string data = Path.Combine(AppContext.BaseDirectory, "data");
-            var settings = new Dictionary<string, string>
-            {
-                ["GS_REPLY_FILE"] = Path.Combine(data, replyFile) + Path.PathSeparator
-                    + Path.Combine(data, "returning-player.json") + Path.PathSeparator
-                    + Path.Combine(AppContext.BaseDirectory, "GameSparks", "replies.json")
-            };
-            string[] start = ProgramRun.GrantPermissions.Concat(new[] { "click _signUpButton", "wait 3" }).ToArray();
-            return ProgramRun.Start(ProgramRun.NewDevice(), settings, start.Concat(commands).ToArray());
-        }
-
         // A photo in the gallery (4x4 pixels), for the wizard's main avatar.
-        private static string GalleryPhoto()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "apptest-photo-" + Guid.NewGuid().ToString("N") + ".png");
-            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGM4UREARwzEcQCR0hkB/rK5kAAAAABJRU5ErkJggg=="));
-            return path;
-        }
-
-        private static string[] Requests(ProgramRun run, string eventKey)
-        {
-            return run.Log.Split('\n')
-                .Where(l => l.Contains("GameSparks request:") && l.Contains("\"eventKey\":\"" + eventKey + "\""))
-                .ToArray();
-        }
+        private const string Photo4x4 = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGM4UREARwzEcQCR0hkB/rK5kAAAAABJRU5ErkJggg==";
 
         [Fact]
         public void DailyGiftClaimMarksTheDayReceivedAndTurnsTheBadgeOff()
@@ -51,7 +24,7 @@ namespace Tests
             Assert.Contains("Day1/dayTxt \"Day 1\"", run.Screens[1]);
             Assert.Contains("Day1/_getButton [button]", run.Screens[1]);
             Assert.Contains("Day2/_getButton [button, disabled]", run.Screens[1]);
-            Assert.Single(Requests(run, "claimDailyReward"));
+            Assert.Single(run.Requests("claimDailyReward"));
             Assert.Contains("Day1/_receivedObject \"Received\"", run.LastScreen);
             Assert.Contains("Day1/_getButton [button, disabled]", run.LastScreen);
             Assert.DoesNotContain("dailyGiftBadge", run.LastScreen);
@@ -61,7 +34,7 @@ namespace Tests
         [Fact]
         public void DailyGiftTakenTodayShowsNoBadgeAndCannotBeClaimed()
         {
-            ProgramRun run = StartReturningPlayerWith("shop-gift-claimed.json",
+            ProgramRun run = ProgramRun.StartReturningPlayerWith("shop-gift-claimed.json",
                 "click btnDailyGift", "wait 1", "click Day3/_getButton", "wait 1", "screen");
 
             Assert.DoesNotContain("dailyGiftBadge", run.LastScreen);
@@ -69,17 +42,17 @@ namespace Tests
             Assert.Contains("Day3/_receivedObject \"Received\"", run.LastScreen);
             Assert.DoesNotContain("Day4/_receivedObject", run.LastScreen);
             Assert.Contains("Day3/_getButton [button, disabled]", run.LastScreen);
-            Assert.Empty(Requests(run, "claimDailyReward"));
+            Assert.Empty(run.Requests("claimDailyReward"));
         }
 
         // The server refuses the claim: the day stays claimable and the badge stays on.
         [Fact]
         public void DailyGiftClaimRefusedByTheServerChangesNothing()
         {
-            ProgramRun run = StartReturningPlayerWith("shop-refusals.json",
+            ProgramRun run = ProgramRun.StartReturningPlayerWith("shop-refusals.json",
                 "click btnDailyGift", "wait 1", "click Day1/_getButton", "wait 1", "screen");
 
-            Assert.Single(Requests(run, "claimDailyReward"));
+            Assert.Single(run.Requests("claimDailyReward"));
             Assert.Contains("Day1/_getButton [button]", run.LastScreen);
             Assert.DoesNotContain("Day1/_receivedObject", run.LastScreen);
             Assert.Contains("dailyGiftBadge \"!\"", run.LastScreen);
@@ -91,7 +64,7 @@ namespace Tests
         {
             var settings = new Dictionary<string, string>
             {
-                ["GALLERY_IMAGE"] = GalleryPhoto()
+                ["GALLERY_IMAGE"] = ProgramRun.GalleryPhoto(Photo4x4)
             };
             string[] wizard =
             {
@@ -108,7 +81,7 @@ namespace Tests
             Assert.Contains("== scene Home ==", run.Screens[0]);
             Assert.Contains("popups: BonusUpdateInfo", run.Screens[0]);
             Assert.Contains("GenBox/_genText \"500\"", run.Screens[0]);
-            Assert.Single(Requests(run, "BonusCoinUpdateInfoComplete"));
+            Assert.Single(run.Requests("BonusCoinUpdateInfoComplete"));
             Assert.Contains("ReceiveCoinPopup(Clone)/_coinText \"50 Coins\"", run.LastScreen);
             Assert.Contains("GenBox/_genText \"550\"", run.LastScreen);
             Assert.DoesNotContain("BonusUpdateInfo", run.LastScreen);
@@ -129,7 +102,7 @@ namespace Tests
             Assert.Contains("Pack5/gemTxt \"50\"", run.Screens[0]);
             Assert.Contains("UnityIAP: payment for pack_currency_gold_pack_2 declined", run.Log);
             Assert.Contains("Purchase failed: pack_currency_gold_pack_2", run.Log);
-            Assert.Empty(Requests(run, "BuyProductPackOnStore"));
+            Assert.Empty(run.Requests("BuyProductPackOnStore"));
             Assert.Contains("GenBox/_genText \"500\"", run.LastScreen);
             Assert.DoesNotContain("ReceiveCoin", run.LastScreen);
         }
@@ -140,7 +113,7 @@ namespace Tests
         {
             ProgramRun run = ProgramRun.StartReturningPlayer("click btnBuyGem", "wait 1", "click Pack5/buyBtn", "wait 1");
 
-            string buy = Assert.Single(Requests(run, "BuyProductByLike"));
+            string buy = Assert.Single(run.Requests("BuyProductByLike"));
             Assert.Contains("\"pack_id\":\"pack_currency_like_pack\"", buy);
             Assert.Contains("buy success", run.Log);
             string afterBuy = run.Log.Substring(run.Log.IndexOf(buy, StringComparison.Ordinal));
@@ -153,11 +126,11 @@ namespace Tests
         [Fact]
         public void LikesPurchaseIsRefusedForTooFewLikesAndByTheServer()
         {
-            ProgramRun run = StartReturningPlayerWith("shop-refusals.json",
+            ProgramRun run = ProgramRun.StartReturningPlayerWith("shop-refusals.json",
                 "click btnBuyGem", "wait 1", "click Pack4/buyBtn", "wait 1", "screen", "click Pack5/buyBtn", "wait 1");
 
             Assert.Contains("desTxt \"You not enough like\"", run.LastScreen);
-            string buy = Assert.Single(Requests(run, "BuyProductByLike"));
+            string buy = Assert.Single(run.Requests("BuyProductByLike"));
             Assert.Contains("\"pack_id\":\"pack_currency_like_pack\"", buy);
             string afterBuy = run.Log.Substring(run.Log.IndexOf(buy, StringComparison.Ordinal));
             Assert.DoesNotContain(OwnProfileRead, afterBuy);
@@ -170,7 +143,7 @@ namespace Tests
             ProgramRun run = ProgramRun.StartReturningPlayer("click btnViewAds", "wait 2", "screen");
 
             Assert.Contains("RewardBasedVideoAd: showing", run.Log);
-            string claim = Assert.Single(Requests(run, "BuyProductPackOnStore"));
+            string claim = Assert.Single(run.Requests("BuyProductPackOnStore"));
             Assert.Contains("\"packID\":\"pack_currency_free_gold\"", claim);
             Assert.Contains("ReceiveCoinPopup(Clone)/_coinText \"20 Coins\"", run.LastScreen);
             Assert.Contains("GenBox/_genText \"520\"", run.LastScreen);

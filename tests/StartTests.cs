@@ -1,7 +1,5 @@
 // Jobs 1 and 2: the start, welcome, log in, the profile wizard, log out.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -16,13 +14,8 @@ namespace Tests
         };
 
         // A photo in the gallery (8x6 pixels).
-        private static string GalleryPhoto()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "apptest-photo-" + Guid.NewGuid().ToString("N") + ".png");
-            File.WriteAllBytes(path, Convert.FromBase64String(
-                "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAY0lEQVR42g3JIQEAQQhFQZKgCbEh0Jvky5cCTYgNgSbR3dgxM9w4xjVklPGMNcwCD05wAwUVvGDjj8STk9xESSUv2fxDuDjiCokST6z+aLw5zW3UVPOa7T8GH85wBw01vGGHD8x/PnGPuaBxAAAAAElFTkSuQmCC"));
-            return path;
-        }
+        private const string Photo8x6 =
+            "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAY0lEQVR42g3JIQEAQQhFQZKgCbEh0Jvky5cCTYgNgSbR3dgxM9w4xjVklPGMNcwCD05wAwUVvGDjj8STk9xESSUv2fxDuDjiCokST6z+aLw5zW3UVPOa7T8GH85wBw01vGGHD8x/PnGPuaBxAAAAAElFTkSuQmCC";
 
         [Fact]
         public void FirstRunReachesWelcomeAndAsksForPermissions()
@@ -48,16 +41,15 @@ namespace Tests
         public void NewPlayerMakesProfileThenSavedLoginGoesHomeAndLogoutAsksToLogInAgain()
         {
             string device = ProgramRun.NewDevice();
-            var gallery = new Dictionary<string, string> { ["GALLERY_IMAGE"] = GalleryPhoto() };
-            ProgramRun first = ProgramRun.Start(device, gallery, ProgramRun.GrantPermissions.Concat(new[] { "screen" }).Concat(ToNamePage).Concat(new[]
+            var gallery = new Dictionary<string, string> { ["GALLERY_IMAGE"] = ProgramRun.GalleryPhoto(Photo8x6) };
+            ProgramRun first = ProgramRun.Start(device, gallery, ProgramRun.Script(ProgramRun.GrantPermissions, new[] { "screen" }, ToNamePage, new[]
             {
                 "type displayName_txt Al", "type ageField 25", "click _nextButton", "wait 0.5", "screen",
                 "type displayName_txt Alice", "click _nextButton", "wait 0.5",
                 "click Photo0/_pickButton", "wait 1", "click _nextButton", "wait 0.5",
                 "type _aboutText I like films.", "click _nextButton", "wait 0.5",
-                "click Interest2/toggle", "click _nextButton", "wait 2",
-                "click _profileButton", "wait 1", "screen"
-            }).ToArray());
+                "click Interest2/toggle", "click _nextButton", "wait 2"
+            }, ProgramRun.OpenProfile, new[] { "screen" }));
             Assert.Contains("== scene Login ==", first.Screens[0]);
             Assert.Contains("\"Your username must be bettween 3 and 20 characters long.\"", first.Screens[1]);
             Assert.Contains("NamePage/displayName_txt", first.Screens[1]);
@@ -65,7 +57,8 @@ namespace Tests
             Assert.Contains("== scene Home ==", first.LastScreen);
             Assert.Contains("nameTxt \"Alice\"", first.LastScreen);
 
-            ProgramRun second = ProgramRun.Start(device, new Dictionary<string, string>(), "wait 3", "screen", "click _profileButton", "wait 1", "click btnLogout", "wait 1", "screen");
+            ProgramRun second = ProgramRun.Start(device, new Dictionary<string, string>(), ProgramRun.Script(
+                new[] { "wait 3", "screen" }, ProgramRun.OpenProfile, new[] { "click btnLogout", "wait 1", "screen" }));
             Assert.Contains("== scene Home ==", second.Screens[0]);
             Assert.Contains("== scene Login ==", second.LastScreen);
 

@@ -25,16 +25,7 @@ namespace Host
             Scenes.Add(Scenes.Boot, "FilterConfigManager", "EffectFillterManager");
             Scenes.Setup("EffectFillterManager", SetupEffects);
             Scenes.Setup("HomeView", c => Scenes.Set(c, "_filterView", FilterPanel(c.gameObject)));
-            Scenes.Setup("PopupManager", c =>
-            {
-                foreach (Component popup in (Array)Scenes.Get(c, "_basePopups"))
-                {
-                    if (popup.GetType().Name == "ReplayVideoPopup")
-                    {
-                        SetupReplayPopup(popup);
-                    }
-                }
-            });
+            Scenes.SetupPopup("ReplayVideoPopup", SetupReplayPopup);
             RegisterFilterPrefabs();
         }
 
@@ -67,17 +58,17 @@ namespace Host
             }
         }
 
-        // Home's filter panel: it slides in (BaseEffect) over the bottom of the screen; its list
-        // runs across the screen, one 100-wide cell a filter.
+        // Home's filter panel: it slides in and out (BaseEffect); its list runs across the panel, one
+        // 100-wide cell a filter.
         private static Component FilterPanel(GameObject home)
         {
             GameObject panel = EngineHost.NewChild(home, "_filterView", typeof(RectTransform));
             panel.AddComponent(Scenes.ProgramType("BaseEffect"));
-            Stretch(panel);
+            Ui.Stretch(panel);
             Component view = panel.AddComponent(Scenes.ProgramType("FilterView"));
 
             GameObject list = EngineHost.NewChild(panel, "myScroller", typeof(RectTransform), typeof(ScrollRect));
-            Stretch(list);
+            Ui.Stretch(list);
             Component scroller = list.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
             Scenes.Set(scroller, "scrollDirection", EnhancedUI.EnhancedScroller.EnhancedScroller.ScrollDirectionEnum.Horizontal);
             Scenes.Set(view, "myScroller", scroller);
@@ -94,13 +85,6 @@ namespace Host
             return view;
         }
 
-        private static void Stretch(GameObject go)
-        {
-            var rect = (RectTransform)go.transform;
-            rect.anchorMin = Vector2.zero;
-            rect.anchorMax = Vector2.one;
-            rect.sizeDelta = Vector2.zero;
-        }
 
         // The replay popup: a carousel of ReplayVideoCell (each with its VideoPlay), a page dot for
         // each video, and the share button (its image) wired to BtnShareVideo_Click.

@@ -18,18 +18,18 @@ namespace Host
             Scenes.Setup("ContactViewController", c => SetupContacts((ContactViewController)c));
             Scenes.Setup("FriendRequestViewController", c => SetupRequests((FriendRequestViewController)c));
             Scenes.SetupPopup("ChatFriendViewPopup", c => SetupChat((ChatFriendViewPopup)c));
-            Scenes.SetupPopup("HistoryTopUIViewController", c => Stretch(((HistoryTopUIViewController)c).scroller.gameObject));
+            Scenes.SetupPopup("HistoryTopUIViewController", c => Ui.Stretch(((HistoryTopUIViewController)c).scroller.gameObject));
             Scenes.SetupPopup("ReportPopup", c => SetupReport((ReportPopup)c));
         }
 
         // The friend list: a scroller of contact rows and the search box that filters it by name.
         private static void SetupContacts(ContactViewController view)
         {
-            view.scroller = NewScroller(view, "contactScroller");
+            view.scroller = Ui.Scroller(view.gameObject, "contactScroller");
             GameObject row = EngineHost.NewPrefab("ContactRow", typeof(RectTransform));
             ((RectTransform)row.transform).sizeDelta = new Vector2(0f, 160f);
             view.ContactCollectionRowPrefab = row.AddComponent<ContactCollectionRow>();
-            view.ContactCollectionRowPrefab.avatarImg = NewAvatar(row);
+            view.ContactCollectionRowPrefab.avatarImg = Ui.Filled<AvatarBox>(row, "avatarImg");
             // The unread count shows on its badge.
             view.ContactCollectionRowPrefab.nofiObj = EngineHost.NewChild(row, "nofiObj", typeof(RectTransform));
             view.ContactCollectionRowPrefab.notiTxt = EngineHost.NewChild(view.ContactCollectionRowPrefab.nofiObj, "notiTxt", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
@@ -43,10 +43,10 @@ namespace Host
         // The friend requests: a scroller of request rows, each with accept and deny.
         private static void SetupRequests(FriendRequestViewController view)
         {
-            view.scroller = NewScroller(view, "requestScroller");
+            view.scroller = Ui.Scroller(view.gameObject, "requestScroller");
             GameObject row = EngineHost.NewPrefab("RequestRow", typeof(RectTransform));
             view.FriendRequestCollectionRowPrefab = row.AddComponent<FriendRequestCollectionRow>();
-            view.FriendRequestCollectionRowPrefab.avatarImg = NewAvatar(row);
+            view.FriendRequestCollectionRowPrefab.avatarImg = Ui.Filled<AvatarBox>(row, "avatarImg");
             Scenes.Fill(view.FriendRequestCollectionRowPrefab);
         }
 
@@ -58,11 +58,11 @@ namespace Host
             {
                 return;
             }
-            Stretch(chat.TableView.gameObject);
+            Ui.Stretch(chat.TableView.gameObject);
             UnityEngine.Object.DestroyImmediate(chat._scrollRect.gameObject);
             chat._scrollRect = chat.TableView.GetComponent<ScrollRect>();
-            Scenes.Set(chat.CellInfo, "spritesGender", Sprites("Male", "Female"));
-            Scenes.Set(chat.CellInfo, "SpritesOnline", Sprites("Online", "Offline"));
+            Scenes.Set(chat.CellInfo, "spritesGender", Ui.Sprites("Male", "Female"));
+            Scenes.Set(chat.CellInfo, "SpritesOnline", Ui.Sprites("Online", "Offline"));
         }
 
         // The report form: two choices in one group, each calling ChoseReportType when picked.
@@ -79,38 +79,8 @@ namespace Host
             Scenes.Wire(report, "genderTg", "ChoseReportType");
         }
 
-        private static EnhancedScroller NewScroller(Component owner, string name)
-        {
-            GameObject go = EngineHost.NewChild(owner.gameObject, name, typeof(RectTransform), typeof(ScrollRect), typeof(EnhancedScroller));
-            Stretch(go);
-            return go.GetComponent<EnhancedScroller>();
-        }
 
-        // An avatar box of the row's own, as the row prefab holds it.
-        private static AvatarBox NewAvatar(GameObject row)
-        {
-            var avatar = EngineHost.NewChild(row, "avatarImg", typeof(RectTransform)).AddComponent<AvatarBox>();
-            Scenes.Fill(avatar);
-            return avatar;
-        }
 
-        private static Sprite[] Sprites(params string[] names)
-        {
-            var sprites = new Sprite[names.Length];
-            for (int i = 0; i < names.Length; i++)
-            {
-                sprites[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
-                sprites[i].name = names[i];
-            }
-            return sprites;
-        }
 
-        private static void Stretch(GameObject go)
-        {
-            var rect = (RectTransform)go.transform;
-            rect.anchorMin = Vector2.zero;
-            rect.anchorMax = Vector2.one;
-            rect.sizeDelta = Vector2.zero;
-        }
     }
 }

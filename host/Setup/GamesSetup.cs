@@ -2,7 +2,10 @@
 // face track, the score effects' pool, the music player, the end panel), "FaceDraw"
 // (FaceDrawManager: the detect, draw and result panels, the two paint canvases under the camera,
 // the pen, eraser, colour and size buttons) and "NoseDance" (FacePrankController: tutorial,
-// gameplay and game-over panels with their inspector-wired buttons, mask choices, hazards).
+// gameplay and game-over panels with their inspector-wired buttons, mask choices, hazards); and
+// the face core's face meshes a finished drawing is put on.
+using System;
+using System.Collections.Generic;
 using AudioVisualizer;
 using Es.InkPainter;
 using PathologicalGames;
@@ -25,45 +28,27 @@ namespace Host
             Scenes.Setup("FaceCore", c =>
             {
                 var core = (FaceCore)c;
-                core.faceMesh4Texture = EngineHost.NewChild(c.gameObject, "faceMesh4Texture", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
-                core.faceMesh4TexturePlane = EngineHost.NewChild(c.gameObject, "faceMesh4TexturePlane", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
+                if (core.faceMesh4Texture == null)
+                {
+                    core.faceMesh4Texture = EngineHost.NewChild(c.gameObject, "faceMesh4Texture", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
+                }
+                if (core.faceMesh4TexturePlane == null)
+                {
+                    core.faceMesh4TexturePlane = EngineHost.NewChild(c.gameObject, "faceMesh4TexturePlane", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
+                }
             });
         }
 
-        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
-        {
-            var types = new System.Collections.Generic.List<System.Type> { typeof(RectTransform) };
-            types.AddRange(components);
-            return EngineHost.NewChild(parent, name, types.ToArray());
-        }
 
-        private static Button NewButton(GameObject parent, string name)
-        {
-            return Child(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
-        }
 
-        private static Text NewText(GameObject parent, string name, string text = "")
-        {
-            Text t = Child(parent, name, typeof(Text)).GetComponent<Text>();
-            t.text = text;
-            return t;
-        }
 
-        // A button whose tap calls a public method of the script, as the scene file's persistent call.
-        private static Button WiredButton(GameObject parent, string name, Component script, string method)
-        {
-            Button b = NewButton(parent, name);
-            b.onClick.AddPersistentListener(script, method);
-            return b;
-        }
 
         // The scene's main camera, looking down +z at the world origin.
-        private static Camera MainCamera()
+        private static void MainCamera()
         {
             var go = new GameObject("Main Camera", typeof(Camera));
             go.tag = "MainCamera";
             go.transform.position = new Vector3(0f, 0f, -10f);
-            return go.GetComponent<Camera>();
         }
 
         private static void SetupFaceDance(FacedanceView view)
@@ -72,38 +57,38 @@ namespace Host
             MainCamera();
 
             // The music player the view plays the song on.
-            GameObject music = Child(root, "AudioSampler", typeof(AudioSource), typeof(AudioSampler));
+            GameObject music = Ui.Child(root, "AudioSampler", typeof(AudioSource), typeof(AudioSampler));
             music.GetComponent<AudioSampler>().audioSources = new[] { music.GetComponent<AudioSource>() };
 
             // The face track: its local units are the Constant lines, at a world scale of 0.01.
-            GameObject track = Child(root, "contMe", typeof(FaceContainer));
+            GameObject track = Ui.Child(root, "contMe", typeof(FaceContainer));
             track.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
             FaceContainer container = track.GetComponent<FaceContainer>();
             GameObject sample = EngineHost.NewPrefab("FaceSprite", typeof(RectTransform), typeof(FaceSprite));
             FaceSprite sprite = sample.GetComponent<FaceSprite>();
-            sprite.iconImg = Child(sample, "icon", typeof(Image)).GetComponent<Image>();
-            sprite.trailImg = Child(sample, "trail", typeof(Image)).GetComponent<Image>();
+            sprite.iconImg = Ui.Child(sample, "icon", typeof(Image)).GetComponent<Image>();
+            sprite.trailImg = Ui.Child(sample, "trail", typeof(Image)).GetComponent<Image>();
             container.sample = sample;
-            container.cache = Child(root, "SpriteCache", typeof(SpriteCache)).GetComponent<SpriteCache>();
+            container.cache = Ui.Child(root, "SpriteCache", typeof(SpriteCache)).GetComponent<SpriteCache>();
             // Faces speed up from start to end speed over the game, evenly.
             Scenes.Set(container, "curve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
             Scenes.Fill(container);
             Scenes.Set(view, "contMe", container);
 
             // The pool of rank effects ScoreEffect shows on each hit, each showing its rank's word.
-            GameObject pool = Child(root, "SFXPool", typeof(SpawnPool));
+            GameObject pool = Ui.Child(root, "SFXPool", typeof(SpawnPool));
             SpawnPool spawnPool = pool.GetComponent<SpawnPool>();
             spawnPool.poolName = Constant.TAG_SFX;
             foreach (string effect in ScoreEffects)
             {
                 GameObject prefab = EngineHost.NewPrefab(effect, typeof(RectTransform), typeof(SFXFaceDance));
-                NewText(prefab, "rank", effect.Substring("SFX ".Length));
+                Ui.Text(prefab, "rank", effect.Substring("SFX ".Length));
                 spawnPool._perPrefabPoolOptions.Add(new PrefabPool { prefab = prefab.transform });
             }
 
-            // The frenzy bar fills in about 5 s of held varied actions and drains at half that pace.
-            CrazyEffect crazy = Child(root, "crazyEffect", typeof(CrazyEffect)).GetComponent<CrazyEffect>();
-            crazy.fillbar = Child(crazy.gameObject, "fillbar", typeof(Image)).GetComponent<Image>();
+            // The crazy bar: five reports of a changing action fill it, ten of a held one drain it.
+            CrazyEffect crazy = Ui.Child(root, "crazyEffect", typeof(CrazyEffect)).GetComponent<CrazyEffect>();
+            crazy.fillbar = Ui.Child(crazy.gameObject, "fillbar", typeof(Image)).GetComponent<Image>();
             Scenes.Set(crazy, "incrSpeed", 6f);
             Scenes.Set(crazy, "dcrSpeed", 3f);
             Scenes.Fill(crazy);
@@ -116,44 +101,44 @@ namespace Host
             MainCamera();
 
             // Detecting the face: the progress bar and its percentage.
-            manager.UIDetect = Child(root, "UIDetect");
-            manager.rectTransformProgress = (RectTransform)Child(manager.UIDetect, "progress", typeof(Image)).transform;
-            manager.TextProgress = NewText(manager.UIDetect, "TextProgress");
+            manager.UIDetect = Ui.Child(root, "UIDetect");
+            manager.rectTransformProgress = (RectTransform)Ui.Child(manager.UIDetect, "progress", typeof(Image)).transform;
+            manager.TextProgress = Ui.Text(manager.UIDetect, "TextProgress");
 
             // Drawing: the clock, the tools with their highlight borders, the colours and sizes.
-            manager.UIDraw = Child(root, "UIDraw");
-            manager.TextTime = NewText(manager.UIDraw, "TextTime");
-            manager.BtnPen = NewButton(manager.UIDraw, "BtnPen");
-            manager.ImgBorderPen = Child(manager.BtnPen.gameObject, "border", typeof(Image)).GetComponent<Image>();
-            manager.BtnErase = NewButton(manager.UIDraw, "BtnErase");
-            manager.ImgBorderErase = Child(manager.BtnErase.gameObject, "border", typeof(Image)).GetComponent<Image>();
-            manager.BtnUndo = NewButton(manager.UIDraw, "BtnUndo");
-            manager.ImgBorderUndo = Child(manager.BtnUndo.gameObject, "border", typeof(Image)).GetComponent<Image>();
-            manager.BtnRedo = NewButton(manager.UIDraw, "BtnRedo");
-            manager.ImgBorderRedo = Child(manager.BtnRedo.gameObject, "border", typeof(Image)).GetComponent<Image>();
-            manager.sliderSize = Child(manager.UIDraw, "sliderSize", typeof(Slider)).GetComponent<Slider>();
+            manager.UIDraw = Ui.Child(root, "UIDraw");
+            manager.TextTime = Ui.Text(manager.UIDraw, "TextTime");
+            manager.BtnPen = Ui.Button(manager.UIDraw, "BtnPen");
+            manager.ImgBorderPen = Ui.Child(manager.BtnPen.gameObject, "border", typeof(Image)).GetComponent<Image>();
+            manager.BtnErase = Ui.Button(manager.UIDraw, "BtnErase");
+            manager.ImgBorderErase = Ui.Child(manager.BtnErase.gameObject, "border", typeof(Image)).GetComponent<Image>();
+            manager.BtnUndo = Ui.Button(manager.UIDraw, "BtnUndo");
+            manager.ImgBorderUndo = Ui.Child(manager.BtnUndo.gameObject, "border", typeof(Image)).GetComponent<Image>();
+            manager.BtnRedo = Ui.Button(manager.UIDraw, "BtnRedo");
+            manager.ImgBorderRedo = Ui.Child(manager.BtnRedo.gameObject, "border", typeof(Image)).GetComponent<Image>();
+            manager.sliderSize = Ui.Child(manager.UIDraw, "sliderSize", typeof(Slider)).GetComponent<Slider>();
             manager.sliderSize.value = 0.5f;
-            manager.listBrushColor = new System.Collections.Generic.List<BrushColor>();
+            manager.listBrushColor = new List<BrushColor>();
             foreach (var colour in new[] { ("Black", Color.black), ("Red", Color.red), ("Green", new Color(0f, 1f, 0f)), ("Blue", new Color(0f, 0f, 1f)) })
             {
-                Button b = NewButton(manager.UIDraw, "BtnColor" + colour.Item1);
+                Button b = Ui.Button(manager.UIDraw, "BtnColor" + colour.Item1);
                 b.targetGraphic = b.GetComponent<Image>();
                 b.image.color = colour.Item2;
                 BrushColor brush = b.gameObject.AddComponent<BrushColor>();
                 brush.btn = b;
-                brush.gameObjectActive = Child(b.gameObject, "selected", typeof(Image));
+                brush.gameObjectActive = Ui.Child(b.gameObject, "selected", typeof(Image));
                 manager.listBrushColor.Add(brush);
             }
             manager.brushColorDefault = manager.listBrushColor[0];
             foreach (var size in new[] { ("Small", 0.004f), ("Medium", 0.007f), ("Large", 0.012f) })
             {
-                NewButton(manager.UIDraw, "BtnSize" + size.Item1).gameObject.AddComponent<BrushSize>().value_size = size.Item2;
+                Ui.Button(manager.UIDraw, "BtnSize" + size.Item1).gameObject.AddComponent<BrushSize>().value_size = size.Item2;
             }
 
             // The result: the drawn face shown until the countdown ends.
-            manager.UIResult = Child(root, "UIResult");
-            manager.TextTimeShowFace = NewText(manager.UIResult, "TextTimeShowFace");
-            manager.rectTransformNoti = (RectTransform)Child(manager.UIResult, "noti").transform;
+            manager.UIResult = Ui.Child(root, "UIResult");
+            manager.TextTimeShowFace = Ui.Text(manager.UIResult, "TextTimeShowFace");
+            manager.rectTransformNoti = (RectTransform)Ui.Child(manager.UIResult, "noti").transform;
 
             // The paint canvases in front of the camera: the face (left) and the plane (right), each
             // a quad whose material has a white texture to paint on.
@@ -202,43 +187,44 @@ namespace Host
             game.characterSprites = new Sprite[masks];
             for (int i = 0; i < masks; i++)
             {
-                game.characterSprites[i] = (Sprite)Resources.Load("NoseDance/mask" + i, typeof(Sprite));
+                game.characterSprites[i] = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f));
+                game.characterSprites[i].name = "mask" + i;
             }
 
             // The first start's tutorial, and the one shown on the first mask switch.
-            game.tutorialVideo = Child(root, "tutorialVideo");
-            WiredButton(game.tutorialVideo, "btnGotIt", game, "ButtonGotIt");
-            game.tutorialHideMask = Child(root, "tutorialHideMask");
-            WiredButton(game.tutorialHideMask, "btnGotItHideMask", game, "ButtonGotItHideMask");
+            game.tutorialVideo = Ui.Child(root, "tutorialVideo");
+            Ui.Button(game.tutorialVideo, "btnGotIt", game, "ButtonGotIt");
+            game.tutorialHideMask = Ui.Child(root, "tutorialHideMask");
+            Ui.Button(game.tutorialHideMask, "btnGotItHideMask", game, "ButtonGotItHideMask");
             game.tutorialHideMask.SetActive(false);
 
             // Playing: the score, the serve hint, the mask switch and choices, exit.
-            game.GameplayUIObject = Child(root, "GameplayUI");
-            game.currentScoreText = NewText(game.GameplayUIObject, "currentScoreText");
-            game.tutorialText = NewText(game.GameplayUIObject, "tutorialText", "Open your mouth to serve");
-            WiredButton(game.GameplayUIObject, "btnToggleMask", game, "ToggleMaskButton");
-            game.maskSelectionBtn = NewButton(game.GameplayUIObject, "maskSelectionBtn");
+            game.GameplayUIObject = Ui.Child(root, "GameplayUI");
+            game.currentScoreText = Ui.Text(game.GameplayUIObject, "currentScoreText");
+            game.tutorialText = Ui.Text(game.GameplayUIObject, "tutorialText", "Open your mouth to serve");
+            Ui.Button(game.GameplayUIObject, "btnToggleMask", game, "ToggleMaskButton");
+            game.maskSelectionBtn = Ui.Button(game.GameplayUIObject, "maskSelectionBtn");
             game.maskChoiceBtn = new Button[masks];
             for (int i = 0; i < masks; i++)
             {
-                game.maskChoiceBtn[i] = NewButton(game.GameplayUIObject, "maskChoiceBtn" + i);
+                game.maskChoiceBtn[i] = Ui.Button(game.GameplayUIObject, "maskChoiceBtn" + i);
             }
-            WiredButton(game.GameplayUIObject, "btnExit", game, "ExitButton");
+            Ui.Button(game.GameplayUIObject, "btnExit", game, "ExitButton");
 
             // Game over: the mask played, this score and the best, play again, replay, exit.
-            game.GameoverUIObject = Child(root, "GameoverUI");
-            game.characterImage = Child(game.GameoverUIObject, "characterImage", typeof(Image)).GetComponent<Image>();
-            game.yourScoreText = NewText(game.GameoverUIObject, "yourScoreText");
-            game.bestScoreText = NewText(game.GameoverUIObject, "bestScoreText");
-            WiredButton(game.GameoverUIObject, "btnPlayAgain", game, "PlayAgainbutton");
-            WiredButton(game.GameoverUIObject, "btnWatchRecord", game, "WatchRecordButton");
-            WiredButton(game.GameoverUIObject, "btnExit", game, "ExitButton");
+            game.GameoverUIObject = Ui.Child(root, "GameoverUI");
+            game.characterImage = Ui.Child(game.GameoverUIObject, "characterImage", typeof(Image)).GetComponent<Image>();
+            game.yourScoreText = Ui.Text(game.GameoverUIObject, "yourScoreText");
+            game.bestScoreText = Ui.Text(game.GameoverUIObject, "bestScoreText");
+            Ui.Button(game.GameoverUIObject, "btnPlayAgain", game, "PlayAgainbutton");
+            Ui.Button(game.GameoverUIObject, "btnWatchRecord", game, "WatchRecordButton");
+            Ui.Button(game.GameoverUIObject, "btnExit", game, "ExitButton");
 
             // The hazards shown now and then during a rally, each with its animation and sound.
             game.hazards = new GameObject[2];
             for (int i = 0; i < game.hazards.Length; i++)
             {
-                game.hazards[i] = Child(root, "hazard" + i, typeof(Animator), typeof(AudioSource));
+                game.hazards[i] = Ui.Child(root, "hazard" + i, typeof(Animator), typeof(AudioSource));
             }
         }
     }

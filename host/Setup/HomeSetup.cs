@@ -37,7 +37,7 @@ namespace Host
         // The solo-mode button opens the game center.
         private static void SetupHome(Component home)
         {
-            NewButton(home.gameObject, "btnGameCenter").onClick.AddPersistentListener(home, "onGameCenterClick");
+            Ui.Button(home.gameObject, "btnGameCenter").onClick.AddPersistentListener(home, "onGameCenterClick");
         }
 
         // Each bar button carries its tab's name, so a tap can pick it; its icon starts off.
@@ -47,12 +47,12 @@ namespace Host
             foreach (string tab in new[] { "btnHome", "btnDiscover", "btnNotification" })
             {
                 object status = Activator.CreateInstance(Scenes.ProgramType("ButtonStatus"));
-                Button button = NewButton(bar.gameObject, tab);
+                Button button = Ui.Button(bar.gameObject, tab);
                 Scenes.Set(status, "button", button);
-                Sprite off = NewSprite(tab + "Off");
+                Sprite off = Ui.Sprites(tab + "Off")[0];
                 button.GetComponent<Image>().sprite = off;
                 Scenes.Set(status, "icon", button.GetComponent<Image>());
-                Scenes.Set(status, "active", NewSprite(tab + "Active"));
+                Scenes.Set(status, "active", Ui.Sprites(tab + "Active")[0]);
                 Scenes.Set(status, "dissable", off);
                 Scenes.Set(bottom, tab, status);
             }
@@ -62,8 +62,8 @@ namespace Host
         // One sprite for each gender (0 and 1); the name and age open their edit.
         private static void SetupProfile(Component popup)
         {
-            Scenes.Set(popup, "_spriteGenders", new[] { NewSprite("female"), NewSprite("male") });
-            NewButton(popup.gameObject, "btnEditProfile").onClick.AddPersistentListener(popup, "onEditProfileClick");
+            Scenes.Set(popup, "_spriteGenders", new[] { Ui.Sprites("female")[0], Ui.Sprites("male")[0] });
+            Ui.Button(popup.gameObject, "btnEditProfile").onClick.AddPersistentListener(popup, "onEditProfileClick");
         }
 
         // The about field with its limit, the photo slots and one toggle for each interest.
@@ -79,8 +79,8 @@ namespace Host
             for (int i = 0; i < PhotoSlots; i++)
             {
                 GameObject photo = EngineHost.NewChild(popup.gameObject, "Photo" + i, typeof(RectTransform));
-                avatars.SetValue(Filled(photo.transform, "_avatar", "AvatarBox"), i);
-                picks.SetValue(Filled(photo.transform, "_imagePick", "ImagePick"), i);
+                avatars.SetValue(Ui.Filled(photo, "_avatar", Scenes.ProgramType("AvatarBox")), i);
+                picks.SetValue(Ui.Filled(photo, "_imagePick", Scenes.ProgramType("ImagePick")), i);
             }
             Scenes.Set(popup, "_imagePicks", picks);
             Scenes.Set(popup, "_avatars", avatars);
@@ -91,7 +91,7 @@ namespace Host
             int count = ((string[])Scenes.ProgramType("InterestingConfig").GetField("INTERESTINGS").GetValue(null)).Length;
             for (int i = 0; i < count; i++)
             {
-                toggles.Add(Filled(interests.transform, "Interest" + i, "InterestingToggle"));
+                toggles.Add(Ui.Filled(interests.gameObject, "Interest" + i, Scenes.ProgramType("InterestingToggle")));
             }
             Scenes.Set(interests, "interestingToggle", toggles);
         }
@@ -110,24 +110,7 @@ namespace Host
             }
         }
 
-        private static Button NewButton(GameObject parent, string name)
-        {
-            return EngineHost.NewChild(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-        }
 
-        private static Sprite NewSprite(string name)
-        {
-            Sprite sprite = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero);
-            sprite.name = name;
-            return sprite;
-        }
 
-        // A script on a new child object, its references filled as the scene file sets them.
-        private static Component Filled(Transform parent, string name, string script)
-        {
-            Component c = EngineHost.NewChild(parent.gameObject, name, typeof(RectTransform)).AddComponent(Scenes.ProgramType(script));
-            Scenes.Fill(c);
-            return c;
-        }
     }
 }

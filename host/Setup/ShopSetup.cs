@@ -27,13 +27,13 @@ namespace Host
         // buttons call HomeView's handlers, as the scene wires them.
         private static void SetupHome(Component home)
         {
-            Button gift = NewButton(home.gameObject, "btnDailyGift");
+            Button gift = Ui.Button(home.gameObject, "btnDailyGift");
             gift.onClick.AddPersistentListener(home, "onDailyGift");
             Component box = EngineHost.NewChild(gift.gameObject, "DailyNotificationBox", typeof(RectTransform)).AddComponent(Scenes.ProgramType("DailyNotificationBox"));
-            Scenes.Set(box, "_notiObject", NewLabel(box.gameObject, "dailyGiftBadge", "!"));
+            Scenes.Set(box, "_notiObject", Ui.Text(box.gameObject, "dailyGiftBadge", "!").gameObject);
 
-            NewButton(home.gameObject, "btnBuyGem").onClick.AddPersistentListener(home, "onBuyGemClick");
-            NewButton(home.gameObject, "btnViewAds").onClick.AddPersistentListener(home, "onViewAdsClick");
+            Ui.Button(home.gameObject, "btnBuyGem").onClick.AddPersistentListener(home, "onBuyGemClick");
+            Ui.Button(home.gameObject, "btnViewAds").onClick.AddPersistentListener(home, "onViewAdsClick");
         }
 
         // One item for each day (ids 1 to 7, as the server counts current_day); a claimed day shows
@@ -55,7 +55,7 @@ namespace Host
                 data.Add(day);
 
                 Component item = EngineHost.NewChild(container.gameObject, "Day" + (i + 1), typeof(RectTransform)).AddComponent(itemType);
-                Scenes.Set(item, "_receivedObject", NewLabel(item.gameObject, "_receivedObject", "Received"));
+                Scenes.Set(item, "_receivedObject", Ui.Text(item.gameObject, "_receivedObject", "Received").gameObject);
                 Scenes.Fill(item);
                 items.Add(item);
             }
@@ -78,16 +78,6 @@ namespace Host
             Scenes.Set(popup, "shopItems", items);
         }
 
-        private static Button NewButton(GameObject parent, string name)
-        {
-            return EngineHost.NewChild(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-        }
 
-        private static GameObject NewLabel(GameObject parent, string name, string text)
-        {
-            GameObject label = EngineHost.NewChild(parent, name, typeof(RectTransform), typeof(Text));
-            label.GetComponent<Text>().text = text;
-            return label;
-        }
     }
 }

@@ -40,8 +40,8 @@ namespace Host
             EngineHost.Fill(slideBox, "_swipeDirection");
             Scenes.Set(view, "_slideBox", slideBox);
 
-            Scenes.Set(view, "_gender", Filled<GenderSelectBox>(pages[0], "_gender"));
-            Scenes.Set(view, "_genderFollow", Filled<GenderSelectBox>(pages[0], "_genderFollow"));
+            Scenes.Set(view, "_gender", Ui.Filled<GenderSelectBox>(pages[0].gameObject, "_gender"));
+            Scenes.Set(view, "_genderFollow", Ui.Filled<GenderSelectBox>(pages[0].gameObject, "_genderFollow"));
 
             Scenes.Set(view, "displayName_txt", Field(pages[1], "displayName_txt"));
             // The age is read from the age field's own text.
@@ -67,11 +67,11 @@ namespace Host
             Scenes.Set(view, "_aboutText", Field(pages[3], "_aboutText"));
 
             // One toggle for each interest the config names.
-            InterestingView interests = Filled<InterestingView>(pages[4], "_interestingView");
+            InterestingView interests = Ui.Filled<InterestingView>(pages[4].gameObject, "_interestingView");
             var toggles = new List<InterestingToggle>();
             for (int i = 0; i < InterestingConfig.INTERESTINGS.Length; i++)
             {
-                toggles.Add(Filled<InterestingToggle>(interests.transform, "Interest" + i));
+                toggles.Add(Ui.Filled<InterestingToggle>(interests.gameObject, "Interest" + i));
             }
             Scenes.Set(interests, "interestingToggle", toggles);
             Scenes.Set(view, "_interestingView", interests);
@@ -82,12 +82,5 @@ namespace Host
             return EngineHost.NewChild(page.gameObject, name, typeof(RectTransform), typeof(InputField)).GetComponent<InputField>();
         }
 
-        // A script on a new child object, its references filled as the scene file sets them.
-        private static T Filled<T>(Transform parent, string name) where T : Component
-        {
-            T c = EngineHost.NewChild(parent.gameObject, name, typeof(RectTransform)).AddComponent<T>();
-            Scenes.Fill(c);
-            return c;
-        }
     }
 }

@@ -19,45 +19,45 @@ namespace Host
         // The search screen: my side, and the opponent's side shown once a match is found.
         private static void SetupFindMatch(FindMatchView view)
         {
-            view.myAvatarBox = (AvatarBox)Filled(view.gameObject, "myAvatarBox", typeof(AvatarBox));
+            view.myAvatarBox = Ui.Filled<AvatarBox>(view.gameObject, "myAvatarBox");
             view.groupMatchSuccess = new GroupMatchSuccess();
-            GameObject opponent = Child(view.gameObject, "opponentObj");
+            GameObject opponent = Ui.Child(view.gameObject, "opponentObj");
             Scenes.Set(view.groupMatchSuccess, "_opponentObj", opponent);
-            view.opponentAvatarBox = (AvatarBox)Filled(opponent, "opponentAvatarBox", typeof(AvatarBox));
+            view.opponentAvatarBox = Ui.Filled<AvatarBox>(opponent, "opponentAvatarBox");
             view.opponentNameTxt = Text(opponent, "opponentNameTxt");
         }
 
         private static void SetupCall(CallVideoQuickView view)
         {
             GameObject root = view.gameObject;
-            view.avatarFriendImg = (AvatarBox)Filled(root, "avatarFriendImg", typeof(AvatarBox));
-            Scenes.Set(view, "_swipeDirection", Filled(root, "_swipeDirection", typeof(SwipeDirection)));
+            view.avatarFriendImg = Ui.Filled<AvatarBox>(root, "avatarFriendImg");
+            Scenes.Set(view, "_swipeDirection", Ui.Filled<SwipeDirection>(root, "_swipeDirection"));
 
             // The like button's two states: not yet liked, liked.
-            Scenes.Set(view, "statusLike", new[] { Child(root, "statusLike0"), Child(root, "statusLike1") });
+            Scenes.Set(view, "statusLike", new[] { Ui.Child(root, "statusLike0"), Ui.Child(root, "statusLike1") });
 
             // The back button's 5 s lock shows as a fill with its count.
-            Image countDown = Child(root, "_countDownImage", typeof(Image)).GetComponent<Image>();
+            Image countDown = Ui.Child(root, "_countDownImage", typeof(Image)).GetComponent<Image>();
             Scenes.Set(view, "_countDownImage", countDown);
             view.coolDownTxt = Text(countDown.gameObject, "coolDownTxt");
 
             // The stranger time limit.
-            GameObject limit = Child(root, "_limitObj");
+            GameObject limit = Ui.Child(root, "_limitObj");
             Scenes.Set(view, "_limitObj", limit);
             Scenes.Set(view, "_limitCountDownText", Text(limit, "_limitCountDownText"));
 
             // The overlay over a partner who does not face the camera, with its "start anyway" and
             // the saved blur switch.
-            GameObject blur = Child(root, "_blur");
+            GameObject blur = Ui.Child(root, "_blur");
             Scenes.Set(view, "_blur", blur);
             view.desBlurTxt = Text(blur, "desBlurTxt");
             view.oKbtn = Button(blur, "oKbtn");
-            view.switchBlurBtn = (SwitchButton)Filled(blur, "switchBlurBtn", typeof(SwitchButton));
+            view.switchBlurBtn = Ui.Filled<SwitchButton>(blur, "switchBlurBtn");
 
             // The invite panels slide in from the side: each holds its invite, accept and deny
             // buttons and the waiting mark; a tab opens and closes it.
-            view.FDanceRect = (RectTransform)Child(root, "FDanceRect").transform;
-            view.FDrawRect = (RectTransform)Child(root, "FDrawRect").transform;
+            view.FDanceRect = (RectTransform)Ui.Child(root, "FDanceRect").transform;
+            view.FDrawRect = (RectTransform)Ui.Child(root, "FDrawRect").transform;
             InvitePanel(view.FDanceRect.gameObject, "FDance", out view.showGameFDanceBtn, out view.hideGameFDanceBtn,
                 out view.inviteGameFDanceBtn, out view.acceptGameFDanceBtn, out view.denyGameFDanceBtn, out view.loadingFDanceObj);
             InvitePanel(view.FDrawRect.gameObject, "FDraw", out view.showGameFDrawBtn, out view.hideGameFDrawBtn,
@@ -65,13 +65,13 @@ namespace Host
 
             Scenes.Set(view, "miniChat", MiniChat(root));
             view.giftView = GiftView(root);
-            view.groupEffect = (GroupEffect)Filled(root, "groupEffect", typeof(GroupEffect));
+            view.groupEffect = Ui.Filled<GroupEffect>(root, "groupEffect");
 
             // The vimoji panel slides up from below the call.
-            view.emojiRT = (RectTransform)Child(root, "emojiRT").transform;
+            view.emojiRT = (RectTransform)Ui.Child(root, "emojiRT").transform;
             view.emojiRT.sizeDelta = new Vector2(720f, 320f);
             var emoji = view.emojiRT.gameObject.AddComponent<VideoEmojiViewController>();
-            emoji.myScroller = Scroller(view.emojiRT.gameObject, "emojiScroller");
+            emoji.myScroller = Ui.Scroller(view.emojiRT.gameObject, "emojiScroller");
             emoji.emojiRow = EmojiRowPrefab();
         }
 
@@ -83,7 +83,7 @@ namespace Host
             invite = Button(panel, "inviteGame" + game + "Btn");
             accept = Button(panel, "acceptGame" + game + "Btn");
             deny = Button(panel, "denyGame" + game + "Btn");
-            loading = Child(panel, "loading" + game + "Obj");
+            loading = Ui.Child(panel, "loading" + game + "Obj");
             hide.gameObject.SetActive(false);
             accept.gameObject.SetActive(false);
             deny.gameObject.SetActive(false);
@@ -93,10 +93,10 @@ namespace Host
         // The call's chat: a scroller of my and the partner's lines.
         private static MiniChat MiniChat(GameObject root)
         {
-            GameObject go = Child(root, "miniChat");
-            Stretch(go);
+            GameObject go = Ui.Child(root, "miniChat");
+            Ui.Stretch(go);
             var chat = go.AddComponent<MiniChat>();
-            Scenes.Set(chat, "_scroll", Scroller(go, "chatScroller"));
+            Scenes.Set(chat, "_scroll", Ui.Scroller(go, "chatScroller"));
             Scenes.Set(chat, "_myChatCellPrefab", ChatRowPrefab("MyChatRow"));
             Scenes.Set(chat, "_othersChatCellPrefab", ChatRowPrefab("OthersChatRow"));
             Scenes.Fill(chat);
@@ -107,7 +107,7 @@ namespace Host
         {
             GameObject prefab = EngineHost.NewPrefab(name, typeof(RectTransform));
             var row = prefab.AddComponent<ChatFriendCollectionRow>();
-            row.avatarImg = (AvatarBox)Filled(prefab, "avatarImg", typeof(AvatarBox));
+            row.avatarImg = Ui.Filled<AvatarBox>(prefab, "avatarImg");
             row.contentTxt = Text(prefab, "contentTxt");
             ((RectTransform)row.contentTxt.transform).sizeDelta = new Vector2(500f, 40f);
             Scenes.Fill(row);
@@ -118,13 +118,13 @@ namespace Host
         // buttons, the price of the chosen gift, and the notice of a gift sent or received.
         private static GiftView GiftView(GameObject root)
         {
-            GameObject go = Child(root, "giftView");
-            Stretch(go);
+            GameObject go = Ui.Child(root, "giftView");
+            Ui.Stretch(go);
             var gifts = go.AddComponent<GiftView>();
-            GameObject scroll = Child(go, "scrollGift");
-            Stretch(scroll);
+            GameObject scroll = Ui.Child(go, "scrollGift");
+            Ui.Stretch(scroll);
             gifts.scrollGift = scroll;
-            gifts.myScroller = Scroller(scroll, "giftScroller");
+            gifts.myScroller = Ui.Scroller(scroll, "giftScroller");
             gifts.myScroller.scrollDirection = EnhancedScroller.ScrollDirectionEnum.Horizontal;
             gifts.closeBtn = Button(scroll, "closeBtn");
             gifts.valueCoin = Text(scroll, "valueCoin");
@@ -149,7 +149,7 @@ namespace Host
             GameObject prefab = EngineHost.NewPrefab("SendGiftView", typeof(RectTransform));
             var notice = prefab.AddComponent<SendGiftView>();
             notice.rectTransform = (RectTransform)prefab.transform;
-            notice.avatarBox = (AvatarBox)Filled(prefab, "avatarBox", typeof(AvatarBox));
+            notice.avatarBox = Ui.Filled<AvatarBox>(prefab, "avatarBox");
             Scenes.Fill(notice);
             return notice;
         }
@@ -164,53 +164,26 @@ namespace Host
             {
                 GameObject cell = EngineHost.NewChild(prefab, "emoji" + i, typeof(RectTransform));
                 var item = cell.AddComponent<VideoEmojiItem>();
-                GameObject content = Child(cell, "content");
-                item.iconImg = Child(content, "iconImg", typeof(Image)).GetComponent<Image>();
+                GameObject content = Ui.Child(cell, "content");
+                item.iconImg = Ui.Child(content, "iconImg", typeof(Image)).GetComponent<Image>();
                 item.useBtn = Button(content, "useBtn");
                 row.cellViews[i] = item;
             }
             return row;
         }
 
-        private static EnhancedScroller Scroller(GameObject parent, string name)
-        {
-            GameObject go = EngineHost.NewChild(parent, name, typeof(RectTransform), typeof(ScrollRect), typeof(EnhancedScroller));
-            Stretch(go);
-            return go.GetComponent<EnhancedScroller>();
-        }
 
-        private static void Stretch(GameObject go)
-        {
-            var rect = (RectTransform)go.transform;
-            rect.anchorMin = Vector2.zero;
-            rect.anchorMax = Vector2.one;
-            rect.sizeDelta = Vector2.zero;
-        }
 
-        private static GameObject Child(GameObject parent, string name, params System.Type[] components)
-        {
-            var types = new System.Type[components.Length + 1];
-            types[0] = typeof(RectTransform);
-            components.CopyTo(types, 1);
-            return EngineHost.NewChild(parent, name, types);
-        }
 
         private static Text Text(GameObject parent, string name)
         {
-            return Child(parent, name, typeof(Text)).GetComponent<Text>();
+            return Ui.Child(parent, name, typeof(Text)).GetComponent<Text>();
         }
 
         private static Button Button(GameObject parent, string name)
         {
-            return Child(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
+            return Ui.Child(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
         }
 
-        // A script of the program on its own child object, its references filled as the scene sets them.
-        private static Component Filled(GameObject parent, string name, System.Type script)
-        {
-            Component c = Child(parent, name).AddComponent(script);
-            Scenes.Fill(c);
-            return c;
-        }
     }
 }

@@ -78,16 +78,6 @@ namespace DG.Tweening
             Settle(steps);
         }
 
-        public bool IsActive()
-        {
-            return active;
-        }
-
-        public bool IsPlaying()
-        {
-            return active && !_isComplete;
-        }
-
         public bool IsComplete()
         {
             return _isComplete;
@@ -96,25 +86,6 @@ namespace DG.Tweening
         public int CompletedLoops()
         {
             return _completedLoops;
-        }
-
-        public float Duration(bool includeLoops = true)
-        {
-            if (!includeLoops)
-            {
-                return duration;
-            }
-            return loops < 0 ? Mathf.Infinity : duration * loops;
-        }
-
-        public float Elapsed(bool includeLoops = true)
-        {
-            if (!includeLoops)
-            {
-                return position;
-            }
-            int loopsBefore = position >= duration && _completedLoops > 0 ? _completedLoops - 1 : _completedLoops;
-            return loopsBefore * duration + position;
         }
 
         // One frame of the tween, called by the tween driver.

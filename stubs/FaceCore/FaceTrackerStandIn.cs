@@ -35,9 +35,6 @@ namespace FaceCoreStandIn
             float mouthOpen, float smile);
 
         [DllImport("FaceCoreUnityPlugin")]
-        private static extern bool FaceCoreStandIn_HasFace();
-
-        [DllImport("FaceCoreUnityPlugin")]
         private static extern void FaceCoreStandIn_Reset();
 
         /// <summary>
@@ -107,12 +104,6 @@ namespace FaceCoreStandIn
             {
                 FaceCoreStandIn_SetPose(true, pitch, yaw, 0f, mouth, smile);
             }
-        }
-
-        /// <summary>True when a face is in front of the camera.</summary>
-        public static bool HasFace
-        {
-            get { return FaceCoreStandIn_HasFace(); }
         }
 
         /// <summary>

@@ -122,11 +122,6 @@ void FaceCoreStandIn_SetPose(int has_face, float pitch_deg, float yaw_deg, float
     pose.smile = clamp01(smile);
 }
 
-int FaceCoreStandIn_HasFace(void)
-{
-    return pose.has_face;
-}
-
 /* Back to the state of a freshly started device: no face, camera closed, nothing bound. */
 void FaceCoreStandIn_Reset(void)
 {

@@ -10,8 +10,6 @@
    FaceCore treat values above 1000 as no tracked face. */
 #define FACECORE_NO_FACE_MARK 10000
 
-int FaceCoreStandIn_HasFace(void);
-
 void GetLegacyHeadPose(float *tx, float *ty, float *tz, float *rx, float *ry, float *rz);
 
 void GetMorphedFaceHd(int *vert_count, float *vertices, int *triangle_count, int *triangles,

@@ -1,9 +1,8 @@
 // Stand-in for FancyScrollView's ScrollPositionController (setchi, v1): the scroll position in
 // items (0 = first item). ScrollTo moves it to an item over the given time on the game clock and
-// reports the item as selected at once; a drag moves it with the pointer (one viewport length =
-// scrollSensitivity items) and, on release, it moves to the nearest item. Each move is reported
-// to the OnUpdatePosition callback. With an Unrestricted movement type (a looping view) the
-// position is not clamped to the items and ScrollTo takes the shortest way round.
+// reports the item as selected at once. Each move is reported to the OnUpdatePosition callback.
+// With an Unrestricted movement type (a looping view) the position is not clamped to the items
+// and ScrollTo takes the shortest way round.
 // This folder is compiled with src/ only (see FancyScrollView.cs): in the Stubs build the file is
 // empty.
 using System;
@@ -13,28 +12,15 @@ using UnityEngine.UI;
 
 namespace FancyScrollView
 {
-    public class ScrollPositionController : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollPositionController : UIBehaviour
     {
-        public enum ScrollDirection
-        {
-            Vertical,
-            Horizontal
-        }
-
-        [SerializeField] private RectTransform viewport;
-        [SerializeField] private ScrollDirection directionOfRecognize = ScrollDirection.Vertical;
         [SerializeField] private ScrollRect.MovementType movementType = ScrollRect.MovementType.Elastic;
-        [SerializeField] private float scrollSensitivity = 1f;
-        [SerializeField] private float snapDuration = 0.3f;
         [SerializeField] private int dataCount;
 
         private Action<float> onUpdatePosition;
         private Action<int> onItemSelected;
 
         private float currentScrollPosition;
-        private bool dragging;
-        private Vector2 pointerStartLocalPosition;
-        private float dragStartScrollPosition;
 
         private bool autoScrolling;
         private float autoScrollStart;
@@ -93,55 +79,6 @@ namespace FancyScrollView
             {
                 autoScrolling = false;
             }
-        }
-
-        public void OnBeginDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(Viewport, eventData.position, null, out pointerStartLocalPosition);
-            dragStartScrollPosition = currentScrollPosition;
-            dragging = true;
-            autoScrolling = false;
-        }
-
-        public void OnDrag(PointerEventData eventData)
-        {
-            if (!dragging || eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            Vector2 localCursor;
-            if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(Viewport, eventData.position, null, out localCursor))
-            {
-                return;
-            }
-            Vector2 pointerDelta = localCursor - pointerStartLocalPosition;
-            float viewportSize = directionOfRecognize == ScrollDirection.Horizontal ? Viewport.rect.width : Viewport.rect.height;
-            float moved = directionOfRecognize == ScrollDirection.Horizontal ? -pointerDelta.x : pointerDelta.y;
-            float position = dragStartScrollPosition + (viewportSize > 0f ? moved / viewportSize * scrollSensitivity : 0f);
-            if (movementType != ScrollRect.MovementType.Unrestricted)
-            {
-                position = Mathf.Clamp(position, 0f, Mathf.Max(0, dataCount - 1));
-            }
-            UpdatePosition(position);
-        }
-
-        public void OnEndDrag(PointerEventData eventData)
-        {
-            if (!dragging || eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            dragging = false;
-            ScrollTo(Mathf.RoundToInt(currentScrollPosition), snapDuration);
-        }
-
-        private RectTransform Viewport
-        {
-            get { return viewport != null ? viewport : (RectTransform)transform; }
         }
 
         private void UpdatePosition(float position)

@@ -20,26 +20,12 @@ namespace Firebase.RemoteConfig
             get { return _text ?? string.Empty; }
         }
 
-        public bool BooleanValue
-        {
-            get { return StringValue == "1" || string.Equals(StringValue, "true", System.StringComparison.OrdinalIgnoreCase); }
-        }
-
         public long LongValue
         {
             get
             {
                 long value;
                 return long.TryParse(StringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0L;
-            }
-        }
-
-        public double DoubleValue
-        {
-            get
-            {
-                double value;
-                return double.TryParse(StringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0.0;
             }
         }
     }

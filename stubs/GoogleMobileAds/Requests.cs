@@ -6,8 +6,6 @@ namespace GoogleMobileAds.Api
 {
     public enum Gender
     {
-        Unknown,
-        Male,
         Female
     }
 

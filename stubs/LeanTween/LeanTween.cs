@@ -1,4 +1,4 @@
-// Stand-in for LeanTween: the static tween calls the code makes (move, moveY, moveLocalX/Y, scale,
+// Stand-in for LeanTween: the static tween calls the code makes (moveY, moveLocalX/Y, scale,
 // rotate, alpha, alphaCanvas, color, cancel, isTweening, pauseAll/resumeAll). As in LeanTween, the
 // class is also the MonoBehaviour that runs the tweens: one lives on a hidden "~LeanTween" object
 // (DontDestroyOnLoad) and steps every tween in its Update on game time; it is made again when a
@@ -13,16 +13,6 @@ public class LeanTween : MonoBehaviour
 {
     private static readonly List<LTDescr> _tweens = new List<LTDescr>();
     private static LeanTween _driver;
-
-    // The anchored position (with z) of a UI element.
-    public static LTDescr move(RectTransform rectTrans, Vector3 to, float time)
-    {
-        return Push(rectTrans.gameObject, time, () =>
-        {
-            Vector3 from = rectTrans.anchoredPosition3D;
-            return v => rectTrans.anchoredPosition3D = Vector3.LerpUnclamped(from, to, v);
-        });
-    }
 
     // The anchored y of a UI element.
     public static LTDescr moveY(RectTransform rectTrans, float to, float time)

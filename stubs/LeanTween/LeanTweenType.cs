@@ -2,7 +2,6 @@
 // default ease; once is the default loop type).
 public enum LeanTweenType
 {
-    notUsed,
     linear,
     easeOutQuad,
     easeInSine,

@@ -8,41 +8,30 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum FakeStoreUIMode
     {
-        Default,
-        StandardUser,
-        DeveloperUser
+        StandardUser
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        DuplicateTransaction
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public static class GooglePlay
@@ -115,11 +104,6 @@ namespace UnityEngine.Purchasing
         internal ProductCollection(Product[] products)
         {
             _products = products;
-        }
-
-        public Product[] all
-        {
-            get { return _products; }
         }
 
         public Product WithID(string id)

@@ -50,9 +50,6 @@ namespace SQLite4Unity3d
     {
         public enum Result
         {
-            OK = SQLite.SQLite3.Result.OK,
-            Error = SQLite.SQLite3.Result.Error,
-            Constraint = SQLite.SQLite3.Result.Constraint
         }
     }
 

@@ -3,7 +3,7 @@
  * src/TwilioNative.cs: the face tracker run on the remote peer's video stream, and the local
  * voice switch. There is no network stream: the remote peer mirrors the player, so its tracker
  * reports the pose the face tracker stand-in (libFaceCoreUnityPlugin) holds, once
- * TwilioInitTracker has run. The voice state is kept for the stand-in's readers.
+ * TwilioInitTracker has run. The voice switch's state is kept, as the plugin keeps its audio track's.
  * Booleans are 4-byte ints and strings are char pointers, as default P/Invoke marshaling passes.
  */
 #include <string.h>
@@ -74,11 +74,6 @@ void TwilioSetVoiceEnabled(int enabled)
 }
 
 /* ---- stand-in control ---- */
-
-int TwilioStandIn_IsVoiceEnabled(void)
-{
-    return voice_enabled;
-}
 
 /* Back to the state of a freshly started device. */
 void TwilioStandIn_Reset(void)

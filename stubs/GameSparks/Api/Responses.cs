@@ -21,11 +21,6 @@ namespace GameSparks.Api.Responses
         public LogChallengeEventResponse(GSData data) : base(data)
         {
         }
-
-        public GSData ScriptData
-        {
-            get { return response.GetGSData("scriptData"); }
-        }
     }
 
     /// <summary>
@@ -43,19 +38,9 @@ namespace GameSparks.Api.Responses
             get { return response.GetString("userId"); }
         }
 
-        public string DisplayName
-        {
-            get { return response.GetString("displayName"); }
-        }
-
         public bool? NewPlayer
         {
             get { return response.GetBoolean("newPlayer"); }
-        }
-
-        public GSData ScriptData
-        {
-            get { return response.GetGSData("scriptData"); }
         }
     }
 }

@@ -24,11 +24,6 @@ namespace GameSparks.Core
             GSServerStandIn.Connect();
         }
 
-        public static void Disconnect()
-        {
-            GSServerStandIn.Disconnect();
-        }
-
         internal static void SetAvailable(bool available)
         {
             if (Available == available)

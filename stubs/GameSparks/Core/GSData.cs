@@ -265,11 +265,6 @@ namespace GameSparks.Core
         public GSObject(IDictionary<string, object> data) : base(data)
         {
         }
-
-        public string Type
-        {
-            get { return GetString("@class"); }
-        }
     }
 
     public static class GSJson

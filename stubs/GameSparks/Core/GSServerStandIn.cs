@@ -20,7 +20,6 @@
 // In response and messages, "{{field}}" is replaced by that field of the request.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -37,7 +36,6 @@ namespace GameSparks.Core
         public const string OfflineSetting = "GS_OFFLINE";
         const string StateFileName = "GameSparksServer.json";
 
-        static readonly List<GSData> _requests = new List<GSData>();
         static readonly Regex Placeholder = new Regex(@"\{\{([A-Za-z0-9_@]+)\}\}");
 
         static List<JObject> _replies;
@@ -45,14 +43,6 @@ namespace GameSparks.Core
         static bool _connecting;
         static int _requestCount;
         static GSServerPump _pump;
-
-        /// <summary>
-        /// Every request sent so far, oldest first, each as the JSON data the server received.
-        /// </summary>
-        public static IReadOnlyList<GSData> Requests
-        {
-            get { return new ReadOnlyCollection<GSData>(_requests); }
-        }
 
         public static string ReplyFilePath
         {
@@ -108,7 +98,6 @@ namespace GameSparks.Core
         /// </summary>
         public static void Reset()
         {
-            _requests.Clear();
             _replies = null;
             _usedOnce = null;
             _connecting = false;
@@ -144,18 +133,11 @@ namespace GameSparks.Core
             });
         }
 
-        internal static void Disconnect()
-        {
-            _connecting = false;
-            Schedule(0f, () => GS.SetAvailable(false));
-        }
-
         internal static void Send(GSObject request, Action<GSObject> callback)
         {
             _requestCount++;
             string requestId = _requestCount.ToString(CultureInfo.InvariantCulture);
             var received = new GSData(GSJson.From(request.JSON) as IDictionary<string, object>);
-            _requests.Add(received);
             Debug.Log("GameSparks request: " + received.JSON);
 
             string type = received.GetString("@class");

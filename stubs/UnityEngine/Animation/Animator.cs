@@ -1,5 +1,5 @@
-// Stand-in for Unity's Animator: a state holder. It keeps the parameters (triggers, bools, ints,
-// floats) and the state last played, whose normalized time runs on game time over the state's
+// Stand-in for Unity's Animator: a state holder. It keeps the parameters (triggers, bools, ints)
+// and the state last played, whose normalized time runs on game time over the state's
 // length (its clip's length, 1 s without one), scaled by speed. No state machine runs: triggers and
 // parameters change no state, no curves are evaluated and no animation events are raised.
 using System.Collections.Generic;
@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         [SerializeField] private RuntimeAnimatorController m_Controller;
         [SerializeField] private float m_Speed = 1f;
-
-        private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
         // Clips made for states the controller has no clip for, one per state.
@@ -24,16 +22,6 @@ namespace UnityEngine
         // Normalized time of the current state at game time _since.
         private float _baseTime;
         private float _since;
-
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get { return m_Controller; }
-            set
-            {
-                m_Controller = value;
-                _hasState = false;
-            }
-        }
 
         public float speed
         {
@@ -73,44 +61,14 @@ namespace UnityEngine
             _bools[id] = true;
         }
 
-        public void ResetTrigger(string name)
-        {
-            ResetTrigger(StringToHash(name));
-        }
-
-        public void ResetTrigger(int id)
-        {
-            _bools[id] = false;
-        }
-
         public void SetBool(string name, bool value)
         {
             _bools[StringToHash(name)] = value;
         }
 
-        public void SetBool(int id, bool value)
-        {
-            _bools[id] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return GetBool(StringToHash(name));
-        }
-
-        public bool GetBool(int id)
-        {
-            return _bools.TryGetValue(id, out bool v) && v;
-        }
-
         public void SetInteger(string name, int value)
         {
             _ints[StringToHash(name)] = value;
-        }
-
-        public void SetInteger(int id, int value)
-        {
-            _ints[id] = value;
         }
 
         public int GetInteger(string name)
@@ -123,26 +81,6 @@ namespace UnityEngine
             return _ints.TryGetValue(id, out int v) ? v : 0;
         }
 
-        public void SetFloat(string name, float value)
-        {
-            _floats[StringToHash(name)] = value;
-        }
-
-        public void SetFloat(int id, float value)
-        {
-            _floats[id] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return GetFloat(StringToHash(name));
-        }
-
-        public float GetFloat(int id)
-        {
-            return _floats.TryGetValue(id, out float v) ? v : 0f;
-        }
-
         // ---- states ----
 
         public void Play(string stateName)
@@ -150,24 +88,9 @@ namespace UnityEngine
             Play(stateName, -1, float.NegativeInfinity);
         }
 
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, float.NegativeInfinity);
-        }
-
         public void Play(string stateName, int layer, float normalizedTime)
         {
             Enter(stateName, StringToHash(stateName), normalizedTime);
-        }
-
-        public void Play(int stateNameHash)
-        {
-            Play(stateNameHash, -1, float.NegativeInfinity);
-        }
-
-        public void Play(int stateNameHash, int layer)
-        {
-            Play(stateNameHash, layer, float.NegativeInfinity);
         }
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
@@ -243,14 +166,13 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             EnsureState();
-            AnimationClip clip = StateClip();
             int fullPath = _stateName != null ? StringToHash("Base Layer." + _stateName) : _stateHash;
-            return new AnimatorStateInfo(_stateHash, fullPath, CurrentNormalizedTime(), clip.length, m_Speed);
+            return new AnimatorStateInfo(_stateHash, fullPath, CurrentNormalizedTime());
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return new[] { new AnimatorClipInfo(StateClip(), 1f) };
+            return new[] { new AnimatorClipInfo(StateClip()) };
         }
     }
 }

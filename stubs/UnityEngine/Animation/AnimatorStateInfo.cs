@@ -7,16 +7,12 @@ namespace UnityEngine
         private readonly int _shortNameHash;
         private readonly int _fullPathHash;
         private readonly float _normalizedTime;
-        private readonly float _length;
-        private readonly float _speed;
 
-        internal AnimatorStateInfo(int shortNameHash, int fullPathHash, float normalizedTime, float length, float speed)
+        internal AnimatorStateInfo(int shortNameHash, int fullPathHash, float normalizedTime)
         {
             _shortNameHash = shortNameHash;
             _fullPathHash = fullPathHash;
             _normalizedTime = normalizedTime;
-            _length = length;
-            _speed = speed;
         }
 
         // True for the state's own name or its path in the base layer ("Base Layer.Name").
@@ -26,51 +22,24 @@ namespace UnityEngine
             return hash == _shortNameHash || hash == _fullPathHash;
         }
 
-        public int shortNameHash
-        {
-            get { return _shortNameHash; }
-        }
-
-        public int fullPathHash
-        {
-            get { return _fullPathHash; }
-        }
-
         public float normalizedTime
         {
             get { return _normalizedTime; }
-        }
-
-        public float length
-        {
-            get { return _length; }
-        }
-
-        public float speed
-        {
-            get { return _speed; }
         }
     }
 
     public struct AnimatorClipInfo
     {
         private readonly AnimationClip _clip;
-        private readonly float _weight;
 
-        internal AnimatorClipInfo(AnimationClip clip, float weight)
+        internal AnimatorClipInfo(AnimationClip clip)
         {
             _clip = clip;
-            _weight = weight;
         }
 
         public AnimationClip clip
         {
             get { return _clip; }
-        }
-
-        public float weight
-        {
-            get { return _weight; }
         }
     }
 }

@@ -12,17 +12,6 @@ namespace UnityEngine
         {
         }
 
-        internal RuntimeAnimatorController(string name, params AnimationClip[] clips)
-        {
-            this.name = name ?? "";
-            _clips = clips ?? Array.Empty<AnimationClip>();
-        }
-
-        public AnimationClip[] animationClips
-        {
-            get { return (AnimationClip[])_clips.Clone(); }
-        }
-
         internal AnimationClip FindClip(int stateHash)
         {
             foreach (AnimationClip clip in _clips)

@@ -103,17 +103,6 @@ namespace UnityEngine
             return false;
         }
 
-        internal static bool TryReadFileSize(string file, out int width, out int height)
-        {
-            width = 0;
-            height = 0;
-            if (file == null || !File.Exists(file))
-            {
-                return false;
-            }
-            return TryReadSize(File.ReadAllBytes(file), out width, out height);
-        }
-
         private static uint ReadBigEndian(byte[] data, int offset)
         {
             return ((uint)data[offset] << 24) | ((uint)data[offset + 1] << 16) | ((uint)data[offset + 2] << 8) | data[offset + 3];

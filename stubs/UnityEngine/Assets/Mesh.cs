@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mesh: vertex, triangle, uv, normal and colour arrays, checked as Unity
+// Stand-in for Unity's Mesh: vertex, triangle and uv arrays, checked as Unity
 // checks them (an array that does not fit is logged as an error and ignored); nothing is drawn.
 using System;
 
@@ -9,8 +9,6 @@ namespace UnityEngine
         private Vector3[] _vertices = Array.Empty<Vector3>();
         private int[] _triangles = Array.Empty<int>();
         private Vector2[] _uv = Array.Empty<Vector2>();
-        private Vector3[] _normals = Array.Empty<Vector3>();
-        private Color[] _colors = Array.Empty<Color>();
 
         public Mesh()
         {
@@ -23,14 +21,7 @@ namespace UnityEngine
             copy._vertices = (Vector3[])_vertices.Clone();
             copy._triangles = (int[])_triangles.Clone();
             copy._uv = (Vector2[])_uv.Clone();
-            copy._normals = (Vector3[])_normals.Clone();
-            copy._colors = (Color[])_colors.Clone();
             return copy;
-        }
-
-        public int vertexCount
-        {
-            get { return _vertices.Length; }
         }
 
         public Vector3[] vertices
@@ -49,10 +40,8 @@ namespace UnityEngine
                 }
                 if (v.Length != _vertices.Length)
                 {
-                    // The other vertex channels follow the new vertex count.
+                    // The uv channel follows the new vertex count.
                     _uv = Resized(_uv, v.Length);
-                    _normals = Resized(_normals, v.Length);
-                    _colors = Resized(_colors, v.Length);
                 }
                 _vertices = (Vector3[])v.Clone();
             }
@@ -93,30 +82,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3[] normals
-        {
-            get { return (Vector3[])_normals.Clone(); }
-            set
-            {
-                if (Fits(value, "normals"))
-                {
-                    _normals = value == null ? Array.Empty<Vector3>() : (Vector3[])value.Clone();
-                }
-            }
-        }
-
-        public Color[] colors
-        {
-            get { return (Color[])_colors.Clone(); }
-            set
-            {
-                if (Fits(value, "colors"))
-                {
-                    _colors = value == null ? Array.Empty<Color>() : (Color[])value.Clone();
-                }
-            }
-        }
-
         private bool Fits(Array value, string channel)
         {
             if (value != null && value.Length != 0 && value.Length != _vertices.Length)
@@ -136,36 +101,6 @@ namespace UnityEngine
             var result = new T[length];
             Array.Copy(array, result, Math.Min(length, array.Length));
             return result;
-        }
-
-        public void Clear()
-        {
-            _vertices = Array.Empty<Vector3>();
-            _triangles = Array.Empty<int>();
-            _uv = Array.Empty<Vector2>();
-            _normals = Array.Empty<Vector3>();
-            _colors = Array.Empty<Color>();
-        }
-
-        // Each vertex normal is the normalized sum of the normals of the triangles that use it.
-        public void RecalculateNormals()
-        {
-            var sums = new Vector3[_vertices.Length];
-            for (int i = 0; i + 2 < _triangles.Length; i += 3)
-            {
-                int a = _triangles[i];
-                int b = _triangles[i + 1];
-                int c = _triangles[i + 2];
-                Vector3 n = Vector3.Cross(_vertices[b] - _vertices[a], _vertices[c] - _vertices[a]);
-                sums[a] += n;
-                sums[b] += n;
-                sums[c] += n;
-            }
-            for (int i = 0; i < sums.Length; i++)
-            {
-                sums[i] = sums[i].normalized;
-            }
-            _normals = sums;
         }
     }
 }

@@ -37,33 +37,10 @@ namespace UnityEngine
             _format = format;
         }
 
-        public int depth
-        {
-            get { return _depth; }
-            set { _depth = value; }
-        }
-
-        public RenderTextureFormat format
-        {
-            get { return _format; }
-            set { _format = value; }
-        }
-
         // No GPU memory to allocate: the pixels are made when first read.
         public bool Create()
         {
             return true;
-        }
-
-        // Frees the contents: the pixels are blank again.
-        public void Release()
-        {
-            SetSize(width, height);
-        }
-
-        public static RenderTexture GetTemporary(int width, int height)
-        {
-            return GetTemporary(width, height, 0, RenderTextureFormat.Default, RenderTextureReadWrite.Default);
         }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite)

@@ -1,5 +1,4 @@
-// Stand-in for Unity's Shader: a named shader (nothing is compiled or drawn) and the property
-// name ↔ id table materials use.
+// Stand-in for Unity's Shader: a named shader (nothing is compiled or drawn).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,8 +6,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, Shader> _byName = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
-        private static readonly List<string> _names = new List<string>();
 
         internal Shader()
         {
@@ -28,22 +25,6 @@ namespace UnityEngine
                 _byName[name] = shader;
             }
             return shader;
-        }
-
-        public static int PropertyToID(string name)
-        {
-            if (!_ids.TryGetValue(name, out int id))
-            {
-                id = _names.Count + 1;
-                _ids[name] = id;
-                _names.Add(name);
-            }
-            return id;
-        }
-
-        internal static string PropertyName(int id)
-        {
-            return id > 0 && id <= _names.Count ? _names[id - 1] : "";
         }
     }
 }

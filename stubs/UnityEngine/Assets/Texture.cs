@@ -11,8 +11,6 @@ namespace UnityEngine
         private Color32[] _pixels;
         // Image file bytes whose pixels are decoded when first read (PNG only).
         private byte[] _encoded;
-
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
 
         internal Texture()

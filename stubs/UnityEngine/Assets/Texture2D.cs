@@ -19,10 +19,6 @@ namespace UnityEngine
             _format = textureFormat;
         }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain)
-        {
-        }
-
         // Placeholder art: an image file's texture, sized from its header, keeping its bytes.
         internal static Texture2D FromFile(string file)
         {
@@ -174,19 +170,6 @@ namespace UnityEngine
             // Pixels live in memory only, so there is nothing to upload.
         }
 
-        public bool Resize(int width, int height)
-        {
-            SetSize(width, height);
-            return true;
-        }
-
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            SetSize(width, height);
-            _format = format;
-            return true;
-        }
-
         // Copies from the active render target (RenderTexture.active; else the screen, which has
         // no drawn content here: opaque black).
         public void ReadPixels(Rect source, int destX, int destY)
@@ -230,13 +213,6 @@ namespace UnityEngine
         public byte[] EncodeToPNG()
         {
             return ImageCodec.EncodePng(Pixels, width, height);
-        }
-
-        // No JPEG encoder here: the bytes are a PNG of the pixels (LoadImage reads them back, and
-        // no caller looks at the format).
-        public byte[] EncodeToJPG()
-        {
-            return EncodeToPNG();
         }
 
         public byte[] EncodeToJPG(int quality)

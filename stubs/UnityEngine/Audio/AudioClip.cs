@@ -1,5 +1,5 @@
-// Stand-in for Unity's AudioClip: a sound's name and timing (length, samples, frequency, channels),
-// read from the sound file: WAV from its header, other formats (MP3, OGG, ...) through TagLib.
+// Stand-in for Unity's AudioClip: a sound's name and length (its sample count over its sample
+// rate), read from the sound file: WAV from its header, other formats (MP3, OGG, ...) through TagLib.
 // No sound data is decoded.
 using System;
 using System.IO;
@@ -110,21 +110,6 @@ namespace UnityEngine
         public float length
         {
             get { return _frequency == 0 ? 0f : (float)_samples / _frequency; }
-        }
-
-        public int samples
-        {
-            get { return _samples; }
-        }
-
-        public int frequency
-        {
-            get { return _frequency; }
-        }
-
-        public int channels
-        {
-            get { return _channels; }
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's AudioSource: plays its clip on game time without sound. isPlaying holds from
-// Play until the clip's length has passed (at the pitch's rate; a looping clip plays until
-// stopped), `time` is the playback position, and the volume, loop, mute and pitch settings are
-// kept. playOnAwake starts the clip on the first frame after the source is made, as Awake would.
+// Play until the clip's length has passed (a looping clip plays until stopped), `time` is the
+// playback position, and the volume and loop settings are kept. playOnAwake starts the clip on the
+// first frame after the source is made, as Awake would.
 using System;
 
 namespace UnityEngine
@@ -10,11 +10,8 @@ namespace UnityEngine
     {
         [SerializeField] private AudioClip m_audioClip;
         [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_PlayOnAwake = true;
-        [SerializeField] private Audio.AudioMixerGroup m_OutputAudioMixerGroup;
 
         private bool _playing;
         private bool _paused;
@@ -55,17 +52,6 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set
-            {
-                float position = time;
-                m_Pitch = value;
-                Rebase(position);
-            }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
@@ -77,22 +63,10 @@ namespace UnityEngine
             }
         }
 
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
         public bool playOnAwake
         {
             get { return m_PlayOnAwake; }
             set { m_PlayOnAwake = value; }
-        }
-
-        public Audio.AudioMixerGroup outputAudioMixerGroup
-        {
-            get { return m_OutputAudioMixerGroup; }
-            set { m_OutputAudioMixerGroup = value; }
         }
 
         private float ClipLength
@@ -112,7 +86,7 @@ namespace UnityEngine
                 return _position;
             }
             float length = ClipLength;
-            float position = _startPosition + Math.Max(0f, Time.time - _startTime) * m_Pitch;
+            float position = _startPosition + Math.Max(0f, Time.time - _startTime);
             if (m_Loop && length > 0f)
             {
                 return position % length;
@@ -213,17 +187,6 @@ namespace UnityEngine
                 _startPosition = _position;
                 _position = 0f;
             }
-        }
-
-        // No sound is produced: the spectrum and the output samples are silence.
-        public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
-        {
-            Array.Clear(samples, 0, samples.Length);
-        }
-
-        public void GetOutputData(float[] samples, int channel)
-        {
-            Array.Clear(samples, 0, samples.Length);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         {
             public int Handle;
             public string Name;
-            public int BuildIndex = -1;
             public readonly List<GameObject> Roots = new List<GameObject>();
         }
 
@@ -167,32 +166,9 @@ namespace UnityEngine
             return s == null ? 0 : s.Roots.IndexOf(go);
         }
 
-        internal static Scene SceneOf(GameObject go)
-        {
-            SceneData s = SceneByHandle(go.transform.root.gameObject.SceneHandle);
-            return s == null ? default(Scene) : new Scene(s.Handle, s.Name, s.BuildIndex, true);
-        }
-
         internal static Scene ActiveScene
         {
-            get { return new Scene(_active.Handle, _active.Name, _active.BuildIndex, true); }
-        }
-
-        internal static int LoadedSceneCount
-        {
-            get { return _scenes.Count; }
-        }
-
-        internal static Scene SceneAt(int index)
-        {
-            SceneData s = _scenes[index];
-            return new Scene(s.Handle, s.Name, s.BuildIndex, true);
-        }
-
-        internal static GameObject[] SceneRoots(int handle)
-        {
-            SceneData s = SceneByHandle(handle);
-            return s == null ? Array.Empty<GameObject>() : s.Roots.ToArray();
+            get { return new Scene(_active.Name); }
         }
 
         internal static AsyncOperation RequestLoad(string name, LoadSceneMode mode)
@@ -234,7 +210,7 @@ namespace UnityEngine
                     _scenes.Add(_active);
                 }
             }
-            SceneManager.RaiseUnloaded(new Scene(s.Handle, s.Name, s.BuildIndex, false));
+            SceneManager.RaiseUnloaded(new Scene(s.Name));
         }
 
         private static void ProcessSceneLoads()
@@ -266,10 +242,10 @@ namespace UnityEngine
                         DestroyNow(go);
                     }
                     _scenes.Remove(s);
-                    SceneManager.RaiseUnloaded(new Scene(s.Handle, s.Name, s.BuildIndex, false));
+                    SceneManager.RaiseUnloaded(new Scene(s.Name));
                 }
             }
-            var scene = new SceneData { Handle = _nextSceneHandle++, Name = name, BuildIndex = BuildScenes.IndexOf(name) };
+            var scene = new SceneData { Handle = _nextSceneHandle++, Name = name };
             _scenes.Add(scene);
             _active = scene;
             BeginDefer();
@@ -289,7 +265,7 @@ namespace UnityEngine
             {
                 _active = previous;
             }
-            SceneManager.RaiseLoaded(new Scene(scene.Handle, scene.Name, scene.BuildIndex, true), mode);
+            SceneManager.RaiseLoaded(new Scene(scene.Name), mode);
         }
 
         // ---- activation ----
@@ -421,11 +397,6 @@ namespace UnityEngine
             }
             _messageCache[key] = found;
             return found;
-        }
-
-        internal static bool HasMessage(MonoBehaviour mb, string name)
-        {
-            return FindMessage(mb.GetType(), name) != null;
         }
 
         internal static object Send(MonoBehaviour mb, string name, object arg = null)
@@ -610,33 +581,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-            {
-                if (co.Owner == owner && ReferenceEquals(co.Root, routine))
-                {
-                    Finish(co);
-                }
-            }
-        }
-
         internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
         {
             if (routine != null && routine.Owner == owner)
             {
                 Finish(routine);
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-            {
-                if (co.Owner == owner && co.MethodName == methodName)
-                {
-                    Finish(co);
-                }
             }
         }
 
@@ -661,11 +610,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
             _invokes.RemoveAll(i => ReferenceEquals(i.Target, target) && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return _invokes.Any(i => ReferenceEquals(i.Target, target) && (method == null || i.Method == method));
         }
 
         private static void RunInvokes()

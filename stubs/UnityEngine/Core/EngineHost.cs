@@ -112,11 +112,6 @@ namespace UnityEngine
             Input.Press(KeyCode.Mouse0);
         }
 
-        public static IEnumerable<GameObject> RootObjects()
-        {
-            return Engine.RootObjects();
-        }
-
         public static IEnumerable<GameObject> AllObjects()
         {
             return Engine.AllGameObjects();

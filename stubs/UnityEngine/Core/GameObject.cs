@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -92,17 +91,10 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         public string tag
         {
             get { return _tag; }
             set { _tag = value; }
-        }
-
-        public Scene scene
-        {
-            get { return Engine.SceneOf(this); }
         }
 
         public bool CompareTag(string tag)
@@ -186,24 +178,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in ComponentList)
-            {
-                if (c.GetType().Name == type && !c._destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return ComponentList.Where(c => c is T && !c._destroyed).Cast<T>().ToArray();
@@ -212,21 +186,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type)
         {
             return ComponentList.Where(c => type.IsInstanceOfType(c) && !c._destroyed).ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -277,46 +236,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var result = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                result.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return result.ToArray();
-        }
-
-        // ---- messages ----
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Component c in ComponentList.ToArray())
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    Engine.SendNamed(mb, methodName, value);
-                }
-            }
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, options);
-            foreach (Transform child in transform.Children.ToArray())
-            {
-                if (child.gameObject.activeInHierarchy)
-                {
-                    child.gameObject.BroadcastMessage(methodName, parameter, options);
-                }
-            }
-        }
-
         // ---- queries ----
 
         public static GameObject Find(string name)
@@ -350,16 +269,5 @@ namespace UnityEngine
         {
             return Engine.AllGameObjects().FirstOrDefault(g => g._tag == tag && g.activeInHierarchy);
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllGameObjects().Where(g => g._tag == tag && g.activeInHierarchy).ToArray();
-        }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
     }
 }

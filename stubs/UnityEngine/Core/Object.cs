@@ -14,8 +14,6 @@ namespace UnityEngine
         private string _name = "";
         internal bool _destroyed;
 
-        public HideFlags hideFlags { get; set; }
-
         public virtual string name
         {
             get { return _name; }
@@ -25,11 +23,6 @@ namespace UnityEngine
         public int GetInstanceID()
         {
             return _instanceId;
-        }
-
-        internal bool IsAlive
-        {
-            get { return !_destroyed; }
         }
 
         public override string ToString()
@@ -78,31 +71,6 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, position, rotation);
-        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -213,19 +181,5 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

@@ -47,11 +47,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out object v) && (v is long || v is int) ? System.Convert.ToInt32(v) : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object v) && (v is double || v is float) ? System.Convert.ToSingle(v) : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -60,11 +55,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Set(key, (long)value);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, (double)value);
         }
 
         public static void SetString(string key, string value)
@@ -80,12 +70,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
             Save();
         }
 

@@ -14,11 +14,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset(string text)
-        {
-            _bytes = System.Text.Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(byte[] bytes)
         {
             _bytes = bytes;
@@ -27,11 +22,6 @@ namespace UnityEngine
         public string text
         {
             get { return System.Text.Encoding.UTF8.GetString(_bytes); }
-        }
-
-        public byte[] bytes
-        {
-            get { return _bytes; }
         }
     }
 
@@ -82,11 +72,6 @@ namespace UnityEngine
                 return null;
             }
             return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static T Load<T>(string path) where T : Object
@@ -213,11 +198,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             return new ResourceRequest(Load(path, type));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return new ResourceRequest(Load(path, typeof(T)));
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -11,7 +11,6 @@ namespace UnityEngine
             get { return 420f; }
         }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
     }
 
     public sealed class TouchScreenKeyboard
@@ -29,11 +28,6 @@ namespace UnityEngine
 
         public string text { get; set; }
         public Status status { get; private set; }
-
-        public bool active
-        {
-            get { return status == Status.Visible; }
-        }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.Default)
         {
@@ -60,13 +54,6 @@ namespace UnityEngine
 
     public enum TouchScreenKeyboardType
     {
-        Default,
-        ASCIICapable,
-        NumbersAndPunctuation,
-        URL,
-        NumberPad,
-        PhonePad,
-        NamePhonePad,
-        EmailAddress
+        Default
     }
 }

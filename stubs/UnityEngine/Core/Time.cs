@@ -9,10 +9,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad
-        {
-            get { return time - _levelLoadTime; }
-        }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -21,8 +17,6 @@ namespace UnityEngine
         {
             get { return deltaTime; }
         }
-
-        private static float _levelLoadTime;
 
         internal static void ResetClock()
         {
@@ -33,7 +27,6 @@ namespace UnityEngine
             realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
-            _levelLoadTime = 0f;
         }
 
         internal static void Advance(float dt)
@@ -44,11 +37,6 @@ namespace UnityEngine
             time += deltaTime;
             unscaledTime += dt;
             realtimeSinceStartup += dt;
-        }
-
-        internal static void MarkLevelLoad()
-        {
-            _levelLoadTime = time;
         }
     }
 }

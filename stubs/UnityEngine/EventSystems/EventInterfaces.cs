@@ -1,19 +1,11 @@
 // Stand-in for Unity's UnityEngine.EventSystems handler interfaces: a component that implements one
-// receives that event through ExecuteEvents.
+// receives that event through ExecuteEvents. No drag is ever sent (the host only taps), so the drag
+// interfaces the code implements hold no method, but IEndDragHandler's, which a component
+// implements explicitly.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
     {
-    }
-
-    public interface IPointerEnterHandler : IEventSystemHandler
-    {
-        void OnPointerEnter(PointerEventData eventData);
-    }
-
-    public interface IPointerExitHandler : IEventSystemHandler
-    {
-        void OnPointerExit(PointerEventData eventData);
     }
 
     public interface IPointerDownHandler : IEventSystemHandler
@@ -31,34 +23,17 @@ namespace UnityEngine.EventSystems
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IInitializePotentialDragHandler : IEventSystemHandler
-    {
-        void OnInitializePotentialDrag(PointerEventData eventData);
-    }
-
     public interface IBeginDragHandler : IEventSystemHandler
     {
-        void OnBeginDrag(PointerEventData eventData);
     }
 
     public interface IDragHandler : IEventSystemHandler
     {
-        void OnDrag(PointerEventData eventData);
     }
 
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
-    }
-
-    public interface IDropHandler : IEventSystemHandler
-    {
-        void OnDrop(PointerEventData eventData);
-    }
-
-    public interface IScrollHandler : IEventSystemHandler
-    {
-        void OnScroll(PointerEventData eventData);
     }
 
     public interface ISelectHandler : IEventSystemHandler
@@ -69,15 +44,5 @@ namespace UnityEngine.EventSystems
     public interface IDeselectHandler : IEventSystemHandler
     {
         void OnDeselect(BaseEventData eventData);
-    }
-
-    public interface ISubmitHandler : IEventSystemHandler
-    {
-        void OnSubmit(BaseEventData eventData);
-    }
-
-    public interface ICancelHandler : IEventSystemHandler
-    {
-        void OnCancel(BaseEventData eventData);
     }
 }

@@ -22,11 +22,6 @@ namespace UnityEngine.EventSystems
             get { return m_CurrentSelected; }
         }
 
-        public bool alreadySelecting
-        {
-            get { return m_SelectionGuard; }
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
             SetSelectedGameObject(selected, new BaseEventData(this));
@@ -49,12 +44,6 @@ namespace UnityEngine.EventSystems
             m_CurrentSelected = selected;
             ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
             m_SelectionGuard = false;
-        }
-
-        // No pointer rests over the UI between the host's taps.
-        public bool IsPointerOverGameObject()
-        {
-            return false;
         }
 
         protected override void OnEnable()

@@ -11,8 +11,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -32,11 +30,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName, params object[] arguments)
         {
             Persistent.Add(new PersistentCall { Target = target, Method = methodName, Arguments = arguments.Length == 0 ? null : arguments });
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return Persistent.Count;
         }
 
         internal void CopyPersistentFrom(UnityEventBase other, Func<Object, Object> remap)
@@ -140,44 +133,6 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             InvokeAll(new object[] { arg0 });
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokeAll(new object[] { arg0, arg1 });
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            InvokeAll(new object[] { arg0, arg1, arg2 });
         }
     }
 }

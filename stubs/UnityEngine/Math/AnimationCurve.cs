@@ -68,17 +68,6 @@ namespace UnityEngine
             SetKeys(keys);
         }
 
-        public Keyframe[] keys
-        {
-            get { return m_Curve.ToArray(); }
-            set { SetKeys(value); }
-        }
-
-        public int length
-        {
-            get { return m_Curve.Count; }
-        }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             if (timeStart == timeEnd)
@@ -89,48 +78,6 @@ namespace UnityEngine
             return new AnimationCurve(
                 new Keyframe(timeStart, valueStart, 0f, tangent),
                 new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            }
-            return new AnimationCurve(
-                new Keyframe(timeStart, valueStart, 0f, 0f),
-                new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        // Adds a key with smooth tangents taken from its neighbours; -1 if a key already has that time.
-        public int AddKey(float time, float value)
-        {
-            int index = AddKey(new Keyframe(time, value));
-            if (index < 0)
-            {
-                return index;
-            }
-            float tangent = 0f;
-            bool hasPrev = index > 0;
-            bool hasNext = index < m_Curve.Count - 1;
-            if (hasPrev && hasNext)
-            {
-                Keyframe p = m_Curve[index - 1];
-                Keyframe n = m_Curve[index + 1];
-                tangent = (n.value - p.value) / (n.time - p.time);
-            }
-            else if (hasPrev)
-            {
-                Keyframe p = m_Curve[index - 1];
-                tangent = (value - p.value) / (time - p.time);
-            }
-            else if (hasNext)
-            {
-                Keyframe n = m_Curve[index + 1];
-                tangent = (n.value - value) / (n.time - time);
-            }
-            m_Curve[index] = new Keyframe(time, value, tangent, tangent);
-            return index;
         }
 
         public int AddKey(Keyframe key)

@@ -1,5 +1,4 @@
-// Stand-in for Unity's UnityEngine LayerMask: a layer bit mask value and the lookup between layer
-// names and numbers. The table holds Unity's built-in layers plus the project's user layer that its
+// Stand-in for Unity's UnityEngine LayerMask: the lookup from layer names to numbers. The table holds Unity's built-in layers plus the project's user layer that its
 // code names (LayerConfig.FACECORE), as the project's tag-and-layer settings would.
 using System;
 
@@ -9,26 +8,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private static readonly string[] LayerNames = BuildLayerNames();
-
-        [SerializeField] private int m_Mask;
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask = new LayerMask();
-            mask.m_Mask = intVal;
-            return mask;
-        }
 
         // -1 when no layer has that name, as in Unity.
         public static int NameToLayer(string layerName)
@@ -45,15 +24,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= LayerNames.Length)
-            {
-                return string.Empty;
-            }
-            return LayerNames[layer] ?? string.Empty;
         }
 
         private static string[] BuildLayerNames()

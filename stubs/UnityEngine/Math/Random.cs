@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine Random: the engine's global random generator. Range(int, int)
-// excludes max, Range(float, float) and value include both ends; InitState reseeds.
+// excludes max, Range(float, float) and value include both ends.
 using System;
 
 namespace UnityEngine
@@ -8,12 +8,7 @@ namespace UnityEngine
     {
         private const int FloatSteps = 1 << 24;
 
-        private static System.Random _generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            _generator = new System.Random(seed);
-        }
+        private static readonly System.Random _generator = new System.Random();
 
         // A float in [0, 1], both ends included.
         public static float value

@@ -49,16 +49,6 @@ namespace UnityEngine
             set { m_Bottom = value; }
         }
 
-        public int horizontal
-        {
-            get { return m_Left + m_Right; }
-        }
-
-        public int vertical
-        {
-            get { return m_Top + m_Bottom; }
-        }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "RectOffset (l:{0} r:{1} t:{2} b:{3})", m_Left, m_Right, m_Top, m_Bottom);

@@ -39,11 +39,6 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return _url; }
-        }
-
         public bool isDone
         {
             get { return !_remote || Time.frameCount > _frame; }
@@ -52,11 +47,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !isDone; }
-        }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
         }
 
         public string error
@@ -98,11 +88,6 @@ namespace UnityEngine
         public AudioClip GetAudioClip(bool threeD)
         {
             return GetAudioClip(threeD, false, AudioType.UNKNOWN);
-        }
-
-        public AudioClip GetAudioClip(bool threeD, bool stream)
-        {
-            return GetAudioClip(threeD, stream, AudioType.UNKNOWN);
         }
 
         // The clip of the downloaded sound file (a blank clip when the download failed).

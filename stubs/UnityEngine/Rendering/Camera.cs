@@ -13,10 +13,6 @@ namespace UnityEngine
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_NearClipPlane = 0.3f;
         [SerializeField] private float m_FarClipPlane = 1000f;
-        [SerializeField] private float m_Depth;
-        [SerializeField] private int m_CullingMask = -1;
-        [SerializeField] private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-        [SerializeField] private Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         [SerializeField] private RenderTexture m_TargetTexture;
         private float _aspect = -1f;
 
@@ -49,24 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
-        }
-
         public float nearClipPlane
         {
             get { return m_NearClipPlane; }
@@ -77,36 +55,6 @@ namespace UnityEngine
         {
             get { return m_FarClipPlane; }
             set { m_FarClipPlane = value; }
-        }
-
-        public float depth
-        {
-            get { return m_Depth; }
-            set { m_Depth = value; }
-        }
-
-        public int cullingMask
-        {
-            get { return m_CullingMask; }
-            set { m_CullingMask = value; }
-        }
-
-        public CameraClearFlags clearFlags
-        {
-            get { return m_ClearFlags; }
-            set { m_ClearFlags = value; }
-        }
-
-        public Color backgroundColor
-        {
-            get { return m_BackgroundColor; }
-            set { m_BackgroundColor = value; }
-        }
-
-        public RenderTexture targetTexture
-        {
-            get { return m_TargetTexture; }
-            set { m_TargetTexture = value; }
         }
 
         public int pixelWidth

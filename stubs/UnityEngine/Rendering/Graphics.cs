@@ -12,10 +12,5 @@ namespace UnityEngine
                 dest.CopyScaledFrom(source);
             }
         }
-
-        public static void Blit(Texture source, RenderTexture dest, Material mat)
-        {
-            Blit(source, dest);
-        }
     }
 }

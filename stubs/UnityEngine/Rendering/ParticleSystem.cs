@@ -1,6 +1,6 @@
 // Stand-in for Unity's ParticleSystem: no particles are simulated. It keeps its play state on game
 // time (playing from Play until duration + start lifetime have passed, or until Stop when looping)
-// and its main module's settings; MinMaxGradient holds the start colour.
+// and its main module's start colour (a MinMaxGradient).
 using System;
 
 namespace UnityEngine
@@ -13,9 +13,7 @@ namespace UnityEngine
         [SerializeField] private MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
 
         private bool _playing;
-        private bool _paused;
         private float _playStart;
-        private float _pausedElapsed;
 
         public struct MinMaxGradient
         {
@@ -39,39 +37,6 @@ namespace UnityEngine
                 _colorMax = color;
                 _gradient = null;
             }
-
-            public MinMaxGradient(Color min, Color max)
-            {
-                _mode = ParticleSystemGradientMode.TwoColors;
-                _colorMin = min;
-                _colorMax = max;
-                _gradient = null;
-            }
-
-            public ParticleSystemGradientMode mode
-            {
-                get { return _mode; }
-            }
-
-            public Color color
-            {
-                get { return _colorMax; }
-            }
-
-            public Color colorMin
-            {
-                get { return _colorMin; }
-            }
-
-            public Color colorMax
-            {
-                get { return _colorMax; }
-            }
-
-            public static implicit operator MinMaxGradient(Color color)
-            {
-                return new MinMaxGradient(color);
-            }
         }
 
         // A handle on the system's main settings: setting through a copy changes the system.
@@ -89,24 +54,6 @@ namespace UnityEngine
                 get { return _system.m_StartColor; }
                 set { _system.m_StartColor = value; }
             }
-
-            public float duration
-            {
-                get { return _system.m_Duration; }
-                set { _system.m_Duration = value; }
-            }
-
-            public bool loop
-            {
-                get { return _system.m_Looping; }
-                set { _system.m_Looping = value; }
-            }
-
-            public float startLifetime
-            {
-                get { return _system.m_StartLifetime; }
-                set { _system.m_StartLifetime = value; }
-            }
         }
 
         public MainModule main
@@ -114,35 +61,20 @@ namespace UnityEngine
             get { return new MainModule(this); }
         }
 
-        private float Elapsed
-        {
-            get { return _paused ? _pausedElapsed : Time.time - _playStart; }
-        }
-
         public bool isPlaying
         {
             get
             {
-                if (!_playing || _paused)
+                if (!_playing)
                 {
                     return false;
                 }
-                if (!m_Looping && Elapsed >= m_Duration + m_StartLifetime)
+                if (!m_Looping && Time.time - _playStart >= m_Duration + m_StartLifetime)
                 {
                     _playing = false;
                 }
                 return _playing;
             }
-        }
-
-        public bool isPaused
-        {
-            get { return _playing && _paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !isPlaying && !isPaused; }
         }
 
         public void Play()
@@ -154,12 +86,7 @@ namespace UnityEngine
         {
             ForEach(withChildren, ps =>
             {
-                if (ps._paused)
-                {
-                    ps._paused = false;
-                    ps._playStart = Time.time - ps._pausedElapsed;
-                }
-                else if (!ps.isPlaying)
+                if (!ps.isPlaying)
                 {
                     ps._playing = true;
                     ps._playStart = Time.time;
@@ -174,28 +101,7 @@ namespace UnityEngine
 
         public void Stop(bool withChildren)
         {
-            ForEach(withChildren, ps =>
-            {
-                ps._playing = false;
-                ps._paused = false;
-            });
-        }
-
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        public void Pause(bool withChildren)
-        {
-            ForEach(withChildren, ps =>
-            {
-                if (ps.isPlaying)
-                {
-                    ps._pausedElapsed = ps.Elapsed;
-                    ps._paused = true;
-                }
-            });
+            ForEach(withChildren, ps => ps._playing = false);
         }
 
         private void ForEach(bool withChildren, Action<ParticleSystem> action)

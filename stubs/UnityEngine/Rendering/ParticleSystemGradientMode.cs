@@ -4,9 +4,6 @@ namespace UnityEngine
     public enum ParticleSystemGradientMode
     {
         Color = 0,
-        Gradient = 1,
-        TwoColors = 2,
-        TwoGradients = 3,
-        RandomColor = 4
+        Gradient = 1
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's renderers: Renderer (enabled, materials, sorting), MeshRenderer,
-// SkinnedMeshRenderer (the mesh it skins) and SpriteRenderer (sprite, colour, flips). Nothing is
+// Stand-in for Unity's renderers: Renderer (enabled, materials), MeshRenderer,
+// SkinnedMeshRenderer (the mesh it skins) and SpriteRenderer (sprite, colour). Nothing is
 // drawn; `material` gives this renderer's own copy of its material, as Unity does.
 using System;
 
@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material[] m_Materials = Array.Empty<Material>();
-        [SerializeField] private int m_SortingOrder;
-        [SerializeField] private string m_SortingLayerName = "Default";
         // Which slots hold a copy made for this renderer (a copy is made on first `material` read).
         private bool[] _owned = Array.Empty<bool>();
 
@@ -18,18 +16,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = value ?? "Default"; }
         }
 
         public Material sharedMaterial
@@ -129,8 +115,6 @@ namespace UnityEngine
     {
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_FlipX;
-        [SerializeField] private bool m_FlipY;
 
         public Sprite sprite
         {
@@ -142,31 +126,6 @@ namespace UnityEngine
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public bool flipX
-        {
-            get { return m_FlipX; }
-            set { m_FlipX = value; }
-        }
-
-        public bool flipY
-        {
-            get { return m_FlipY; }
-            set { m_FlipY = value; }
-        }
-
-        // The sprite's size in world units.
-        public Vector2 size
-        {
-            get
-            {
-                if (m_Sprite == null || m_Sprite.pixelsPerUnit == 0f)
-                {
-                    return Vector2.zero;
-                }
-                return new Vector2(m_Sprite.rect.width / m_Sprite.pixelsPerUnit, m_Sprite.rect.height / m_Sprite.pixelsPerUnit);
-            }
         }
     }
 }

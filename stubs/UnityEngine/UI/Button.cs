@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Button: a click (or submit) raises onClick when the button is
+// Stand-in for Unity's UnityEngine.UI.Button: a click raises onClick when the button is
 // active and interactable.
 using System;
 using UnityEngine.Events;
@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -36,11 +36,6 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
             Press();
         }
     }

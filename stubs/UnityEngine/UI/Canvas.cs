@@ -1,13 +1,12 @@
 // Stand-in for Unity's UI module types in the UnityEngine namespace: Canvas (render mode, sorting,
 // camera and the scale factor a CanvasScaler sets), CanvasGroup (alpha, interactable and raycast
-// blocking for a subtree), CanvasRenderer (the colour and alpha a Graphic is drawn with) and
+// blocking for a subtree), CanvasRenderer (the colour a Graphic is drawn with) and
 // RectTransformUtility. Nothing is drawn.
 namespace UnityEngine
 {
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
         WorldSpace = 2
     }
 
@@ -49,23 +48,6 @@ namespace UnityEngine
             {
                 Transform parent = transform.parent;
                 return parent == null || parent.GetComponentInParent<Canvas>() == null;
-            }
-        }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null)
-                    {
-                        root = c;
-                    }
-                }
-                return root;
             }
         }
     }
@@ -114,16 +96,6 @@ namespace UnityEngine
         public Color GetColor()
         {
             return m_Color;
-        }
-
-        public void SetAlpha(float alpha)
-        {
-            m_Color.a = alpha;
-        }
-
-        public float GetAlpha()
-        {
-            return m_Color.a;
         }
     }
 

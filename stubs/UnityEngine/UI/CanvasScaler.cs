@@ -1,7 +1,6 @@
-// Stand-in for Unity's UnityEngine.UI.CanvasScaler and GraphicRaycaster. The scaler works out the
-// scale factor of its root canvas from the screen size each frame, as Unity's does (constant pixel
-// size, scale with screen size by width/height match, expand or shrink, or constant physical size
-// from the screen dpi); the raycaster is a marker (the host delivers taps to objects directly).
+// Stand-in for Unity's UnityEngine.UI.CanvasScaler: it works out the scale factor of its root
+// canvas from the screen size each frame, as Unity's does (constant pixel size, scale with screen
+// size by width/height match, expand or shrink, or constant physical size from the screen dpi).
 using System;
 using UnityEngine.EventSystems;
 
@@ -40,12 +39,6 @@ namespace UnityEngine.UI
         {
             get { return m_ScaleFactor; }
             set { m_ScaleFactor = Mathf.Max(0.01f, value); }
-        }
-
-        public Vector2 referenceResolution
-        {
-            get { return m_ReferenceResolution; }
-            set { m_ReferenceResolution = value; }
         }
 
         public ScreenMatchMode screenMatchMode
@@ -113,10 +106,5 @@ namespace UnityEngine.UI
                     return Mathf.Pow(2f, logWeighted);
             }
         }
-    }
-
-    [RequireComponent(typeof(Canvas))]
-    public class GraphicRaycaster : UIBehaviour
-    {
     }
 }

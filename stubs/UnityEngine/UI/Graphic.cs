@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI.Graphic and MaskableGraphic: the base of the drawn UI
-// elements, holding colour, material and raycast target. CrossFadeColor/CrossFadeAlpha move the
+// elements, holding their colour. CrossFadeColor/CrossFadeAlpha move the
 // CanvasRenderer's colour at once, or over game time while the object is active, as Unity's tween
 // runner does. Nothing is drawn.
 using System.Collections;
@@ -11,27 +11,13 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(CanvasRenderer))]
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] private Material m_Material;
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
         private Coroutine m_Fade;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
-        }
-
-        public virtual Material material
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
         }
 
         public RectTransform rectTransform

@@ -42,16 +42,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public Graphic placeholder
-        {
-            get { return m_Placeholder; }
-            set
-            {
-                m_Placeholder = value;
-                UpdateLabel();
-            }
-        }
-
         public int characterLimit
         {
             get { return m_CharacterLimit; }

@@ -1,7 +1,8 @@
-// Stand-in for Unity's UnityEngine.UI.ScrollRect: content moved inside a viewport by drags, with
-// Unity's normalized positions (from the content's and viewport's rects), movement types
-// (clamped, elastic, unrestricted), inertia, and onValueChanged raised when the content moves
-// (at once when the position is set from code, otherwise in LateUpdate as Unity does).
+// Stand-in for Unity's UnityEngine.UI.ScrollRect: content moved inside a viewport by code (no drag
+// is ever sent: the host only taps), with Unity's normalized positions (from the content's and
+// viewport's rects), movement types (clamped, elastic, unrestricted), the elastic return with
+// inertia, and onValueChanged raised when the content moves (at once when the position is set from
+// code, otherwise in LateUpdate as Unity does).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,7 +10,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour
     {
         public enum MovementType
         {
@@ -30,14 +31,9 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Elasticity = 0.1f;
         [SerializeField] private bool m_Inertia = true;
         [SerializeField] private float m_DecelerationRate = 0.135f;
-        [SerializeField] private float m_ScrollSensitivity = 1f;
         [SerializeField] private RectTransform m_Viewport;
         [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-
-        private Vector2 m_PointerStartLocalCursor = Vector2.zero;
-        private Vector2 m_ContentStartPosition = Vector2.zero;
         private Vector2 m_Velocity;
-        private bool m_Dragging;
         private Vector2 m_ViewMin;
         private Vector2 m_ViewMax;
         private Vector2 m_ContentMin;
@@ -66,36 +62,6 @@ namespace UnityEngine.UI
             set { m_Vertical = value; }
         }
 
-        public MovementType movementType
-        {
-            get { return m_MovementType; }
-            set { m_MovementType = value; }
-        }
-
-        public float elasticity
-        {
-            get { return m_Elasticity; }
-            set { m_Elasticity = value; }
-        }
-
-        public bool inertia
-        {
-            get { return m_Inertia; }
-            set { m_Inertia = value; }
-        }
-
-        public float decelerationRate
-        {
-            get { return m_DecelerationRate; }
-            set { m_DecelerationRate = value; }
-        }
-
-        public float scrollSensitivity
-        {
-            get { return m_ScrollSensitivity; }
-            set { m_ScrollSensitivity = value; }
-        }
-
         public RectTransform viewport
         {
             get { return m_Viewport; }
@@ -106,12 +72,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        public Vector2 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
         }
 
         protected RectTransform viewRect
@@ -140,14 +100,8 @@ namespace UnityEngine.UI
 
         protected override void OnDisable()
         {
-            m_Dragging = false;
             m_Velocity = Vector2.zero;
             base.OnDisable();
-        }
-
-        public void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
         }
 
         // ---- normalized position ----
@@ -294,11 +248,6 @@ namespace UnityEngine.UI
             return offset;
         }
 
-        private static float RubberDelta(float overStretching, float viewSize)
-        {
-            return (1f - (1f / ((Mathf.Abs(overStretching) * 0.55f / viewSize) + 1f))) * viewSize * Mathf.Sign(overStretching);
-        }
-
         private void SetContentAnchoredPosition(Vector2 position)
         {
             if (!m_Horizontal)
@@ -316,68 +265,6 @@ namespace UnityEngine.UI
             }
         }
 
-        // ---- drags ----
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            m_Velocity = Vector2.zero;
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || m_Content == null)
-            {
-                return;
-            }
-            UpdateBounds();
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(viewRect, eventData.position, null, out m_PointerStartLocalCursor);
-            m_ContentStartPosition = m_Content.anchoredPosition;
-            m_Dragging = true;
-        }
-
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-            m_Dragging = false;
-        }
-
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive() || m_Content == null)
-            {
-                return;
-            }
-            Vector2 localCursor;
-            if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(viewRect, eventData.position, null, out localCursor))
-            {
-                return;
-            }
-            UpdateBounds();
-            Vector2 pointerDelta = localCursor - m_PointerStartLocalCursor;
-            Vector2 position = m_ContentStartPosition + pointerDelta;
-            Vector2 offset = CalculateOffset(position - m_Content.anchoredPosition);
-            position += offset;
-            if (m_MovementType == MovementType.Elastic)
-            {
-                if (offset.x != 0f)
-                {
-                    position.x = position.x - RubberDelta(offset.x, m_ViewMax.x - m_ViewMin.x);
-                }
-                if (offset.y != 0f)
-                {
-                    position.y = position.y - RubberDelta(offset.y, m_ViewMax.y - m_ViewMin.y);
-                }
-            }
-            SetContentAnchoredPosition(position);
-        }
-
         // ---- per frame: inertia, elastic return, onValueChanged ----
 
         protected virtual void LateUpdate()
@@ -389,7 +276,7 @@ namespace UnityEngine.UI
             UpdateBounds();
             float deltaTime = Time.unscaledDeltaTime;
             Vector2 offset = CalculateOffset(Vector2.zero);
-            if (!m_Dragging && deltaTime > 0f && (offset != Vector2.zero || m_Velocity != Vector2.zero))
+            if (deltaTime > 0f && (offset != Vector2.zero || m_Velocity != Vector2.zero))
             {
                 Vector2 position = m_Content.anchoredPosition;
                 for (int axis = 0; axis < 2; axis++)
@@ -425,11 +312,6 @@ namespace UnityEngine.UI
                     position += offset;
                 }
                 SetContentAnchoredPosition(position);
-            }
-            if (m_Dragging && m_Inertia && deltaTime > 0f)
-            {
-                Vector2 newVelocity = (m_Content.anchoredPosition - m_PrevPosition) / deltaTime;
-                m_Velocity = Vector2.Lerp(m_Velocity, newVelocity, deltaTime * 10f);
             }
             RaiseIfMoved();
         }

@@ -76,10 +76,7 @@ namespace UnityEngine.UI
         public enum Mode
         {
             None = 0,
-            Horizontal = 1,
-            Vertical = 2,
-            Automatic = 3,
-            Explicit = 4
+            Automatic = 3
         }
 
         [SerializeField] private Mode m_Mode;
@@ -102,16 +99,8 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition
-        {
-            None,
-            ColorTint,
-            SpriteSwap,
-            Animation
-        }
-
         protected enum SelectionState
         {
             Normal,
@@ -121,7 +110,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
-        [SerializeField] private Transition m_Transition = Transition.ColorTint;
         [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
@@ -133,26 +121,6 @@ namespace UnityEngine.UI
         {
             get { return m_Navigation; }
             set { m_Navigation = value; }
-        }
-
-        public Transition transition
-        {
-            get { return m_Transition; }
-            set
-            {
-                m_Transition = value;
-                OnSetProperty();
-            }
-        }
-
-        public ColorBlock colors
-        {
-            get { return m_Colors; }
-            set
-            {
-                m_Colors = value;
-                OnSetProperty();
-            }
         }
 
         public Graphic targetGraphic
@@ -244,16 +212,6 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual void Select()
-        {
-            EventSystem es = EventSystem.current;
-            if (es == null || es.alreadySelecting)
-            {
-                return;
-            }
-            es.SetSelectedGameObject(gameObject);
-        }
-
         protected SelectionState CurrentSelectionState
         {
             get
@@ -284,7 +242,7 @@ namespace UnityEngine.UI
 
         protected virtual void DoStateTransition(SelectionState state, bool instant)
         {
-            if (m_Transition != Transition.ColorTint || m_TargetGraphic == null)
+            if (m_TargetGraphic == null)
             {
                 return;
             }
@@ -329,18 +287,6 @@ namespace UnityEngine.UI
                 return;
             }
             m_PointerDown = false;
-            DoStateTransition(CurrentSelectionState, false);
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-            m_PointerInside = true;
-            DoStateTransition(CurrentSelectionState, false);
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            m_PointerInside = false;
             DoStateTransition(CurrentSelectionState, false);
         }
 

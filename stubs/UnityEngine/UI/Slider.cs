@@ -22,59 +22,6 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public RectTransform fillRect
-        {
-            get { return m_FillRect; }
-            set
-            {
-                m_FillRect = value;
-                UpdateVisuals();
-            }
-        }
-
-        public RectTransform handleRect
-        {
-            get { return m_HandleRect; }
-            set
-            {
-                m_HandleRect = value;
-                UpdateVisuals();
-            }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value, true);
-                UpdateVisuals();
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                m_MaxValue = value;
-                Set(m_Value, true);
-                UpdateVisuals();
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                m_WholeNumbers = value;
-                Set(m_Value, true);
-                UpdateVisuals();
-            }
-        }
-
         public virtual float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
@@ -92,12 +39,6 @@ namespace UnityEngine.UI
                 return Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
             }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         protected override void OnEnable()

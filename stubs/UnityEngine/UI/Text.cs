@@ -1,31 +1,16 @@
 // Stand-in for Unity's UnityEngine.UI.Text, TextGenerator and TextGenerationSettings, and the text
-// enums FontStyle, HorizontalWrapMode and VerticalWrapMode. No glyphs are laid out: the sizes are a
-// plain estimate, each character fontSize * 0.5 wide, lines wrapped at spaces to the width and each
-// line fontSize * lineSpacing high.
+// enum HorizontalWrapMode. No glyphs are laid out: the sizes are a plain estimate, each character
+// fontSize * 0.5 wide, lines wrapped at spaces to the width and each line fontSize * lineSpacing
+// high.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
     public enum HorizontalWrapMode
     {
-        Wrap = 0,
-        Overflow = 1
-    }
-
-    public enum VerticalWrapMode
-    {
-        Truncate = 0,
-        Overflow = 1
+        Wrap = 0
     }
 
     public struct TextGenerationSettings
@@ -110,15 +95,11 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Font m_Font;
         [SerializeField] private int m_FontSize = 14;
-        [SerializeField] private FontStyle m_FontStyle = FontStyle.Normal;
-        [SerializeField] private bool m_BestFit;
         [SerializeField] private TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] private bool m_RichText = true;
         [SerializeField] private HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
-        [SerializeField] private VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
         [SerializeField] private float m_LineSpacing = 1f;
         [SerializeField] private string m_Text = "";
-        private TextGenerator m_TextCache;
         private TextGenerator m_TextCacheForLayout;
 
         public virtual string text
@@ -139,51 +120,10 @@ namespace UnityEngine.UI
             set { m_FontSize = value; }
         }
 
-        public FontStyle fontStyle
-        {
-            get { return m_FontStyle; }
-            set { m_FontStyle = value; }
-        }
-
         public TextAnchor alignment
         {
             get { return m_Alignment; }
             set { m_Alignment = value; }
-        }
-
-        public float lineSpacing
-        {
-            get { return m_LineSpacing; }
-            set { m_LineSpacing = value; }
-        }
-
-        public bool supportRichText
-        {
-            get { return m_RichText; }
-            set { m_RichText = value; }
-        }
-
-        public bool resizeTextForBestFit
-        {
-            get { return m_BestFit; }
-            set { m_BestFit = value; }
-        }
-
-        public HorizontalWrapMode horizontalOverflow
-        {
-            get { return m_HorizontalOverflow; }
-            set { m_HorizontalOverflow = value; }
-        }
-
-        public VerticalWrapMode verticalOverflow
-        {
-            get { return m_VerticalOverflow; }
-            set { m_VerticalOverflow = value; }
-        }
-
-        public TextGenerator cachedTextGenerator
-        {
-            get { return m_TextCache ?? (m_TextCache = new TextGenerator()); }
         }
 
         public TextGenerator cachedTextGeneratorForLayout
@@ -212,24 +152,6 @@ namespace UnityEngine.UI
             settings.lineSpacing = m_LineSpacing;
             settings.horizontalOverflow = m_HorizontalOverflow;
             return settings;
-        }
-
-        public virtual float preferredWidth
-        {
-            get
-            {
-                TextGenerationSettings settings = GetGenerationSettings(Vector2.zero);
-                return cachedTextGeneratorForLayout.GetPreferredWidth(m_Text, settings) / pixelsPerUnit;
-            }
-        }
-
-        public virtual float preferredHeight
-        {
-            get
-            {
-                TextGenerationSettings settings = GetGenerationSettings(new Vector2(rectTransform.rect.size.x, 0f));
-                return cachedTextGeneratorForLayout.GetPreferredHeight(m_Text, settings) / pixelsPerUnit;
-            }
         }
     }
 }

@@ -4,13 +4,12 @@
 // (alpha 0) with isOn, through its CanvasRenderer.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
         public enum ToggleTransition
         {
@@ -28,22 +27,6 @@ namespace UnityEngine.UI
         [SerializeField] private ToggleGroup m_Group;
         [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
         [SerializeField] private bool m_IsOn;
-
-        public ToggleTransition toggleTransition
-        {
-            get { return m_ToggleTransition; }
-            set { m_ToggleTransition = value; }
-        }
-
-        public Graphic graphic
-        {
-            get { return m_Graphic; }
-            set
-            {
-                m_Graphic = value;
-                PlayEffect(true);
-            }
-        }
 
         public ToggleEvent onValueChanged
         {
@@ -160,11 +143,6 @@ namespace UnityEngine.UI
             }
             InternalToggle();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            InternalToggle();
-        }
     }
 
     [DisallowMultipleComponent]
@@ -223,29 +201,6 @@ namespace UnityEngine.UI
         public bool AnyTogglesOn()
         {
             return m_Toggles.Find(x => x.isOn) != null;
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.Where(x => x.isOn);
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in m_Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    toggle.isOn = false;
-                }
-                else
-                {
-                    toggle.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the video decoder's file probe behind Unity's VideoPlayer: reads an MP4/MOV file's
 // duration (the 'mvhd' box), its video track's size ('tkhd') and frame count ('stsz') from the box
 // headers, without decoding.
-using System;
 using System.IO;
 
 namespace UnityEngine.Video

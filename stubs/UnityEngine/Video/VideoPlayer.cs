@@ -80,17 +80,6 @@ namespace UnityEngine.Video
             set { m_Looping = value; }
         }
 
-        public float playbackSpeed
-        {
-            get { return m_PlaybackSpeed; }
-            set
-            {
-                double position = time;
-                m_PlaybackSpeed = value;
-                Rebase(position);
-            }
-        }
-
         public VideoAudioOutputMode audioOutputMode
         {
             get { return m_AudioOutputMode; }
@@ -136,16 +125,6 @@ namespace UnityEngine.Video
         public Texture texture
         {
             get { return _texture; }
-        }
-
-        public double length
-        {
-            get { return _length; }
-        }
-
-        public ulong frameCount
-        {
-            get { return (ulong)Math.Max(0L, _frameCount); }
         }
 
         public float frameRate
@@ -252,11 +231,6 @@ namespace UnityEngine.Video
                     _position = position;
                 }
             }
-        }
-
-        public long frame
-        {
-            get { return (long)(time * frameRate); }
         }
 
         private void Rebase(double position)
