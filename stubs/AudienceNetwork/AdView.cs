@@ -3,6 +3,7 @@
 // reach only an ad registered on a GameObject, and AdSize and the delegates come from
 // src/AudienceNetwork/AdDefinitions.cs.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace AudienceNetwork
@@ -11,7 +12,7 @@ namespace AudienceNetwork
     {
         private readonly string _placementId;
         private readonly AdSize _size;
-        private AdHandler _handler;
+        private CallbackPump _handler;
         private bool _loaded;
         private bool _disposed;
 
@@ -31,7 +32,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            _handler = AdHandler.On(gameObject);
+            _handler = CallbackPump.On(gameObject);
         }
 
         public void LoadAd()
@@ -75,7 +76,7 @@ namespace AudienceNetwork
         {
             if (!_disposed && _handler != null)
             {
-                _handler.ExecuteOnMainThread(() =>
+                _handler.Add(() =>
                 {
                     if (!_disposed)
                     {

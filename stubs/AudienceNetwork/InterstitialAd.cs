@@ -1,6 +1,7 @@
 // Stand-in for the Facebook Audience Network SDK (AudienceNetwork.InterstitialAd): loads on a later
 // frame; a shown ad logs its impression. Callbacks reach only an ad registered on a GameObject.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace AudienceNetwork
@@ -8,7 +9,7 @@ namespace AudienceNetwork
     public sealed class InterstitialAd
     {
         private readonly string _placementId;
-        private AdHandler _handler;
+        private CallbackPump _handler;
         private bool _loaded;
 
         public InterstitialAd(string placementId)
@@ -26,7 +27,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            _handler = AdHandler.On(gameObject);
+            _handler = CallbackPump.On(gameObject);
         }
 
         public void LoadAd()
@@ -63,7 +64,7 @@ namespace AudienceNetwork
         {
             if (_handler != null)
             {
-                _handler.ExecuteOnMainThread(action);
+                _handler.Add(action);
             }
         }
     }

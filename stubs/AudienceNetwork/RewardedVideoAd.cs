@@ -2,6 +2,7 @@
 // later frame; a shown ad is watched to its end, so it logs its impression, completes and closes.
 // Callbacks reach only an ad registered on a GameObject.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace AudienceNetwork
@@ -9,7 +10,7 @@ namespace AudienceNetwork
     public sealed class RewardedVideoAd
     {
         private readonly string _placementId;
-        private AdHandler _handler;
+        private CallbackPump _handler;
         private bool _loaded;
 
         public RewardedVideoAd(string placementId)
@@ -31,7 +32,7 @@ namespace AudienceNetwork
 
         public void Register(GameObject gameObject)
         {
-            _handler = AdHandler.On(gameObject);
+            _handler = CallbackPump.On(gameObject);
         }
 
         public void LoadAd()
@@ -81,7 +82,7 @@ namespace AudienceNetwork
         {
             if (_handler != null)
             {
-                _handler.ExecuteOnMainThread(action);
+                _handler.Add(action);
             }
         }
     }

@@ -7,6 +7,7 @@
 // updates the shown cells and raises scrollerScrolled.
 using System;
 using System.Collections.Generic;
+using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -334,11 +335,7 @@ namespace EnhancedUI.EnhancedScroller
             }
             if (IsVertical)
             {
-                rect.anchorMin = new Vector2(0f, 1f);
-                rect.anchorMax = new Vector2(1f, 1f);
-                rect.pivot = new Vector2(0.5f, 1f);
-                rect.sizeDelta = new Vector2(-(padding.left + padding.right), size);
-                rect.anchoredPosition = new Vector2((padding.left - padding.right) * 0.5f, -offset);
+                ListRows.Place(rect, offset, size, padding.left, padding.right);
             }
             else
             {

@@ -4,10 +4,14 @@
 // as the SDK's callbacks do. Nothing is captured from the screen.
 using System.IO;
 using System.Text;
+using StandIns;
 using UnityEngine;
 
 public static class Everyplay
 {
+    // The SDK's receiver object, through which its callbacks come.
+    private const string CallbackReceiver = "Everyplay";
+
     public delegate void RecordingStartedDelegate();
 
     public delegate void RecordingStoppedDelegate();
@@ -52,7 +56,7 @@ public static class Everyplay
         _paused = false;
         _startedAt = Time.unscaledTime;
         Debug.Log("Everyplay: recording started");
-        EveryplayCallbackPump.Post(() =>
+        CallbackPump.Post(CallbackReceiver, () =>
         {
             if (RecordingStarted != null)
             {
@@ -77,7 +81,7 @@ public static class Everyplay
         File.WriteAllBytes(path, PlaceholderVideo(seconds));
         _lastFile = path;
         Debug.Log("Everyplay: recording stopped after " + seconds.ToString("0.0") + " s, file " + path);
-        EveryplayCallbackPump.Post(() =>
+        CallbackPump.Post(CallbackReceiver, () =>
         {
             if (RecordingStopped != null)
             {

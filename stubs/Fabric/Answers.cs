@@ -1,8 +1,8 @@
-// Stand-in for Fabric Answers (Fabric.Answers): each event is recorded in AnswersEventLog.Events
-// (name and attributes) and logged with Debug.Log. The built-in events are recorded under
-// Answers' own names (levelStart, levelEnd, search, contentView) with their fields as attributes.
+// Stand-in for Fabric Answers (Fabric.Answers): each event is logged (AnalyticsLog) with its name
+// and attributes. The built-in events go under Answers' own names (levelStart, levelEnd, search,
+// contentView) with their fields as attributes.
 using System.Collections.Generic;
-using System.Text;
+using StandIns;
 
 namespace Fabric.Answers
 {
@@ -57,30 +57,7 @@ namespace Fabric.Answers
                     attributes[pair.Key] = pair.Value;
                 }
             }
-            lock (AnswersEventLog.Events)
-            {
-                AnswersEventLog.Events.Add(new AnswersEventLog.Entry { Name = name, Attributes = attributes });
-            }
-            StringBuilder line = new StringBuilder("Answers event: ").Append(name);
-            foreach (KeyValuePair<string, object> pair in attributes)
-            {
-                line.Append(' ').Append(pair.Key).Append('=').Append(pair.Value);
-            }
-            UnityEngine.Debug.Log(line.ToString());
+            AnalyticsLog.Write("Answers", name, attributes);
         }
-    }
-
-    /// <summary>
-    /// Every event sent to Answers, in order (the stand-in's record; not part of the SDK).
-    /// </summary>
-    public static class AnswersEventLog
-    {
-        public sealed class Entry
-        {
-            public string Name;
-            public Dictionary<string, object> Attributes;
-        }
-
-        public static readonly List<Entry> Events = new List<Entry>();
     }
 }

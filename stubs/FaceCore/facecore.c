@@ -98,17 +98,6 @@ static float clamp01(float v)
     return v;
 }
 
-static void copy_text(char *dst, size_t size, const char *src)
-{
-    if (src == NULL)
-    {
-        dst[0] = '\0';
-        return;
-    }
-    strncpy(dst, src, size - 1);
-    dst[size - 1] = '\0';
-}
-
 /* ---- stand-in control ---- */
 
 void FaceCoreStandIn_SetPose(int has_face, float pitch_deg, float yaw_deg, float roll_deg,

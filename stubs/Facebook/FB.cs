@@ -5,7 +5,7 @@
 // Callbacks come on a later frame, as the SDK's do.
 using System;
 using System.Collections.Generic;
-using System.Text;
+using StandIns;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -14,6 +14,8 @@ namespace Facebook.Unity
     {
         private const string UserIdSetting = "FACEBOOK_USER_ID";
         private const string AccessTokenSetting = "FACEBOOK_ACCESS_TOKEN";
+        // The SDK's receiver object, through which its callbacks come.
+        private const string CallbackReceiver = "UnityFacebookSDKPlugin";
 
         // Set by Init at once, as the SDK sets its implementation; IsInitialized follows on the
         // init callback.
@@ -29,7 +31,7 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             _loaded = true;
-            FacebookCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 IsInitialized = true;
                 Debug.Log("FB: initialized");
@@ -52,7 +54,7 @@ namespace Facebook.Unity
             string userId = Environment.GetEnvironmentVariable(UserIdSetting);
             string token = Environment.GetEnvironmentVariable(AccessTokenSetting) ?? string.Empty;
             string asked = permissions == null ? string.Empty : string.Join(",", permissions);
-            FacebookCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 LoginResult result = new LoginResult();
                 if (string.IsNullOrEmpty(userId))
@@ -91,7 +93,7 @@ namespace Facebook.Unity
         {
             CheckLoaded();
             GraphResult result = AnswerGraph(query, method);
-            FacebookCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 if (callback != null)
                 {
@@ -103,25 +105,16 @@ namespace Facebook.Unity
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
             CheckLoaded();
-            FBAppEventLog.Events.Add(new FBAppEventLog.Entry
-            {
-                Name = logEvent,
-                ValueToSum = valueToSum,
-                Parameters = parameters == null ? new Dictionary<string, object>() : new Dictionary<string, object>(parameters)
-            });
-            StringBuilder line = new StringBuilder("FB app event: ").Append(logEvent);
+            var values = new List<KeyValuePair<string, object>>();
             if (valueToSum.HasValue)
             {
-                line.Append(" value=").Append(valueToSum.Value);
+                values.Add(new KeyValuePair<string, object>("value", valueToSum.Value));
             }
             if (parameters != null)
             {
-                foreach (KeyValuePair<string, object> pair in parameters)
-                {
-                    line.Append(' ').Append(pair.Key).Append('=').Append(pair.Value);
-                }
+                values.AddRange(parameters);
             }
-            Debug.Log(line.ToString());
+            AnalyticsLog.Write("FB app", logEvent, values);
         }
 
         // A fresh start of the player: not loaded, not logged in (for the engine host's reset).

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api.BannerView): a banner that
 // loads on a later frame and is shown or hidden; nothing is drawn.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -8,7 +9,7 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         private readonly string _adUnitId;
-        private bool _destroyed;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(MobileAds.CallbackReceiver, "BannerView");
 
         public BannerView(string adUnitId, AdSize adSize, int x, int y)
         {
@@ -25,13 +26,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Debug.Log("BannerView: loading " + _adUnitId + " (" + request.Describe() + ")");
-            MobileAdsCallbackPump.Post(() =>
-            {
-                if (!_destroyed && OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
         }
 
         public void Show()
@@ -46,7 +41,7 @@ namespace GoogleMobileAds.Api
 
         public void Destroy()
         {
-            _destroyed = true;
+            _ad.Destroy();
             Debug.Log("BannerView: destroyed " + _adUnitId);
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api.InterstitialAd): loads on a
 // later frame; a shown ad raises opening and then closed on a later frame.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -8,8 +9,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string _adUnitId;
-        private bool _loaded;
-        private bool _destroyed;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(MobileAds.CallbackReceiver, "InterstitialAd");
 
         public InterstitialAd(string adUnitId)
         {
@@ -25,51 +25,26 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Debug.Log("InterstitialAd: loading " + _adUnitId + " (" + request.Describe() + ")");
-            MobileAdsCallbackPump.Post(() =>
-            {
-                if (_destroyed)
-                {
-                    return;
-                }
-                _loaded = true;
-                if (OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
         }
 
         public bool IsLoaded()
         {
-            return _loaded && !_destroyed;
+            return _ad.IsLoaded;
         }
 
         public void Show()
         {
-            if (!IsLoaded())
+            _ad.Show(_adUnitId, () =>
             {
-                Debug.Log("InterstitialAd: no ad loaded, nothing shown");
-                return;
-            }
-            _loaded = false;
-            Debug.Log("InterstitialAd: showing " + _adUnitId);
-            MobileAdsCallbackPump.Post(() =>
-            {
-                if (OnAdOpening != null)
-                {
-                    OnAdOpening(this, EventArgs.Empty);
-                }
-                if (OnAdClosed != null)
-                {
-                    OnAdClosed(this, EventArgs.Empty);
-                }
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
 
         public void Destroy()
         {
-            _destroyed = true;
-            _loaded = false;
+            _ad.Destroy();
         }
     }
 }

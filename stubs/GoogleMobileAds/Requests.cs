@@ -71,6 +71,9 @@ namespace GoogleMobileAds.Api
 
     public static class MobileAds
     {
+        // The plugin's receiver object, through which its callbacks come.
+        internal const string CallbackReceiver = "MobileAdsEventExecutor";
+
         public static void Initialize(string appId)
         {
             UnityEngine.Debug.Log("MobileAds: initialized for app " + appId);

@@ -2,6 +2,7 @@
 // one rewarded video ad. A load succeeds on a later frame; a shown ad is watched to its end, so
 // it raises opening, started, rewarded and closed, in that order, on a later frame.
 using System;
+using StandIns;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -10,7 +11,7 @@ namespace GoogleMobileAds.Api
     {
         private static RewardBasedVideoAd _instance;
 
-        private bool _loaded;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(MobileAds.CallbackReceiver, "RewardBasedVideoAd");
         private string _adUnitId;
 
         private RewardBasedVideoAd()
@@ -45,51 +46,25 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded()
         {
-            return _loaded;
+            return _ad.IsLoaded;
         }
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             _adUnitId = adUnitId;
             Debug.Log("RewardBasedVideoAd: loading " + adUnitId + " (" + request.Describe() + ")");
-            MobileAdsCallbackPump.Post(() =>
-            {
-                _loaded = true;
-                if (OnAdLoaded != null)
-                {
-                    OnAdLoaded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
         }
 
         public void Show()
         {
-            if (!_loaded)
+            _ad.Show(_adUnitId, () =>
             {
-                Debug.Log("RewardBasedVideoAd: no ad loaded, nothing shown");
-                return;
-            }
-            _loaded = false;
-            Debug.Log("RewardBasedVideoAd: showing " + _adUnitId);
-            MobileAdsCallbackPump.Post(() =>
-            {
-                if (OnAdOpening != null)
-                {
-                    OnAdOpening(this, EventArgs.Empty);
-                }
-                if (OnAdStarted != null)
-                {
-                    OnAdStarted(this, EventArgs.Empty);
-                }
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdStarted?.Invoke(this, EventArgs.Empty);
                 // The reward is configured on the ad network; with none here, one unit is given.
-                if (OnAdRewarded != null)
-                {
-                    OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
-                }
-                if (OnAdClosed != null)
-                {
-                    OnAdClosed(this, EventArgs.Empty);
-                }
+                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
     }

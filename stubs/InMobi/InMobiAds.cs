@@ -3,6 +3,7 @@
 // frame a rewarded one reports its reward and then each is dismissed.
 using System;
 using System.Collections.Generic;
+using StandIns;
 using UnityEngine;
 
 namespace InMobiAds.Api
@@ -19,6 +20,9 @@ namespace InMobiAds.Api
 
     public class InMobiPlugin
     {
+        // The plugin's receiver object, through which its callbacks come.
+        internal const string CallbackReceiver = "InMobiPluginReceiver";
+
         public InMobiPlugin(string accountId)
         {
             Debug.Log("InMobi: initialized for account " + accountId);
@@ -38,7 +42,7 @@ namespace InMobiAds.Api
     public class BannerAd
     {
         private readonly string _placementId;
-        private bool _destroyed;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(InMobiPlugin.CallbackReceiver, "InMobi BannerAd");
 
         public BannerAd(string placementId, int width, int height, int position)
         {
@@ -51,18 +55,12 @@ namespace InMobiAds.Api
 
         public void LoadAd()
         {
-            InMobiCallbackPump.Post(() =>
-            {
-                if (!_destroyed && OnAdLoadSucceeded != null)
-                {
-                    OnAdLoadSucceeded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoadSucceeded?.Invoke(this, EventArgs.Empty));
         }
 
         public void DestroyAd()
         {
-            _destroyed = true;
+            _ad.Destroy();
             Debug.Log("InMobi BannerAd: destroyed " + _placementId);
         }
     }
@@ -70,7 +68,7 @@ namespace InMobiAds.Api
     public class InterstitialAd
     {
         private readonly string _placementId;
-        private bool _ready;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(InMobiPlugin.CallbackReceiver, "InMobi InterstitialAd");
 
         public InterstitialAd(string placementId)
         {
@@ -83,44 +81,24 @@ namespace InMobiAds.Api
 
         public void LoadAd()
         {
-            InMobiCallbackPump.Post(() =>
-            {
-                _ready = true;
-                if (OnAdLoadSucceeded != null)
-                {
-                    OnAdLoadSucceeded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoadSucceeded?.Invoke(this, EventArgs.Empty));
         }
 
         public bool isReady()
         {
-            return _ready;
+            return _ad.IsLoaded;
         }
 
         public void Show()
         {
-            if (!_ready)
-            {
-                Debug.Log("InMobi InterstitialAd: not ready, nothing shown");
-                return;
-            }
-            _ready = false;
-            Debug.Log("InMobi InterstitialAd: showing " + _placementId);
-            InMobiCallbackPump.Post(() =>
-            {
-                if (OnAdDismissed != null)
-                {
-                    OnAdDismissed(this, EventArgs.Empty);
-                }
-            });
+            _ad.Show(_placementId, () => OnAdDismissed?.Invoke(this, EventArgs.Empty));
         }
     }
 
     public class RewardedVideoAd
     {
         private readonly string _placementId;
-        private bool _ready;
+        private readonly AdLifeCycle _ad = new AdLifeCycle(InMobiPlugin.CallbackReceiver, "InMobi RewardedVideoAd");
 
         public RewardedVideoAd(string placementId)
         {
@@ -134,42 +112,22 @@ namespace InMobiAds.Api
 
         public void LoadAd()
         {
-            InMobiCallbackPump.Post(() =>
-            {
-                _ready = true;
-                if (OnAdLoadSucceeded != null)
-                {
-                    OnAdLoadSucceeded(this, EventArgs.Empty);
-                }
-            });
+            _ad.Load(() => OnAdLoadSucceeded?.Invoke(this, EventArgs.Empty));
         }
 
         public bool isReady()
         {
-            return _ready;
+            return _ad.IsLoaded;
         }
 
         public void Show()
         {
-            if (!_ready)
-            {
-                Debug.Log("InMobi RewardedVideoAd: not ready, nothing shown");
-                return;
-            }
-            _ready = false;
-            Debug.Log("InMobi RewardedVideoAd: showing " + _placementId);
-            InMobiCallbackPump.Post(() =>
+            _ad.Show(_placementId, () =>
             {
                 // The reward is configured on the ad network; with none here, one unit is given.
-                if (OnAdRewardActionCompleted != null)
-                {
-                    Dictionary<string, string> rewards = new Dictionary<string, string> { { "reward", "1" } };
-                    OnAdRewardActionCompleted(this, new AdRewardActionCompletedEventArgs { Rewards = rewards });
-                }
-                if (OnAdDismissed != null)
-                {
-                    OnAdDismissed(this, EventArgs.Empty);
-                }
+                Dictionary<string, string> rewards = new Dictionary<string, string> { { "reward", "1" } };
+                OnAdRewardActionCompleted?.Invoke(this, new AdRewardActionCompletedEventArgs { Rewards = rewards });
+                OnAdDismissed?.Invoke(this, EventArgs.Empty);
             });
         }
     }

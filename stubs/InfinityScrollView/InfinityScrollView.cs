@@ -4,6 +4,7 @@
 // it has no ScrollRect), and calls the item's Reload with its index. Items past the count are
 // hidden.
 using System.Collections.Generic;
+using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,11 +44,7 @@ namespace OneP.InfinityScrollView
                 RectTransform rect = item.transform as RectTransform;
                 if (rect != null)
                 {
-                    rect.anchorMin = new Vector2(0f, 1f);
-                    rect.anchorMax = new Vector2(1f, 1f);
-                    rect.pivot = new Vector2(0.5f, 1f);
-                    rect.sizeDelta = new Vector2(0f, height);
-                    rect.anchoredPosition = new Vector2(0f, -i * height);
+                    ListRows.Place(rect, i * height, height, 0f, 0f);
                 }
                 else
                 {

@@ -4,6 +4,7 @@
 // as cancelled (null path) when it is unset or names no file.
 using System;
 using System.IO;
+using StandIns;
 using UnityEngine;
 using UnityEngine.Android;
 
@@ -11,6 +12,8 @@ public static class NativeGallery
 {
     private const string GalleryImageSetting = "GALLERY_IMAGE";
     private const string StoragePermission = "android.permission.READ_EXTERNAL_STORAGE";
+    // The plugin's receiver object, through which its callbacks come.
+    private const string CallbackReceiver = "NGMediaReceiveCallbackAndroid";
 
     public enum Permission
     {
@@ -33,7 +36,7 @@ public static class NativeGallery
             path = null;
         }
         Debug.Log("NativeGallery: \"" + title + "\" (" + mime + ") picked " + (path ?? "nothing"));
-        NativeGalleryCallbackPump.Post(() =>
+        CallbackPump.Post(CallbackReceiver, () =>
         {
             if (callback != null)
             {

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using StandIns;
 
 namespace UnityEngine.Purchasing
 {
@@ -19,6 +20,8 @@ namespace UnityEngine.Purchasing
 
     internal sealed class StandInStoreController : IStoreController, IExtensionProvider, IAppleExtensions, IUnityChannelExtensions
     {
+        // The store's receiver object, through which its answers come.
+        private const string CallbackReceiver = "IAPUtil";
         private readonly IStoreListener _listener;
         private readonly ProductCollection _products;
         private bool _purchaseInProgress;
@@ -39,7 +42,7 @@ namespace UnityEngine.Purchasing
         {
             if (definitions.Count == 0)
             {
-                PurchasingCallbackPump.Post(() => listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable));
+                CallbackPump.Post(CallbackReceiver, () => listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable));
                 return;
             }
             Product[] all = new Product[definitions.Count];
@@ -48,7 +51,7 @@ namespace UnityEngine.Purchasing
                 all[i] = new Product(definitions[i]);
             }
             StandInStoreController controller = new StandInStoreController(listener, new ProductCollection(all));
-            PurchasingCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 Debug.Log("UnityIAP: initialized with " + all.Length + " products");
                 listener.OnInitialized(controller, controller);
@@ -80,7 +83,7 @@ namespace UnityEngine.Purchasing
             _purchaseInProgress = true;
             bool paid = StandInStore.PayPurchases;
             Debug.Log("UnityIAP: purchase of " + product.definition.id + " started");
-            PurchasingCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 _purchaseInProgress = false;
                 if (!paid)
@@ -109,7 +112,7 @@ namespace UnityEngine.Purchasing
         public void RestoreTransactions(Action<bool> callback)
         {
             // This store keeps no past purchases, so a restore finds nothing.
-            PurchasingCallbackPump.Post(() =>
+            CallbackPump.Post(CallbackReceiver, () =>
             {
                 Debug.Log("UnityIAP: restore finished, nothing to restore");
                 if (callback != null)
@@ -126,7 +129,7 @@ namespace UnityEngine.Purchasing
 
         private void Fail(Product product, PurchaseFailureReason reason)
         {
-            PurchasingCallbackPump.Post(() => Answer(product, reason));
+            CallbackPump.Post(CallbackReceiver, () => Answer(product, reason));
         }
 
         private void Answer(Product product, PurchaseFailureReason reason)

@@ -19,17 +19,6 @@ static char tracker_banuba[1024];
 /* A published local audio track starts enabled. */
 static int voice_enabled = 1;
 
-static void copy_text(char *dst, size_t size, const char *src)
-{
-    if (src == NULL)
-    {
-        dst[0] = '\0';
-        return;
-    }
-    strncpy(dst, src, size - 1);
-    dst[size - 1] = '\0';
-}
-
 void TwilioInitTracker(const char *folder_contains_models, const char *visage_config,
     const char *banuba_folder, int enable_debug)
 {

@@ -7,6 +7,7 @@
 // compiled with src/ only: src/Assembly-CSharp.csproj includes it and defines ASSEMBLY_CSHARP; in
 // the Stubs build the file is empty.
 using System.Collections.Generic;
+using StandIns;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -51,11 +52,7 @@ namespace WMG_ScrollRect
                 RectTransform rect = element.transform as RectTransform;
                 if (rect != null)
                 {
-                    rect.anchorMin = new Vector2(0f, 1f);
-                    rect.anchorMax = new Vector2(1f, 1f);
-                    rect.pivot = new Vector2(0.5f, 1f);
-                    rect.sizeDelta = new Vector2(0f, height);
-                    rect.anchoredPosition = new Vector2(0f, -i * height);
+                    ListRows.Place(rect, i * height, height, 0f, 0f);
                 }
                 element.gameObject.SetActive(true);
                 element.Setup(i, allData);

@@ -64,11 +64,6 @@ namespace UnityEngine
             Engine.Broadcast("OnApplicationQuit", null);
         }
 
-        public static void Pause(bool paused)
-        {
-            Engine.Broadcast("OnApplicationPause", paused);
-            Engine.Broadcast("OnApplicationFocus", !paused);
-        }
 
         // A prefab: a GameObject outside every scene; Instantiate makes live copies of it.
         public static GameObject NewPrefab(string name, params Type[] components)
