@@ -1,51 +1,20 @@
-using System.Collections.Generic;
-using UnityEngine;
+using System;
 
 namespace FancyScrollView
 {
     /// <summary>
-    /// Carousel of the online players found by the lobby, one cell per player. A pressed cell
-    /// scrolls to the centre and becomes the selected one.
+    /// Carousel of the online players found by the lobby, one cell per player.
     /// </summary>
-    public class ScrollViewManagerListOnline : FancyScrollView<ScrollDataListOnline, ScrollContextListOnline>
+    public class ScrollViewManagerListOnline : CarouselScrollView<ScrollDataListOnline, ScrollContextListOnline, ScrollItemListOnline>
     {
-        [SerializeField] ScrollPositionController scrollPositionController = default;
-        [SerializeField] float scrollToDuration = 0.4f;
-
-        void Awake()
+        protected override void SetPressedCellHandler(ScrollContextListOnline context, Action<ScrollItemListOnline> handler)
         {
-            scrollPositionController.OnUpdatePosition(UpdatePosition);
-            scrollPositionController.OnItemSelected(HandleItemSelected);
+            context.OnPressedCell = handler;
         }
 
-        /// <summary>
-        /// Must run before UpdateSelection, which writes to the context set here.
-        /// </summary>
-        public void UpdateData(List<ScrollDataListOnline> data, ScrollContextListOnline context)
+        protected override void SetSelectedIndex(ScrollContextListOnline context, int index)
         {
-            context.OnPressedCell = OnPressedCell;
-            SetContext(context);
-            cellData = data;
-            scrollPositionController.SetDataCount(cellData.Count);
-            UpdateContents();
-        }
-
-        public void UpdateSelection(int selectedCellIndex)
-        {
-            scrollPositionController.ScrollTo(selectedCellIndex, scrollToDuration);
-            context.SelectedIndex = selectedCellIndex;
-            UpdateContents();
-        }
-
-        void HandleItemSelected(int selectedItemIndex)
-        {
-            context.SelectedIndex = selectedItemIndex;
-            UpdateContents();
-        }
-
-        void OnPressedCell(ScrollItemListOnline cell)
-        {
-            UpdateSelection(cell.DataIndex);
+            context.SelectedIndex = index;
         }
     }
 }

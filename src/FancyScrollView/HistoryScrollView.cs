@@ -1,50 +1,20 @@
-using System.Collections.Generic;
-using UnityEngine;
+using System;
 
 namespace FancyScrollView
 {
     /// <summary>
-    /// Carousel of the recent players in the history popup. A pressed cell scrolls to the center.
+    /// Carousel of the recent players in the history popup.
     /// </summary>
-    public class HistoryScrollView : FancyScrollView<ContactData, ScrollViewContext>
+    public class HistoryScrollView : CarouselScrollView<ContactData, ScrollViewContext, ScrollViewCell>
     {
-        [SerializeField] ScrollPositionController scrollPositionController = default;
-        [SerializeField] float scrollToDuration = 0.4f;
-
-        void Awake()
+        protected override void SetPressedCellHandler(ScrollViewContext context, Action<ScrollViewCell> handler)
         {
-            scrollPositionController.OnUpdatePosition(UpdatePosition);
-            scrollPositionController.OnItemSelected(HandleItemSelected);
+            context.OnPressedCell = handler;
         }
 
-        /// <summary>
-        /// Must run before UpdateSelection, which writes to the context set here.
-        /// </summary>
-        public void UpdateData(List<ContactData> data, ScrollViewContext context)
+        protected override void SetSelectedIndex(ScrollViewContext context, int index)
         {
-            context.OnPressedCell = OnPressedCell;
-            SetContext(context);
-            cellData = data;
-            scrollPositionController.SetDataCount(cellData.Count);
-            UpdateContents();
-        }
-
-        public void UpdateSelection(int selectedCellIndex)
-        {
-            scrollPositionController.ScrollTo(selectedCellIndex, scrollToDuration);
-            context.SelectedIndex = selectedCellIndex;
-            UpdateContents();
-        }
-
-        void HandleItemSelected(int selectedItemIndex)
-        {
-            context.SelectedIndex = selectedItemIndex;
-            UpdateContents();
-        }
-
-        void OnPressedCell(ScrollViewCell cell)
-        {
-            UpdateSelection(cell.DataIndex);
+            context.SelectedIndex = index;
         }
     }
 }

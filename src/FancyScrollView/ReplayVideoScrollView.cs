@@ -1,50 +1,20 @@
-using System.Collections.Generic;
-using UnityEngine;
+using System;
 
 namespace FancyScrollView
 {
     /// <summary>
-    /// Carousel of the saved replay videos. A pressed cell scrolls to the center.
+    /// Carousel of the saved replay videos.
     /// </summary>
-    public class ReplayVideoScrollView : FancyScrollView<VideoData, ReplayVideoContext>
+    public class ReplayVideoScrollView : CarouselScrollView<VideoData, ReplayVideoContext, ReplayVideoCell>
     {
-        [SerializeField] ScrollPositionController scrollPositionController = default;
-        [SerializeField] float scrollToDuration = 0.4f;
-
-        void Awake()
+        protected override void SetPressedCellHandler(ReplayVideoContext context, Action<ReplayVideoCell> handler)
         {
-            scrollPositionController.OnUpdatePosition(UpdatePosition);
-            scrollPositionController.OnItemSelected(HandleItemSelected);
+            context.OnPressedCell = handler;
         }
 
-        /// <summary>
-        /// Must run before UpdateSelection, which writes to the context set here.
-        /// </summary>
-        public void UpdateData(List<VideoData> data, ReplayVideoContext context)
+        protected override void SetSelectedIndex(ReplayVideoContext context, int index)
         {
-            context.OnPressedCell = OnPressedCell;
-            SetContext(context);
-            cellData = data;
-            scrollPositionController.SetDataCount(cellData.Count);
-            UpdateContents();
-        }
-
-        public void UpdateSelection(int selectedCellIndex)
-        {
-            scrollPositionController.ScrollTo(selectedCellIndex, scrollToDuration);
-            context.SelectedIndex = selectedCellIndex;
-            UpdateContents();
-        }
-
-        void HandleItemSelected(int selectedItemIndex)
-        {
-            context.SelectedIndex = selectedItemIndex;
-            UpdateContents();
-        }
-
-        void OnPressedCell(ReplayVideoCell cell)
-        {
-            UpdateSelection(cell.DataIndex);
+            context.SelectedIndex = index;
         }
     }
 }
