@@ -102,17 +102,6 @@ public abstract class BasePopup : BaseView
     protected virtual void OnShow(object data)
     {
     }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-        // A popup destroyed by other code (CallVideoPopup unloads itself) would otherwise stay
-        // listed, and the manager would ignore the next show of the same name.
-        if (!_isHiding && _popupManager != null && _popupManager.PopupActive(PopupName))
-        {
-            _popupManager.HidePopup(this);
-        }
-    }
     
     /// <summary> 显示 </summary>
     public void Show(Action OnComplete = null)

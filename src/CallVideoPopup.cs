@@ -131,7 +131,7 @@ public class CallVideoPopup : BasePopup
         onEndCallVideo();
     }
     /// <summary>
-    /// After 20 seconds the receiver declines on the server, but the popup stays open.
+    /// After 20 seconds with no answer, the receiver declines the call and closes the popup.
     /// </summary>
     IEnumerator timeOutCallReceiver()
     {
@@ -140,7 +140,7 @@ public class CallVideoPopup : BasePopup
             yield return new WaitForSeconds(1);
             timeOut--;
         }
-        onCancelCallVideo();
+        onEndCallVideo();
     }
     void onEndCallVideo()
     {

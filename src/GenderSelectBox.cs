@@ -9,10 +9,10 @@ public class GenderSelectBox : BaseView {
 	private Toggle _femaleButton;
 
 	/// <summary>
-	/// Stays 0 until a toggle changes. The male toggle sets 1 when on and 0 when off; the female
+	/// Stays -1 (none chosen) until a toggle changes. The male toggle sets 1 when on and 0 when off; the female
 	/// toggle sets the opposite. The last change wins.
 	/// </summary>
-	public int Gender { get; private set; }
+	public int Gender { get; private set; } = -1;
 
 	protected override void OnAddEvent () {
 		base.OnAddEvent ();

@@ -139,7 +139,7 @@ public class LoadingManager : MonoBehaviour
                 // The set's id is read from its name, so a name that is not an integer throws
                 // here.
                 filterFromServer.id = int.Parse(filterFromServer.name);
-                filterFromServer.type = 0;
+                filterFromServer.type = 2; // Set, in the older version's FaceEffect enum (Item, Mesh, Set)
                 filterFromServer.category = FilterCategory.Set;
                 filterFromServer.coin = int.Parse(AssetsDownloader.jsonDataFromServer.scriptData.filter_list[i].price);
                 filterFromServer.isEnable = true;

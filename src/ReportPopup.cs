@@ -87,7 +87,6 @@ public class ReportPopup : BasePopup
 
     private void onSendReport()
     {
-        // Both report types send 1, and the gender value is always -1.
         int reportType = -1;
         int reportGender = -1;
         switch (this.reportType)
@@ -96,7 +95,7 @@ public class ReportPopup : BasePopup
                 reportType = 1;
                 break;
             case ReportType.gender:
-                reportType = 1;
+                reportGender = 1;
                 break;
         }
         GameSparkController.Instance.SendReport(_contact.id, _texture, _handler, reportType, reportGender);

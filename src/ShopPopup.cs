@@ -164,8 +164,6 @@ public class ShopPopup : BasePopup
                 if (isSucess)
                 {
                     Debug.Log("buy success");
-                    // The likes spent and the coins gained come with the profile read again.
-                    PlayerManager.Instance.GetPlayerInfo();
                 }
                 else
                 {

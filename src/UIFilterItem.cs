@@ -165,7 +165,7 @@ public class UIFilterItem : MonoBehaviour
         {
             Sounds.PlaySound(SoundAudio.BuySuccess);
             SingletonMono<CoinManager>.Instance.AddUnlockId(info.id);
-            if (info.type == 0)
+            if (info.type == 2) // a set: FaceEffect.Set in the older version's enum (Item, Mesh, Set)
             {
                 // A bundle stores its member ids as a comma-separated list such as "12,105,207".
                 // Each member is unlocked on purchase, and a non-numeric entry throws.
@@ -184,7 +184,7 @@ public class UIFilterItem : MonoBehaviour
                 SingletonMono<UISceneFilter>.Instance.buyBtn.gameObject.SetActive(false);
                 iconLockPremium.SetActive(false);
                 iconLockSet.SetActive(false);
-                if (info.type == 0)
+                if (info.type == 2) // a set
                 {
                     SingletonMono<UISceneFilter>.Instance.onRemoveAll();
                     CheckSetFilter(info.id);

@@ -41,7 +41,7 @@ public class VideoQuickMatchManager : BaseMananger
     public event Action<ItemVideoConnectData> ReceiveVideoConnectHandler;
 
     /// <summary>
-    /// The partner of the current (or last) call.
+    /// The partner of the current call; null once it ended.
     /// </summary>
     public ContactData Contact { get; private set; }
     public bool IsFriendCall { get; private set; }
@@ -103,8 +103,10 @@ public class VideoQuickMatchManager : BaseMananger
         }
 
         InCall = false;
+        string targetId = Contact.id;
+        Contact = null;
         new LogEventRequest_sendDisconnect()
-            .Set_targetId(Contact.id)
+            .Set_targetId(targetId)
             .Send(res =>
             {
                 LogError("sendDisconnect", res);
@@ -174,6 +176,7 @@ public class VideoQuickMatchManager : BaseMananger
             case "disconnect_twilio_msg":
                 InCall = false;
                 OpponentDisconnectHandler.Invoke();
+                Contact = null;
                 break;
             case "blurFaceSetting_msg":
                 HandleBlur(message);

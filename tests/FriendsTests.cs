@@ -164,7 +164,7 @@ namespace Tests
 
             Assert.Equal("popups: ChatFriend, Report", ProgramRun.Popups(run.Screens[0]));
             Assert.Contains("ReportPopup(Clone)/sexContentTg [toggle on]", run.Screens[0]);
-            Assert.Contains("\"eventKey\":\"ReportPlayer\",\"targetId\":\"p_ben\",\"reportContentSex\":1,\"reportGender\":-1", run.Log);
+            Assert.Contains("\"eventKey\":\"ReportPlayer\",\"targetId\":\"p_ben\",\"reportContentSex\":-1,\"reportGender\":1", run.Log);
             Assert.Contains("_content \"Your report feedback has been sent! We are taking action.\"", run.LastScreen);
             Assert.Equal("popups: ChatFriend, MessagePopup", ProgramRun.Popups(run.LastScreen));
         }

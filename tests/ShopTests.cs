@@ -107,22 +107,24 @@ namespace Tests
             Assert.DoesNotContain("ReceiveCoin", run.LastScreen);
         }
 
-        // A likes pack is bought on the server, with its pack; then the profile is read again.
+        // A likes pack is bought on the server, with its pack; the new balance comes in the
+        // server's message, with no profile read.
         [Fact]
-        public void LikesPackIsBoughtWithItsPackAndTheProfileIsReadAgain()
+        public void LikesPackIsBoughtWithItsPackAndTheBalanceComesFromTheServer()
         {
-            ProgramRun run = ProgramRun.StartReturningPlayer("click btnBuyGem", "wait 1", "click Pack5/buyBtn", "wait 1");
+            ProgramRun run = ProgramRun.StartReturningPlayer("click btnBuyGem", "wait 1", "click Pack5/buyBtn", "wait 2", "screen");
 
             string buy = Assert.Single(run.Requests("BuyProductByLike"));
             Assert.Contains("\"pack_id\":\"pack_currency_like_pack\"", buy);
             Assert.Contains("buy success", run.Log);
             string afterBuy = run.Log.Substring(run.Log.IndexOf(buy, StringComparison.Ordinal));
-            Assert.Contains(OwnProfileRead, afterBuy);
+            Assert.DoesNotContain(OwnProfileRead, afterBuy);
+            Assert.Contains("GenBox/_genText \"550\"", run.LastScreen);
             Assert.Contains("UnityIAP: initialized", run.Log);
             Assert.DoesNotContain("UnityIAP: purchase of", run.Log);
         }
 
-        // Too few likes: an alert and no request; the server refusing: no profile read.
+        // Too few likes: an alert and no request; the server refusing: nothing bought.
         [Fact]
         public void LikesPurchaseIsRefusedForTooFewLikesAndByTheServer()
         {
@@ -132,8 +134,7 @@ namespace Tests
             Assert.Contains("desTxt \"You not enough like\"", run.LastScreen);
             string buy = Assert.Single(run.Requests("BuyProductByLike"));
             Assert.Contains("\"pack_id\":\"pack_currency_like_pack\"", buy);
-            string afterBuy = run.Log.Substring(run.Log.IndexOf(buy, StringComparison.Ordinal));
-            Assert.DoesNotContain(OwnProfileRead, afterBuy);
+            Assert.Contains("not enough like!!!", run.Log);
         }
 
         // Home's free-coin button: the ad plays to its end and the free gold pack is claimed.

@@ -68,20 +68,24 @@ namespace Tests
         }
 
         [Fact]
-        public void WizardStopsAnUnderAgePlayerAndWithoutMainPhotoAndItsCloseLogsOut()
+        public void WizardStopsWithoutGenderForAnUnderAgePlayerAndWithoutMainPhotoAndItsCloseLogsOut()
         {
-            ProgramRun run = ProgramRun.Start(ProgramRun.GrantPermissions.Concat(ToNamePage).Concat(new[]
+            // The age field takes digits only: "1x7" is typed as 17.
+            ProgramRun run = ProgramRun.Start(ProgramRun.GrantPermissions.Concat(new[] { "click _signUpButton", "wait 2", "click _nextButton", "wait 0.5", "screen" })
+                .Concat(ToNamePage.Skip(2)).Concat(new[]
             {
-                "type displayName_txt Alice", "type ageField 17", "click _nextButton", "wait 0.5", "screen",
+                "type displayName_txt Alice", "type ageField 1x7", "click _nextButton", "wait 0.5", "screen",
                 "click _okeButton", "type ageField 30", "click _nextButton", "wait 0.5",
                 "click Photo0/_pickButton", "wait 1", "click _nextButton", "wait 0.5", "screen",
                 "click _closeButton", "wait 1", "screen"
             }).ToArray());
-            Assert.Contains("Warning !!!", run.Screens[0]);
-            Assert.Contains("NamePage/ageField", run.Screens[0]);
+            Assert.Contains("\"Please choose gender.\"", run.Screens[0]);
+            Assert.Contains("GenderPage/_gender/_maleButton [toggle off]", run.Screens[0]);
+            Assert.Contains("Warning !!!", run.Screens[1]);
+            Assert.Contains("NamePage/ageField [input] \"17\"", run.Screens[1]);
             Assert.Contains("NativeGallery: \"Select a PNG image\" (image/png) picked nothing", run.Log);
-            Assert.Contains("\"Please select the avatar.\"", run.Screens[1]);
-            Assert.Contains("PhotoPage/Photo0/_pickButton", run.Screens[1]);
+            Assert.Contains("\"Please select the avatar.\"", run.Screens[2]);
+            Assert.Contains("PhotoPage/Photo0/_pickButton", run.Screens[2]);
             Assert.Contains("== scene Login ==", run.LastScreen);
         }
 

@@ -28,6 +28,7 @@ namespace Tests
             Assert.Contains("== scene VideoConnect ==", run.LastScreen);
             Assert.Contains("CallVideoQuickView/nameTxt \"Finn\"", run.LastScreen);
             Assert.Contains("_limitCountDownText \"Time left: 5", run.LastScreen);
+            Assert.DoesNotContain("[Exception]", run.Log);
         }
 
         // Each way a found match ends without a call tells the server and searches again; a search
@@ -73,7 +74,7 @@ namespace Tests
         [Fact]
         public void CallSendsLikeGiftChatSnowballAndVimojiAndReceivesThem()
         {
-            ProgramRun run = ProgramRun.StartReturningPlayer(ProgramRun.Script(MatchedCall, new[]
+            ProgramRun run = ProgramRun.StartReturningPlayer(ProgramRun.Script(new[] { "face front" }, MatchedCall, new[]
             {
                 "click likeBtn", "wait 1",
                 "click snowBallBtn", "wait 2",
@@ -173,13 +174,16 @@ namespace Tests
             const string left = "push {\"extCode\":\"disconnect_twilio_msg\",\"data\":{}}";
             ProgramRun run = ProgramRun.StartReturningPlayer(ProgramRun.Script(MatchedCall, new[]
             {
-                left, "wait 1", "screen", "click backHomeBtn", "wait 1", AnnaCalls, "wait 1", "click acceptCallVideoBtn", "wait 2", left, "wait 1", "screen"
+                left, "wait 1", "screen", "click backHomeBtn", "wait 1", AnnaCalls, "wait 1", "click acceptCallVideoBtn", "wait 2", left, "wait 1", "screen",
+                "key V", "wait 1", "screen"
             }));
 
             Assert.Contains("== scene FindMatch ==", run.Screens[0]);
             Assert.Contains("\"Opponent has left the conversation\"", run.Screens[0]);
-            Assert.Contains("== scene Home ==", run.LastScreen);
-            Assert.Contains("\"Opponent has left the conversation\"", run.LastScreen);
+            Assert.Contains("== scene Home ==", run.Screens[1]);
+            Assert.Contains("\"Opponent has left the conversation\"", run.Screens[1]);
+            // The next call starts with a search, not with the last partner.
+            Assert.Contains("== scene FindMatch ==", run.LastScreen);
         }
 
         [Fact]
@@ -239,19 +243,22 @@ namespace Tests
             Assert.Contains("CallVideoQuickView/nameTxt \"Anna\"", run.LastScreen);
         }
 
-        // The player declines one call; the caller gives up on the next.
+        // The player declines one call; the caller gives up on the next; the third rings out and
+        // is declined.
         [Fact]
-        public void DeclinedAndCancelledCallsCloseTheRing()
+        public void DeclinedCancelledAndUnansweredCallsCloseTheRing()
         {
             ProgramRun run = ProgramRun.StartReturningPlayer(
                 AnnaCalls, "wait 1", "click endCallVideoBtn", "wait 1", "screen",
-                AnnaCalls, "wait 1", "push {\"extCode\":\"deny_video_call_msg\",\"data\":{\"id\":\"p_anna\",\"displayName\":\"Anna\",\"avatarURL\":\"\"}}", "wait 1", "screen");
+                AnnaCalls, "wait 1", "push {\"extCode\":\"deny_video_call_msg\",\"data\":{\"id\":\"p_anna\",\"displayName\":\"Anna\",\"avatarURL\":\"\"}}", "wait 1", "screen",
+                AnnaCalls, "wait 23", "screen");
 
             Assert.Contains("popups: none", run.Screens[0]);
-            Assert.Single(run.Requests("onDenyVideoCall"));
-            Assert.Contains("\"Anna has been deny the phone call.\"", run.LastScreen);
+            Assert.Contains("\"Anna has been deny the phone call.\"", run.Screens[1]);
+            Assert.Contains("popups: none", run.Screens[1]);
+            Assert.Contains("== scene Home ==", run.Screens[1]);
+            Assert.Equal(2, run.Requests("onDenyVideoCall").Length);
             Assert.Contains("popups: none", run.LastScreen);
-            Assert.Contains("== scene Home ==", run.LastScreen);
         }
 
         private static readonly string[] AnnasCall = { AnnaCalls, "wait 1", "click acceptCallVideoBtn", "wait 2" };

@@ -57,7 +57,7 @@ namespace Host
         {
             GameObject prefab = EngineHost.NewPrefab("DiscoverCell", typeof(RectTransform));
             var cell = prefab.AddComponent<DiscoverCell>();
-            Scenes.Set(cell, "spritesGender", Ui.Sprites("Male", "Female"));
+            Scenes.Set(cell, "spritesGender", Ui.Sprites("Female", "Male"));
             Scenes.Set(cell, "SpritesOnline", Ui.Sprites("Online", "Offline"));
             Scenes.Set(cell, "avatar", Ui.Filled<AvatarBox>(prefab, "avatar"));
             Scenes.Fill(cell);

@@ -61,7 +61,7 @@ namespace Host
             Ui.Stretch(chat.TableView.gameObject);
             UnityEngine.Object.DestroyImmediate(chat._scrollRect.gameObject);
             chat._scrollRect = chat.TableView.GetComponent<ScrollRect>();
-            Scenes.Set(chat.CellInfo, "spritesGender", Ui.Sprites("Male", "Female"));
+            Scenes.Set(chat.CellInfo, "spritesGender", Ui.Sprites("Female", "Male"));
             Scenes.Set(chat.CellInfo, "SpritesOnline", Ui.Sprites("Online", "Offline"));
         }
 

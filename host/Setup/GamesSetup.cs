@@ -3,7 +3,7 @@
 // (FaceDrawManager: the detect, draw and result panels, the two paint canvases under the camera,
 // the pen, eraser, colour and size buttons) and "NoseDance" (FacePrankController: tutorial,
 // gameplay and game-over panels with their inspector-wired buttons, mask choices, hazards); and
-// the face core's face meshes a finished drawing is put on.
+// the face core's face meshes a finished drawing and an emoji are put on.
 using System;
 using System.Collections.Generic;
 using AudioVisualizer;
@@ -35,6 +35,12 @@ namespace Host
                 if (core.faceMesh4TexturePlane == null)
                 {
                     core.faceMesh4TexturePlane = EngineHost.NewChild(c.gameObject, "faceMesh4TexturePlane", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>();
+                }
+                // The emoji's face mesh, which the tracked face reshapes.
+                if (core.faceMesh4Anim == null)
+                {
+                    core.faceMesh4Anim = EngineHost.NewChild(c.gameObject, "faceMesh4Anim", typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+                    core.faceMesh4Anim.sharedMesh = new Mesh();
                 }
             });
         }

@@ -40,12 +40,20 @@ namespace Host
             EngineHost.Fill(slideBox, "_swipeDirection");
             Scenes.Set(view, "_slideBox", slideBox);
 
-            Scenes.Set(view, "_gender", Ui.Filled<GenderSelectBox>(pages[0].gameObject, "_gender"));
-            Scenes.Set(view, "_genderFollow", Ui.Filled<GenderSelectBox>(pages[0].gameObject, "_genderFollow"));
+            // Each box's male and female toggles form one group.
+            foreach (string box in new[] { "_gender", "_genderFollow" })
+            {
+                GenderSelectBox gender = Ui.Filled<GenderSelectBox>(pages[0].gameObject, box);
+                ToggleGroup group = gender.gameObject.AddComponent<ToggleGroup>();
+                ((Toggle)Scenes.Get(gender, "_maleButton")).group = group;
+                ((Toggle)Scenes.Get(gender, "_femaleButton")).group = group;
+                Scenes.Set(view, box, gender);
+            }
 
             Scenes.Set(view, "displayName_txt", Field(pages[1], "displayName_txt"));
-            // The age is read from the age field's own text.
+            // The age, an integer, is read from the age field's own text.
             InputField age = Field(pages[1], "ageField");
+            age.contentType = InputField.ContentType.IntegerNumber;
             age.textComponent = EngineHost.NewChild(age.gameObject, "Text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
             Scenes.Set(view, "ageField", age);
             Scenes.Set(view, "age_txt", age.textComponent);

@@ -2,7 +2,7 @@
 // it starts, moves the value by its ease over game time, loops (Restart or Yoyo, -1 = forever) and
 // fires OnUpdate, then OnStepComplete at each loop's end, then OnComplete, and is killed once
 // complete. A tween whose target object is destroyed, or whose value can no longer be set, is
-// killed without callbacks, as in DOTween's safe mode.
+// killed without callbacks, and one whose callback throws is killed, as in DOTween's safe mode.
 using System;
 using UnityEngine;
 
@@ -185,10 +185,10 @@ namespace DG.Tweening
         private void SafeKill(Exception e)
         {
             active = false;
-            Debug.LogWarning("DOTween safe mode: a tween could not set its value and was killed (" + e.Message + ")");
+            Debug.LogWarning("DOTween safe mode: a tween failed and was killed (" + e.Message + ")");
         }
 
-        private static void Call(TweenCallback callback)
+        private void Call(TweenCallback callback)
         {
             if (callback == null)
             {
@@ -200,7 +200,7 @@ namespace DG.Tweening
             }
             catch (Exception e)
             {
-                Debug.LogException(e);
+                SafeKill(e);
             }
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI.InputField: the text (limited to characterLimit and passed
-// through onValidateInput when one is set), onValueChanged on each change, focus (isFocused) and
+// through onValidateInput when one is set, else checked by its content type), onValueChanged on each change, focus (isFocused) and
 // onEndEdit when focus is lost. Its text component shows the text and its placeholder shows while
 // the text is empty. TypeText is the host's way in: a person focusing the field and typing.
 using System;
@@ -11,6 +11,12 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IPointerClickHandler
     {
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+
+        public enum ContentType
+        {
+            Standard,
+            IntegerNumber = 2
+        }
 
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
@@ -25,6 +31,7 @@ namespace UnityEngine.UI
         [SerializeField] private Text m_TextComponent;
         [SerializeField] private Graphic m_Placeholder;
         [SerializeField] private int m_CharacterLimit;
+        [SerializeField] private ContentType m_ContentType;
         [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] private string m_Text = "";
@@ -54,6 +61,12 @@ namespace UnityEngine.UI
                     UpdateLabel();
                 }
             }
+        }
+
+        public ContentType contentType
+        {
+            get { return m_ContentType; }
+            set { m_ContentType = value; }
         }
 
         public SubmitEvent onEndEdit
@@ -90,13 +103,13 @@ namespace UnityEngine.UI
                     return;
                 }
                 string newText;
-                if (onValidateInput != null)
+                if (onValidateInput != null || m_ContentType != ContentType.Standard)
                 {
                     newText = "";
                     int count = m_CharacterLimit > 0 ? Math.Min(m_CharacterLimit, value.Length) : value.Length;
                     for (int i = 0; i < count; i++)
                     {
-                        char c = onValidateInput(newText, newText.Length, value[i]);
+                        char c = Validate(newText, value[i]);
                         if (c != 0)
                         {
                             newText += c;
@@ -171,8 +184,8 @@ namespace UnityEngine.UI
         }
 
         // Not a Unity API: the host's `type` command. The person taps the field (focusing it, its
-        // text selected whole), types each character (passed through onValidateInput, a '\0'
-        // result dropping it, and kept within characterLimit; the first kept character replaces
+        // text selected whole), types each character (passed through Validate, a '\0' result
+        // dropping it, and kept within characterLimit; the first kept character replaces
         // the old text; onValueChanged after each change), then closes the keyboard: the field
         // loses focus and raises onEndEdit.
         public void TypeText(string typed)
@@ -186,12 +199,8 @@ namespace UnityEngine.UI
             bool replaced = false;
             foreach (char typedChar in typed ?? "")
             {
-                char c = typedChar;
                 string current = replaced ? m_Text : "";
-                if (onValidateInput != null)
-                {
-                    c = onValidateInput(current, current.Length, c);
-                }
+                char c = Validate(current, typedChar);
                 if (c == 0)
                 {
                     continue;
@@ -211,6 +220,22 @@ namespace UnityEngine.UI
                 SendOnValueChangedAndUpdateLabel();
             }
             DeactivateInputField();
+        }
+
+        // A character added at the text's end as the field takes it: through onValidateInput when
+        // one is set, else by the content type (an integer takes digits and a leading minus); '\0'
+        // drops it.
+        private char Validate(string current, char c)
+        {
+            if (onValidateInput != null)
+            {
+                return onValidateInput(current, current.Length, c);
+            }
+            if (m_ContentType == ContentType.IntegerNumber && !char.IsAsciiDigit(c) && !(c == '-' && current.Length == 0))
+            {
+                return '\0';
+            }
+            return c;
         }
 
         private void SendOnValueChangedAndUpdateLabel()
