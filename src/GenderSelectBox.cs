@@ -9,8 +9,8 @@ public class GenderSelectBox : BaseView {
 	private Toggle _femaleButton;
 
 	/// <summary>
-	/// Stays -1 (none chosen) until a toggle changes. The male toggle sets 1 when on and 0 when off; the female
-	/// toggle sets the opposite. The last change wins.
+	/// Stays -1 (none chosen) until a toggle changes. The male toggle sets 1 when on and 0 when
+	/// off; the female toggle sets the opposite. The last change wins.
 	/// </summary>
 	public int Gender { get; private set; } = -1;
 

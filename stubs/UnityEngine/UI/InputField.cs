@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.UI.InputField: the text (limited to characterLimit and passed
-// through onValidateInput when one is set, else checked by its content type), onValueChanged on each change, focus (isFocused) and
-// onEndEdit when focus is lost. Its text component shows the text and its placeholder shows while
-// the text is empty. TypeText is the host's way in: a person focusing the field and typing.
+// through onValidateInput when one is set, else checked by its content type), onValueChanged on
+// each change, focus (isFocused) and onEndEdit when focus is lost. Its text component shows the
+// text and its placeholder shows while the text is empty. TypeText is the host's way in: a person
+// focusing the field and typing.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
