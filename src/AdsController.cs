@@ -83,6 +83,11 @@ public class AdsController : MonoBehaviour
         print(
             "HandleRewardBasedVideoFailedToLoad event received with message: "
                              + args.Message);
+        if (OnViewAdsCompleteHandler != null)
+        {
+            OnViewAdsCompleteHandler(false);
+            OnViewAdsCompleteHandler = null;
+        }
         // Requests again right away after a failure, so that an ad becomes available later.
         RequestRewardBasedVideo();
         SingletonMono<AnalyticManager>.Instance.EventTracking(AnalyticManager.EventTrackingFaceConnect.ADMOB_FAIL);
@@ -139,7 +144,15 @@ public class AdsController : MonoBehaviour
 
     private void OnDestroy()
     {
-
+        if (rewardBasedVideo == null)
+            return;
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
     }
 
 
