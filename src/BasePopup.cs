@@ -124,7 +124,7 @@ public abstract class BasePopup : BaseView
     }
 
     /// <summary>
-    /// Hide only animates to scale 0 and alpha 0. It never deactivates the GameObject.
+    /// Hide animates to scale 0 and alpha 0, then deactivates the backdrop and the GameObject.
     /// </summary>
     public void Hide(Action OnComplete = null)
     {
@@ -134,6 +134,8 @@ public abstract class BasePopup : BaseView
         canvasGroup.DOFade(0, effect_time);
         root.DOScale(Vector3.zero, effect_time).SetEase(Ease.InBack).OnComplete(() =>
         {
+            ImgBlackBg.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             if (OnComplete != null)
             {
                 OnComplete();
