@@ -80,6 +80,10 @@ public class BotVideoController : MonoBehaviour {
 
             //new texture for remote frame
             Debug.Log("Allocate Video Texture (" + VideoWidth + ", " + VideoHeight + ")");
+            if (videoTexture != null)
+            {
+                Destroy(videoTexture);
+            }
             videoTexture = new Texture2D(VideoWidth, VideoHeight, TextureFormat.RGBA32, false);
 
             var pix = videoTexture.GetPixels32();
@@ -89,6 +93,8 @@ public class BotVideoController : MonoBehaviour {
             }
             videoTexture.SetPixels32(pix);
             videoTexture.Apply(false);
+            VideoScreenMaterial.SetTexture("_MainTex", videoTexture);
+            FaceCorePlugin.BotBindTexture(videoTexture.GetNativeTexturePtr().ToInt32());
         }
     }
 
