@@ -218,15 +218,15 @@ public class BottomBarOnlineRegister : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-enables only Quick and Mul. Single's state stays whatever the last Switch method set, so
-    /// the active Single tab stays non-interactable.
+    /// Re-enables only Quick and Mul, leaving whichever of them is active non-interactable. Single's
+    /// state stays whatever the last Switch method set, so the active Single tab stays non-interactable.
     /// </summary>
     IEnumerator HandleQuickClick(float time)
     {
         yield return new WaitForSeconds(time);
         quickClick = false;
-        BtnQuick.interactable = true;
-        BtnOnlineRegister.interactable = true;
+        BtnQuick.interactable = statusScene != StatusScene.Quick;
+        BtnOnlineRegister.interactable = statusScene != StatusScene.Mul;
     }
 
     public void HandleSwitchQuick()
