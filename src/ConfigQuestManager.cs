@@ -119,12 +119,12 @@ public class ConfigQuestManager : SingletonMono<ConfigQuestManager>
         }
         else
         {
-            // Ids are sorted in descending order, so each removal drops a higher index before a
-            // lower one and the positions still to be removed do not shift. For example, completed
-            // ids {3,1} remove positions 2 and then 0.
+            // Each completed id removes the enabled quest that carries that id, if there is one.
+            // For example, completed ids {3,1} remove the quests with ids 3 and 1.
             for (var i = 0; i < questID.Length; i++)
             {
-                allConfigs.RemoveAt(questID[i] - 1);
+                var completedId = questID[i];
+                allConfigs.RemoveAll(q => q.id == completedId);
             }
             countQuestProcess = 0;
             // A new quest is drawn only when none is pending and none is stored as current.
