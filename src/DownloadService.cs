@@ -21,12 +21,12 @@ public class DownloadService : SingletonPersistent<DownloadService>
 		
 		DownloadTask newTask = new DownloadTask(url, delegate(DownloadTask theTask) {
 			if (theTask.status == DownloadTask.Status.Succeeded) {
+				downloadingTask.Remove(theTask);
 				if (downloadQueue.Count > 0 && downloadingTask.Count < NumberOfConcurrentDownloads) {
 					DownloadTask nextTask = downloadQueue.Dequeue();
 					StartCoroutine(nextTask.BeginDownload());
 					downloadingTask.Add(nextTask);
 				}
-				downloadingTask.Remove(theTask);
 				onCompleteAction(theTask);
 				Debug.Log("Download Manager: " + downloadingTask.Count + " running / " + downloadQueue.Count + " waiting");
 			} else {
@@ -40,6 +40,11 @@ public class DownloadService : SingletonPersistent<DownloadService>
 					// The caller sees this status only after all retries are used up.
 					theTask.status = DownloadTask.Status.FailedContinuously;
 					downloadingTask.Remove(theTask);
+					if (downloadQueue.Count > 0 && downloadingTask.Count < NumberOfConcurrentDownloads) {
+						DownloadTask nextTask = downloadQueue.Dequeue();
+						StartCoroutine(nextTask.BeginDownload());
+						downloadingTask.Add(nextTask);
+					}
 					onCompleteAction(theTask);
 					Debug.Log("Download Manager: " + "URL Failed Continuously " + theTask.url);
 				}
@@ -96,10 +101,10 @@ public class DownloadService : SingletonPersistent<DownloadService>
                 {
                     Debug.Log("DownloadTask: Timeout");
 					this.status = Status.TimeOut;
-					this.completeAction(this);
 					downloader.Dispose();
 					downloader = null;
                     stopWatch.Stop ();
+					this.completeAction(this);
 					yield break;
 				}
 			}
@@ -111,9 +116,9 @@ public class DownloadService : SingletonPersistent<DownloadService>
 			} else {
 				Debug.Log("DownloadTask: Failed");
 				this.status = Status.Failed;
-				this.completeAction(this);
 				downloader.Dispose();
 				downloader = null;
+				this.completeAction(this);
 			}
 		}
 	}
