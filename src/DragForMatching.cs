@@ -11,6 +11,8 @@ public class DragForMatching : BaseView, IBeginDragHandler, IDragHandler, IEndDr
 
 	private Vector2 _beginPosition;
 
+	private Vector3 _panelBeginPosition;
+
 	private Vector3 _local;
 
 	private Vector2 _showPosition;
@@ -51,6 +53,7 @@ public class DragForMatching : BaseView, IBeginDragHandler, IDragHandler, IEndDr
 
 	public void OnBeginDrag (PointerEventData eventData) {
 		this._time = Time.time;
+		this._panelBeginPosition = this._panel.localPosition;
 		RectTransformUtility.ScreenPointToLocalPointInRectangle (this.transform as RectTransform, eventData.position, Camera.main, out this._beginPosition);
 	}
 
@@ -58,11 +61,11 @@ public class DragForMatching : BaseView, IBeginDragHandler, IDragHandler, IEndDr
 		Vector2 _localPoint;
 		RectTransformUtility.ScreenPointToLocalPointInRectangle (this.transform as RectTransform, eventData.position, Camera.main, out _localPoint);
 
-		// The delta is measured from where the drag began and added to the panel's current
-		// position on every drag event.
+		// The delta is measured from where the drag began and added to the panel's position
+		// at the start of the drag.
 		Vector2 _delta = _localPoint - this._beginPosition;
 
-		_local = this._panel.localPosition;
+		_local = this._panelBeginPosition;
 		_local += (Vector3)_delta;
 		_local.y = this._panel.localPosition.y;
 		_local.z = this._panel.localPosition.z;
