@@ -144,8 +144,8 @@ public class DuelManager : SingletonMono<DuelManager>
         float fWidth = CanvasResize.Width / 2f - 124;
         _columns = (int)(fWidth / face_real_size);
         float total_margin = fWidth - face_real_size * _columns;
-        // Needs at least two columns; with one the divisor is zero and the gap is infinite or NaN.
-        float fMargin = total_margin / (_columns- 1);
+        // With a single column there is no gap between columns.
+        float fMargin = _columns > 1 ? total_margin / (_columns- 1) : 0f;
         for (int i = 0; i < _columns; i++)
         {
             float temp = margin + face_real_size * i + (fMargin * i);
@@ -317,13 +317,13 @@ public class DuelManager : SingletonMono<DuelManager>
                             _isGenerated = true;
                         }
 
-                        // Picks a column other than the last one. With a single column this loop
-                        // never ends.
+                        // Picks a column other than the last one. With a single column the same
+                        // column is kept.
                         if (_currentColumn == -1)
                         {
                             _currentColumn = UnityEngine.Random.Range(0, _columns);
                         }
-                        else
+                        else if (_columns > 1)
                         {
                             int temp = -1;
                             do
