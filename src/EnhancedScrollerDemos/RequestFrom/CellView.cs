@@ -33,6 +33,10 @@ namespace EnhancedScrollerDemos.RequestFrom
                     _newObject.SetActive(DiscoverManager.Instance.IsNewInvite(_data));
                     ContactStorage.Instance.GetContact(_data, contact =>
                     {
+                        if (!GameUtils.IsAlive(this) || _data != data)
+                        {
+                            return;
+                        }
                         contactData = contact;
                         // The cell may have been recycled to another id or destroyed before the
                         // contact loads, so the visuals change only while it still shows this id.
