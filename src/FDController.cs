@@ -48,11 +48,15 @@ public class FDController : MonoBehaviour
 
     void Awake()
     {
-        // The last FDController to run Awake becomes Instance; an earlier one is not destroyed.
+        // The first FDController to run Awake becomes Instance; a later one is destroyed.
+        if (_instance != null && _instance != this) {
+            Destroy(gameObject);
+            return;
+        }
         _instance = this;
         DontDestroyOnLoad(gameObject);
 
-        // Every instance that runs Awake adds its own handler here and none removes it, so each
+        // Only the kept instance adds its handler here and none removes it, so each
         // scene load calls UnloadUnusedAssets once per subscription.
         SceneManager.sceneLoaded += (Scene arg0, LoadSceneMode arg1) => {
             Resources.UnloadUnusedAssets();
