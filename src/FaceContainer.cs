@@ -77,7 +77,7 @@ public class FaceContainer : MonoBehaviour
         for (int i = 0; i < contentBeat.Length; i++)
         {
             if (contentBeat[i] == string.Empty) continue;
-            beatTiming.Add(float.Parse(contentBeat[i]));
+            beatTiming.Add(float.Parse(contentBeat[i], System.Globalization.CultureInfo.InvariantCulture));
         }
         string[] contentType = Typedata.text.Split(new char[] { '\n' });
         beatType.Clear();

@@ -66,6 +66,18 @@ namespace Tests
             Assert.Contains("== scene Home ==", run.Screens[4]);
         }
 
+        // A device whose language writes decimals with a comma reads the beat map the same way.
+        [Fact]
+        public void FaceDanceKeepsItsBeatsUnderADecimalCommaLocale()
+        {
+            Dictionary<string, string> settings = ProgramRun.ReturningPlayer();
+            settings["LC_ALL"] = "de_DE.UTF-8";
+            ProgramRun run = ProgramRun.StartReturningPlayer(ProgramRun.NewDevice(), settings,
+                OpenGameCenter.Concat(new[] { "click btnFaceDance", "wait 1", "face up", "wait 10.5", "screen" }).ToArray());
+
+            Assert.Equal(3, Ranks(run.LastScreen).Count);
+        }
+
         // No face: nothing is hit. In the crazy phase a held pose pays nothing; changing actions
         // fill the bar, whose full mark pays 250; the end panel shows the total; replay starts anew.
         [Fact]
