@@ -872,6 +872,13 @@ public class FaceDrawManager : BaseView
                 {
                     Debug.Log("send succesful wating another player....");
                 }
+                else
+                {
+                    Debug.LogError(response.Errors.JSON);
+                    Extension.ShowAlert("Could not send your drawing");
+                    VideoLocalManager.Instance.StopVideo();
+                    DisconnectFromMultiplayerSession();
+                }
             });
     }
 

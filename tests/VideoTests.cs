@@ -299,6 +299,20 @@ namespace Tests
             Assert.Contains("CallVideoQuickView/nameTxt \"Anna\"", run.LastScreen);
         }
 
+        // The server refuses the drawing: the player is told and taken back to the call.
+        [Fact]
+        public void DrawRefusedByTheServerReturnsToTheCall()
+        {
+            ProgramRun run = ProgramRun.StartReturningPlayerWith("draw-send-fails.json", ProgramRun.Script(AnnasCall, new[]
+            {
+                "click showGameFDrawBtn", "click inviteGameFDrawBtn", "wait 4", "face front", "wait 20", "screen"
+            }));
+
+            Assert.Contains("\"eventKey\":\"sendFaceDrawData\",\"targetId\":\"p_anna\"", run.Log);
+            Assert.Contains("== scene VideoConnect ==", run.LastScreen);
+            Assert.Contains("desTxt \"Could not send your drawing\"", run.LastScreen);
+        }
+
         // An invite received is answered with its game's index; a declined invite of the player's
         // is reset; a partner who leaves during the game ends it.
         [Fact]
