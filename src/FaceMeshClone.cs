@@ -15,12 +15,12 @@ public class FaceMeshClone : MonoBehaviour {
 
 	void Update() {
 		if (SingletonComponent<FaceCore>.Instance != null) {
-			if (SingletonComponent<FaceCore>.Instance.isHasFaceDetect) {
-				// Parks the object far away. It stays there only while the core is off, because
-				// the block below overwrites the position.
+			if (!SingletonComponent<FaceCore>.Instance.isHasFaceDetect || !SingletonComponent<FaceCore>.Instance.isTurnOnFaceCore) {
+				// Parks the object far away. It stays there while the core is off or no face
+				// is detected; otherwise the block below sets the position.
 				gameObject.transform.position = new Vector3(10000f, 0, 0);
 			}
-			if (SingletonComponent<FaceCore>.Instance.isTurnOnFaceCore){
+			else if (SingletonComponent<FaceCore>.Instance.isTurnOnFaceCore){
 				for (int i = 0; i < clonners.Length; i++)
 				{
 					SkinnedMeshRenderer mesh = clonners[i].mesh;
