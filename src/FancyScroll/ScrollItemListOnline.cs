@@ -105,6 +105,10 @@ namespace FancyScrollView
             do {
                 www = new WWW(PlayerInfo.urlAvatarUpload);
                 yield return www;
+                if (www.error != null) {
+                    www.Dispose();
+                    yield break;
+                }
             } while (www.error != null);
 
             if (www.texture != null) {
