@@ -46,6 +46,7 @@ namespace FancyScrollView
                 Hashtable dataObj = data as Hashtable;
                 _index = (int)dataObj[INDEX_KEY];
             }
+            cellData.Clear();
             cellData.AddRange(FriendManager.Instance.listDataHistory);
             context = new ScrollViewContext();
             context.OnSelectedIndexChanged = HandleSelectedIndexChanged;
