@@ -77,6 +77,7 @@ namespace FancyScrollView
             }
             // Static list is recreated on each show, so cells from an earlier showing are dropped.
             replayVideoCells = new List<ReplayVideoCell>();
+            cellData.Clear();
             cellData.AddRange(VideoLocalManager.Instance.videoLocal);
 
             // Hide every dot, then show one per video, up to the number of dot images.
@@ -152,8 +153,11 @@ namespace FancyScrollView
             {
                 imagesActiveIndex[i].color = colorNotActiveIndex;
             }
-            // The index must be below imagesActiveIndex.Length.
-            imagesActiveIndex[index].color = colorActiveIndex;
+            // Only indices below imagesActiveIndex.Length have a dot to highlight.
+            if (index < imagesActiveIndex.Length)
+            {
+                imagesActiveIndex[index].color = colorActiveIndex;
+            }
 
             // The badge shows only while this video has not yet earned its first-share reward.
             if (VideoLocalManager.Instance.videoLocal[_indexCell].isShare)
