@@ -20,7 +20,7 @@ namespace FancyScrollView
 
         float currentPosition = 0;
         /// <summary>
-        /// Anchors stretch the cell over its parent, then the animator is set to position 0.
+        /// Anchors stretch the cell over its parent, then the animator shows the current position.
         /// </summary>
         void Start()
         {
@@ -28,7 +28,7 @@ namespace FancyScrollView
             rect.anchorMax = Vector2.one;
             rect.anchorMin = Vector2.zero;
             rect.anchoredPosition3D = Vector3.zero;
-            UpdatePosition(0);
+            UpdatePosition(currentPosition);
    
             // These buttons are wired once. actionBtn is rewired in UpdateButton because its
             // action depends on the contact.
@@ -90,7 +90,7 @@ namespace FancyScrollView
         }
 
         void UpdateButton() {
-            if(_data.isReport) reportBtn.gameObject.SetActive(false);
+            reportBtn.gameObject.SetActive(!_data.isReport);
             // Clears the previous handler so a reused cell never fires both Send Message and Add
             // Friend.
             actionBtn.onClick.RemoveAllListeners();
@@ -241,7 +241,7 @@ namespace FancyScrollView
             rect.anchorMax = Vector2.one;
             rect.anchorMin = Vector2.zero;
             rect.anchoredPosition3D = Vector3.zero;
-            UpdatePosition(0);
+            UpdatePosition(currentPosition);
             button.onClick.AddListener(OnPressedCell);
             // y / (y / 1.5) is 1.5, so width is x / 1.5. A 300x450 rect gives root 200x300. The
             // rect is read in Start, so layout must be settled by then; a zero height yields NaN.
