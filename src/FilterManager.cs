@@ -54,9 +54,10 @@ public class FilterManager : MonoBehaviour
         cellData.AddRange(FilterConfigManager.Instance.configFilter.GetEnableItems());
         
         context = new ScrollViewContext();
-        context.SelectedIndex = SingletonComponent<FaceCore>.Instance.CurrentFilter;
+        int currentFilter = SingletonComponent<FaceCore>.Instance.CurrentFilter;
+        context.SelectedIndex = cellData.FindIndex(r => r.id == currentFilter);
         scrollView.UpdateData(cellData,context);
-        scrollView.UpdateSelection(context.SelectedIndex);
+        SelectCell(context.SelectedIndex);
     }
     
     private void OnSelectFilter(int index)
