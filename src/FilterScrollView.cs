@@ -57,7 +57,11 @@ public class FilterScrollView : FancyScrollView<ConfigFilterRecord, ScrollViewCo
         }
     }
 
-    void OnPressedCell(FilterCell cell) => UpdateSelection(cell.DataIndex);
+    void OnPressedCell(FilterCell cell)
+    {
+        scrollPositionController.ScrollTo(cell.DataIndex, scrollToDuration);
+        UpdateSelection(cell.DataIndex);
+    }
 
     /// <summary>
     /// Starts as a no-op delegate, so raising it with no subscribers does nothing.
