@@ -46,8 +46,7 @@ public class GiftView : BaseView, IEnhancedScrollerDelegate
         GiftItem.OnClickGetBtn += HandleClickGetBtn;
 
         sendGiftBtn.onClick.AddListener(BtnSendGift_Click);
-        // Subscribed here but not removed in OnRemoveEvent, so the handler checks IsAlive before
-        // touching the view.
+        // Removed in OnRemoveEvent; the handler still checks IsAlive before touching the view.
         GiftManager.Instance.ReceiveGiftHandler += HandleReceiveGiftHandler;
     }
 
@@ -89,6 +88,7 @@ public class GiftView : BaseView, IEnhancedScrollerDelegate
         closeBtn.onClick.RemoveListener(onClose);
         GiftItem.OnClickGetBtn -= HandleClickGetBtn;
         sendGiftBtn.onClick.RemoveListener(BtnSendGift_Click);
+        GiftManager.Instance.ReceiveGiftHandler -= HandleReceiveGiftHandler;
     }
 
     protected override void OnActive()
@@ -152,8 +152,11 @@ public class GiftView : BaseView, IEnhancedScrollerDelegate
             {
                 if (isSend)
                 {
-                    var sendGift = Instantiate(sendGiftView, Vector3.zero, Quaternion.identity, transform);
-                    sendGift.SetUp(PlayerManager.Instance.Player.id, PlayerManager.Instance.Player.avatarLink, currentSelectedGift.id);
+                    if (GameUtils.IsAlive(this))
+                    {
+                        var sendGift = Instantiate(sendGiftView, Vector3.zero, Quaternion.identity, transform);
+                        sendGift.SetUp(PlayerManager.Instance.Player.id, PlayerManager.Instance.Player.avatarLink, currentSelectedGift.id);
+                    }
                     SingletonMono<AnalyticManager>.Instance.EventTracking(AnalyticManager.EventTrackingFaceConnect.SEND_GIFT, new AnalyticManager.AnalyticData[] {
                         new AnalyticManager.AnalyticData("gift_id", currentSelectedGift.id)
                     });
