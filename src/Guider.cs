@@ -463,7 +463,7 @@ public class Guider : SingletonMono<Guider>
             quest_0_reward();
 
             quest_2_setup();
-            Index = QuestStep.Click_Setting;
+            Index = QuestStep.Click_Play;
             return true;
         }
         return false;
