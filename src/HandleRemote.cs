@@ -88,11 +88,12 @@ public class HandleRemote : MonoBehaviour
 
     public void ClearItem()
     {
-        // Only destroys child objects; faceEffects keeps its entries.
+        // Destroys child objects and empties faceEffects.
         foreach (Transform item in transform)
         {
             Destroy(item.gameObject);
         }
+        faceEffects.Clear();
     }
 
     public void SetupRemotePlane()
