@@ -23,6 +23,8 @@ public class HistoryCollectionRow : EnhancedScrollerCellView
     private ContactData _contact;
     private int _index;
     private string avatarUrl;
+    private Sprite _defaultLikeSprite;
+    private bool _defaultLikeSaved;
 
     public float Height = 200f;
 
@@ -45,6 +47,14 @@ public class HistoryCollectionRow : EnhancedScrollerCellView
         btnAddFriend.onClick.AddListener(BtnAdd_Click);
         // Add friend is disabled for contacts who are already friends.
         btnAddFriend.interactable = !FriendManager.Instance.IsFriend(_contact.id);
+        // Like and report state belong to the previous contact of a recycled row.
+        if (!_defaultLikeSaved)
+        {
+            _defaultLikeSprite = btnLike.image.sprite;
+            _defaultLikeSaved = true;
+        }
+        btnLike.image.sprite = _defaultLikeSprite;
+        btnReport.interactable = true;
     }
 
     void BtnReport_Click()
