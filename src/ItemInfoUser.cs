@@ -17,14 +17,16 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
     public Text TextName;
     public GameObject AnimLoading;
     string idFBUser;
+    string idPlayer;
     Color32 ColorBlue = new Color32(32, 23, 73, 255);
 
     int countFail = 0;
     public override void Setup(int placement, List<PlayerInfo> allData)
     {
+        idPlayer = allData[placement].id;
         GetIcon(allData[placement], placement);
 
-        // The Facebook id used to filter late Graph results is only updated for rows without a
+        // The Facebook id used to filter late Graph results is cleared for rows with a
         // Weibo id.
         if (string.IsNullOrEmpty(allData[placement].userInfoWeibo.id))
         {
@@ -34,10 +36,12 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
         else
         {
             TextName.text = allData[placement].userInfoWeibo.name;
+            idFBUser = null;
         }
     }
     public void GetIcon(PlayerInfo playerInfo, int placement)
     {
+        ImgAvatar.overrideSprite = null;
         // Avatars are cached by player id, so a rebound row shows a known avatar at once.
         if (OnlineManager.Instance.DictionarySpriteAvatar.ContainsKey(playerInfo.id))
         {
@@ -173,7 +177,7 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
                 // texture.
                 OnlineManager.Instance.DictionarySpriteAvatar.Add(PlayerInfo.id, Sprite.Create(tx, new Rect(0, 0, tx.width, tx.height), new Vector2(0.5f, 0.5f), 100));
             }
-            if (ImgAvatar != null)
+            if (ImgAvatar != null && idPlayer == PlayerInfo.id)
             {
 
                 ImgAvatar.sprite = Sprite.Create(tx, new Rect(0, 0, tx.width, tx.height), new Vector2(0.5f, 0.5f));
@@ -194,6 +198,7 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
     IEnumerator GetIconWeibo(string url)
     {
 
+        string requestId = idPlayer;
         WWW www = new WWW(url);
         yield return www;
 
@@ -203,8 +208,11 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
             Texture2D tx = www.texture as Texture2D;
 
             // The Weibo avatar goes into overrideSprite and is not cached.
-            ImgAvatar.overrideSprite = Sprite.Create(www.texture, new Rect(0, 0, tx.width, tx.height), new Vector2(0.5f, 0.5f), 100);
-            AnimLoading.gameObject.SetActive(false);
+            if (requestId == idPlayer)
+            {
+                ImgAvatar.overrideSprite = Sprite.Create(www.texture, new Rect(0, 0, tx.width, tx.height), new Vector2(0.5f, 0.5f), 100);
+                AnimLoading.gameObject.SetActive(false);
+            }
 
             www.Dispose();
         }
