@@ -385,6 +385,7 @@ public class ItemSong : MonoBehaviour
             BtnUploadMini.gameObject.SetActive(false);
             BtnUploadNormal.gameObject.SetActive(false);
             TextUpload.gameObject.SetActive(false);
+            ImgArtWork.color = Color.white;
             // Grey is a default that CheckUnlockSong always overwrites.
             ImgBG.sprite = ScrollItemSong.Instance.ImgGreyDisc;
             CheckUnlockSong(content.ID);
