@@ -38,9 +38,9 @@ public class ListItemInfoUser : PooledScrollRect<PlayerInfo, ItemInfoUser>
     public void LoadAvatar()
     {
         countGet = 0;
-        // Passes continue while the cache holds at most count − 2 avatars. With 5 players they
-        // continue up to 3 cached and stop at 4.
-        if (OnlineManager.Instance.DictionarySpriteAvatar.Count <= MatchMakingPlayer.Instance.listPlayerInfo.Count - 2)
+        // Passes continue while the cache holds fewer avatars than players. With 5 players they
+        // continue up to 4 cached and stop at 5.
+        if (OnlineManager.Instance.DictionarySpriteAvatar.Count < MatchMakingPlayer.Instance.listPlayerInfo.Count)
         {
             for (int i = 0; i < MatchMakingPlayer.Instance.listPlayerInfo.Count; i++)
             {
