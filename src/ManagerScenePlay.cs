@@ -133,14 +133,15 @@ public class ManagerScenePlay : SingletonMono<ManagerScenePlay>
 
             SingletonPersistent<GameSparkController>.Instance.SendOtherItem();
 
-            // The start message is sent three times, at 0s, 1.5s and 3s; these coroutines are not
-            // cancelled if the player un-readies before they fire.
+            // The start message is sent three times, at 0s, 1.5s and 3s; a pending send is skipped
+            // if the player has un-readied before it fires.
             float delay = 1.5f;
             for (int i = 0; i < 3; i++)
             {
                 StartCoroutine(DelayAction(i * delay, delegate
                 {
-                    SingletonPersistent<GameSparkController>.Instance.SendStartMessage();
+                    if (isMeReady)
+                        SingletonPersistent<GameSparkController>.Instance.SendStartMessage();
                 }));
             }
         }
