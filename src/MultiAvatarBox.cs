@@ -62,6 +62,7 @@ public class MultiAvatarBox : BaseView
     {
         _playerId = playerId;
         _avatarUrls = avatarUrls;
+        _current = 0;
     }
 
     private void LoadCurrentAvatar(bool isLeft)
