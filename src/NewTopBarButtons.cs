@@ -77,11 +77,12 @@ public class NewTopBarButtons : MonoBehaviour
         BtnShow.interactable = false;
         for (int i = ListButton.Count - 1; i >= 1; i--)
         {
-            // The lambda captures the loop variable i. By the time the callback runs, i may
-            // already have changed.
-            ListButton[i].DOAnchorPosY(-150 * (i - 1), 0.1f).OnComplete(() =>
+            // The lambda captures a per-iteration copy of the button, so the callback hides the
+            // button it was started for.
+            RectTransform button = ListButton[i];
+            button.DOAnchorPosY(-150 * (i - 1), 0.1f).OnComplete(() =>
             {
-                ListButton[i].gameObject.SetActive(false);
+                button.gameObject.SetActive(false);
             });
             yield return new WaitForSeconds(0.1f);
         }
