@@ -175,8 +175,12 @@ public class PanelSpin : PanelObject
 
     private void GetFillter()
     {
-        // Picks one locked filter at random, then unlocks it through AddNewFillter. The locked
-        // list must not be empty here.
+        // Picks one locked filter at random, then unlocks it through AddNewFillter. When no
+        // filter is locked there is nothing to unlock, so nothing is shown.
+        if (SingletonMono<DataFilter>.Instance.allConfigsLock.Count == 0)
+        {
+            return;
+        }
         var ran = Random.Range(0, SingletonMono<DataFilter>.Instance.allConfigsLock.Count);
         var id = SingletonMono<DataFilter>.Instance.allConfigsLock[ran].id;
 
