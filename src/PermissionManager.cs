@@ -116,6 +116,9 @@ public class PermissionManager : SingletonComponent<PermissionManager>
 
 		if( Application.platform == RuntimePlatform.IPhonePlayer )
 		{
+			if( cameraPermission )
+				return;
+
 			// Only one iOS callback is held; a later request of any kind replaces it, and the
 			// answer goes to whoever asked last.
 			iOS_CallbackPermission = callback;
@@ -167,6 +170,9 @@ public class PermissionManager : SingletonComponent<PermissionManager>
 
 		if( Application.platform == RuntimePlatform.IPhonePlayer )
 		{
+			if( microphonePermission )
+				return;
+
 			iOS_CallbackPermission = callback;
 
 			if( !_first )
