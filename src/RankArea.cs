@@ -11,8 +11,8 @@ public class RankArea : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Solo uses the single player's objects; every other scene uses player 1's duel objects, so
-	/// only player 1's corners get reset here.
+	/// Solo uses the single player's objects; every other scene uses player 1's duel objects, and
+	/// player 2's corners are reset alongside them.
 	/// </summary>
 	public void Active() {
         float width = 131.0f;
@@ -35,6 +35,12 @@ public class RankArea : MonoBehaviour {
             topRight = DuelManager.Instance.player1.objects.beatTopRight;
             botLeft = DuelManager.Instance.player1.objects.beatBotLeft;
             botRight = DuelManager.Instance.player1.objects.beatBotRight;
+
+            var p2 = DuelManager.Instance.player2.objects;
+            p2.beatBotLeft.localPosition = new Vector3(p2.beatFull.localPosition.x - width / 2.0f, p2.beatFull.localPosition.y - height / 2.0f, p2.beatBotLeft.localPosition.z);
+            p2.beatBotRight.localPosition = new Vector3(p2.beatFull.localPosition.x + width / 2.0f, p2.beatFull.localPosition.y - height / 2.0f, p2.beatBotRight.localPosition.z);
+            p2.beatTopLeft.localPosition = new Vector3(p2.beatFull.localPosition.x - width / 2.0f, p2.beatFull.localPosition.y + height / 2.0f, p2.beatTopLeft.localPosition.z);
+            p2.beatTopRight.localPosition = new Vector3(p2.beatFull.localPosition.x + width / 2.0f, p2.beatFull.localPosition.y + height / 2.0f, p2.beatTopRight.localPosition.z);
         }
 
         // The four corners are placed around the centre of the full frame, half the width and
