@@ -24,7 +24,8 @@ public class SceneLoader
 		// Overlapping calls are dropped until the target scene's callback has run and the flag is
 		// cleared.
 		_isLoading = true;
-		// The delay is reset here, before the lambda below reads it.
+		// The delay is read, then reset here, before the load below uses it.
+		float delay = _delay;
 		_delay = 0;
 		OnBeginLoadScene ();
 		// The Empty scene is loaded in Single mode first, so the current scene is unloaded before
@@ -36,7 +37,7 @@ public class SceneLoader
 				OnEndLoadScene();
 				_isLoading = false;
 			}, 0f));
-		}, _delay)
+		}, delay)
 		);
 	}
 
@@ -47,6 +48,7 @@ public class SceneLoader
 		// Works the same as the name overload: the guard stays set until the target scene's
 		// callback runs.
 		_isLoading = true;
+		float delay = _delay;
 		_delay = 0;
 		OnBeginLoadScene ();
 		TimerManager.RunThread (ThreadLoadALevel(EMPTY_SCENE, LoadSceneMode.Single, () => {
@@ -56,7 +58,7 @@ public class SceneLoader
 				OnEndLoadScene();
 				_isLoading = false;
 			}, 0f));
-		}, _delay)
+		}, delay)
 		);
 	}
 
@@ -110,6 +112,7 @@ public class SceneLoader
                 yield return new WaitForSeconds(delay);
                 if (callback != null)
                     callback();
+                yield break;
             }
 
         }
@@ -132,6 +135,7 @@ public class SceneLoader
                 yield return new WaitForSeconds(delay);
                 if (callback != null)
                     callback();
+                yield break;
             }
         }
     }
