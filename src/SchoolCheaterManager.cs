@@ -265,6 +265,7 @@ public class SchoolCheaterManager : MonoBehaviour
             // this packet.
             case (int)StatusGamePlay.recive_replay:
                 {
+                    score = 0;
                     GetDataFromServer (data_info_gameover);
                     InitGame();
                 }
@@ -302,13 +303,13 @@ public class SchoolCheaterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the spelling player reports points. The score is passed where the other sends pass 0.
+    /// Only the spelling player reports points. The packet carries no score; the partner adds one.
     /// </summary>
     public void SendScore()
     {
         if (data_info.MyInfo.slotPlay == (int)SlotPlay.PLAYER_2)
         {
-            GameSparksRTUnity.Instance.SendData((int)StatusGamePlay.send_score, GameSparksRT.DeliveryIntent.RELIABLE, new RTData(), score);
+            GameSparksRTUnity.Instance.SendData((int)StatusGamePlay.send_score, GameSparksRT.DeliveryIntent.RELIABLE, new RTData(), 0);
         }
     }
 
@@ -393,6 +394,7 @@ public class SchoolCheaterManager : MonoBehaviour
                     BtnClear.interactable = false;
                     LockCharacter();
                     TwilioNative.TwilioSetVoiceEnabled(true);
+                    StopCoroutineFakeTime();
                     RobotDetect();
                     SendGameover();
                     break;
