@@ -53,10 +53,10 @@ public class ScorePanel : MonoBehaviour {
             Debug.LogError("Dowload avartar error !!!");
         }
 
-        if (www.texture != null)
+        Texture2D temp = www.texture;
+        if (temp != null)
         {
-            Texture2D temp = www.texture;           
-            avartatImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+            avartatImg.sprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
             avartatImg.color = Color.white;
 
             DestroyImmediate(www.texture);
