@@ -101,7 +101,8 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
         {
             if (res.HasErrors)
             {
-
+                Debug.Log("Get friend list failed!");
+                return;
             }
 
             List<GSData> data = res.ScriptData.GetGSDataList("friendList");
@@ -476,9 +477,9 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
 
                 string info = ""
                      + thisGameObject.idGameSpark + '\n'
-                     + thisGameObject.name + '\n'
+                     + (thisGameObject.name ?? "").Replace('\n', ' ') + '\n'
                      + thisGameObject.idFb + '\n'
-                     + thisGameObject.textMessFDChallenger + '\n'
+                     + (thisGameObject.textMessFDChallenger ?? "").Replace('\n', ' ') + '\n'
                      + thisGameObject.isOver.ToString() + '\n'
                      + thisGameObject.isDisableAcceptBtn.ToString() + '\n'
                      + (thisGameObject.lastDateTime).ToString() + '\n'
