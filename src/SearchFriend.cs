@@ -66,13 +66,15 @@ public class SearchFriend : SingletonMono<SearchFriend>
         Debug.Log("Search data");
         noResultObj.SetActive(false);
         // The friend list and the name search are sent together and their replies can arrive in
-        // either order, so a result may be marked before dicFriends holds that friend.
+        // either order, so results already listed are marked again once the friend list arrives.
         LogEventRequest_GetFriendListEvent _req = new LogEventRequest_GetFriendListEvent();
         loadingObj.SetActive(true);
         _req.Send((res) =>
         {
             if (res.HasErrors)
             {
+                Debug.Log("Get friend list failed!");
+                return;
             }
             List<GSData> friends = res.ScriptData.GetGSDataList("friendList");
             foreach (var friend in friends)
@@ -82,6 +84,23 @@ public class SearchFriend : SingletonMono<SearchFriend>
                 // Guard so a friend already recorded by an earlier search does not throw on Add.
                 if (!dicFriends.ContainsKey(pl.idGameSpark))
                     dicFriends.Add(pl.idGameSpark, true);
+            }
+            bool changed = false;
+            foreach (var p in ScrollFDChallengeController.instance._SearchList)
+            {
+                if (!p.isFriend && dicFriends.ContainsKey(p.idGameSpark))
+                {
+                    p.isFriend = true;
+                    changed = true;
+                }
+            }
+            if (changed)
+            {
+                if (ScrollFDChallengeController.instance.mySearchScroller._container != null)
+                {
+                    ScrollFDChallengeController.instance.mySearchScroller.ClearAll();
+                }
+                ScrollFDChallengeController.instance.InitDataSearching();
             }
         });
         if (!string.IsNullOrEmpty(ipField.text))
@@ -136,6 +155,7 @@ public class SearchFriend : SingletonMono<SearchFriend>
         { 
             // An empty query sends no name request and shows no results straight away.
             noResultObj.SetActive(true);
+            loadingObj.SetActive(false);
         }
     }
 }
