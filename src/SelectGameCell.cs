@@ -30,7 +30,7 @@ public class SelectGameCell : FancyScrollViewCell<SelectGameData, ScrollViewCont
         rect.anchorMax = Vector2.one;
         rect.anchorMin = Vector2.zero;
         rect.anchoredPosition3D = Vector3.zero;
-        UpdatePosition(0);
+        UpdatePosition(currentPosition);
         button.onClick.AddListener(OnPressedCell);
     }
     public override void SetContext(ScrollViewContext context)
