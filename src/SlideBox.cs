@@ -126,6 +126,7 @@ public class SlideBox : BaseView
         var oldPage = _current;
         var newPage = _pages[_currentPageIndex];
         var toPos = new Vector2(isNext ? WIDTH : -WIDTH, 0);
+        newPage.DOKill();
         newPage.gameObject.SetActive(true);
         newPage.localPosition = toPos;
         newPage.DOLocalMove(Vector2.zero, 0.3f);

@@ -89,6 +89,16 @@ namespace Tests
             Assert.Contains("== scene Login ==", run.LastScreen);
         }
 
+        // Back while the next page still slides in: the page left is shown again, and stays.
+        [Fact]
+        public void WizardBackRightAfterNextShowsThePageLeft()
+        {
+            ProgramRun run = ProgramRun.Start(ProgramRun.Script(ProgramRun.GrantPermissions, ToNamePage.Take(5), new[] { "click _backButton", "wait 1", "screen" }));
+
+            Assert.Contains("GenderPage/_gender/_maleButton [toggle on]", run.LastScreen);
+            Assert.DoesNotContain("NamePage/", run.LastScreen);
+        }
+
         [Fact]
         public void LoginOpensTermsAndPolicyAndSignsInWithFacebook()
         {
