@@ -13,6 +13,7 @@ public class SongManager : SingletonMono<SongManager>
     public AudioSource realMusic;
     private AudioSource audioSource;
     private WaitForSeconds delayChangeVolume = new WaitForSeconds(0.1f); // To change volume of audio
+    private Tween multiPlayDelay; // Delayed start of the multiplayer song
 
     private void Start()
     {
@@ -54,8 +55,8 @@ public class SongManager : SingletonMono<SongManager>
         realMusic.time = 0; // To start position
         realMusic.loop = isLoop;
 
-        // Listeners are cleared even when no callback is given, and in that case nothing starts
-        // playing after the stop above.
+        // Listeners are cleared even when no callback is given, and in that case realMusic plays
+        // without a beat listener.
         listener.OnBeat.RemoveAllListeners(); // Remove old action listener
 
         if (callbackOnBeat != null)
@@ -87,6 +88,10 @@ public class SongManager : SingletonMono<SongManager>
                 listener.audioSource = 1;
                 realMusic.Play();
             }
+        }
+        else
+        {
+            realMusic.Play();
         }
     }
 
@@ -195,6 +200,11 @@ public class SongManager : SingletonMono<SongManager>
             StopAllCoroutines();
         }
 
+        if (multiPlayDelay.IsActive())
+        {
+            multiPlayDelay.Kill();
+        }
+
         if (audioSource.isPlaying)
         {
             audioSource.Stop();
@@ -211,6 +221,10 @@ public class SongManager : SingletonMono<SongManager>
         // A fade-in still running would fight this fade-out, so every coroutine is stopped before
         // the fade-out starts.
         StopAllCoroutines();
+        if (multiPlayDelay.IsActive())
+        {
+            multiPlayDelay.Kill();
+        }
         StartCoroutine(decreaseVolume(duration, finishCallback));
     }
 
@@ -330,8 +344,8 @@ public class SongManager : SingletonMono<SongManager>
         realMusic.time = 0; // To start position
 
         // Play starts after 4 seconds, the same lead-in that Play uses for non-looping songs. Stop
-        // and StopAllCoroutines do not cancel this delayed call.
-        DOVirtual.DelayedCall(4, () => // Play
+        // and StopWithEffect cancel this delayed call.
+        multiPlayDelay = DOVirtual.DelayedCall(4, () => // Play
         {
             realMusic.Play();
         });
