@@ -325,9 +325,9 @@ public class SongSelect : EnhancedScrollerCellView
 		{
 			durationTxt.gameObject.SetActive(true);
 		}
-		if (!durationTxt.gameObject.activeSelf)
+		if (!bestScoreTxt.gameObject.activeSelf)
 		{
-			durationTxt.gameObject.SetActive(true);
+			bestScoreTxt.gameObject.SetActive(true);
 		}
 		if (!favoriteImg.gameObject.activeSelf && IsUnlocked)
 		{
@@ -717,6 +717,7 @@ public class SongSelect : EnhancedScrollerCellView
 
 	private void OnCameraGrantedAndPlay(bool isGranted)
     {
+		Singleton<PermissionsManager>.Instance.OnCameraPermissionGranted -= OnCameraGrantedAndPlay;
 		if (isGranted == true)
 		{
 			ConfigSongItem song = SGConfigManager.configSong.GetSongByFilename(this.Value.Filename);
