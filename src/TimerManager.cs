@@ -82,6 +82,7 @@ public class TimerManager : SingletonMono<TimerManager>
 				if(_callback != null)
 					_callback(this);
 			}
+			SingletonMono<TimerManager>.Instance._timers.Remove(this);
 		}
 
 		public void StopTimer()
