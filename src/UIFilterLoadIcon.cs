@@ -58,6 +58,15 @@ public class UIFilterLoadIcon : SingletonMono<UIFilterLoadIcon>
                 iconDic[iconId] = icon;
             }
         }
+        Sprite[] iconsUniversal = Resources.LoadAll<Sprite>(IconPathUniversal);//Load filter universal
+        foreach (Sprite icon in iconsUniversal)
+        {
+            int iconId = 0;
+            if (int.TryParse(icon.name, out iconId))
+            {
+                iconDic[iconId] = icon;
+            }
+        }
         LoadIconSetFilter();
     }
 
