@@ -341,9 +341,12 @@ public class UISceneFilter : SingletonMono<UISceneFilter>
                 }
                 else
                 {
-                    // Throws if the chosen id is not in the current list.
+                    // Skipped if the chosen id is not in the current list.
                     var nameFilter = allConfigs.Find(x => x.id == visageController.lastChosenItem[i]);
-                    storeChoseFilter += nameFilter.name + "(" + nameFilter.category + ")";
+                    if (nameFilter != null)
+                    {
+                        storeChoseFilter += nameFilter.name + "(" + nameFilter.category + ")";
+                    }
                 }
 
                 // Quest 6 is completed at most once, by the first owned filter, and only while the
