@@ -185,9 +185,9 @@ public class UploadSongItem : MonoBehaviour
             SongManager.Instance.Stop(true);
             GameManager.CurrentScene = GameScene.PLAY_SOLO;
             GameManager.CurrentGameType = GameType.Solo;
-            // This runs only when a song is already loaded. It calls AddCoin with COIN_UPLOAD just
+            // This runs only when a song is already loaded. It deducts COIN_UPLOAD through AddCoin just
             // before leaving for the Filter scene.
-            CoinManager.Instance.AddCoin(CoinManager.COIN_UPLOAD);
+            CoinManager.Instance.AddCoin(-CoinManager.COIN_UPLOAD);
             Sounds.PlaySound(SoundAudio.ChangeScene);
 
             Shurikens.Instance.Active(ShurikenType.CHANGE_SCENE, () =>
