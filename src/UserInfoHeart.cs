@@ -31,7 +31,7 @@ public class UserInfoHeart
             }
             else
             {
-                OnActionAddHeart(heart, StatusHeart.Full);
+                OnActionAddHeart(heart, heart >= MAX_HEART ? StatusHeart.Full : StatusHeart.NotFull);
             }
         }
     }
