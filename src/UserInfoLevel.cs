@@ -20,7 +20,7 @@ public class UserInfoLevel
 
         // At most one level is gained per call. For example, with a need of 100, current 90 plus
         // 250 gives one level-up with 240 carried over. Every level-up adds one spin.
-        if (current_exp >= list_level[level - 1])
+        if (level < list_level.Count && current_exp >= list_level[level - 1])
         {
             current_exp -= list_level[level - 1];
             level++;
