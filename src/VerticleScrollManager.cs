@@ -198,7 +198,7 @@ public class VerticleScrollManager : MonoBehaviour
     {
         TweenRunSeek = ImgSeek.transform.DOLocalRotate(Vector_End_Rotate_Seek, timeSong, RotateMode.Fast).SetEase(Ease.Linear).OnComplete(delegate ()
         {
-            ResetTweenSeek();
+            TweenRunSeek = null;
             TweenImgSeek = ImgSeek.transform.DOLocalRotate(Vector_Active_Rotate_Seek, TIME_CLOSE_ROTATE_SEEK, RotateMode.Fast).SetEase(Ease.Linear).OnComplete(() =>
             {
                 RunSeekForSong(timeSong);
@@ -289,6 +289,8 @@ public class VerticleScrollManager : MonoBehaviour
         }
     }
 
+    private int clipRequestId = 0;
+
     public void PlaySong(SongProperty song)
     {
         // The marquee is paused while both titles are repositioned, so Update cannot move them
@@ -317,8 +319,18 @@ public class VerticleScrollManager : MonoBehaviour
 
         isRunText = true;
 
+        int requestId = ++clipRequestId;
         LoadClip(song.isUserUploaded, song.Filename, (clip) =>
         {
+            // A load that finishes after a newer selection is discarded.
+            if (requestId != clipRequestId)
+            {
+                if (clip != null)
+                {
+                    DestroyImmediate(clip, true);
+                }
+                return;
+            }
             // A failed load leaves nothing playing and CurrentClip null.
             if (clip != null)
             {
