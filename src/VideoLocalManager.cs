@@ -154,9 +154,8 @@ public class VideoLocalManager
             File.Delete(data.FilePath);
         }
 
-        WWW www = new WWW(ReturnPathDevice(pathVideoRecord));
-        while (!www.isDone) ;
-        File.WriteAllBytes(data.FilePath, www.bytes);
+        string localPath = pathVideoRecord.StartsWith("file://") ? pathVideoRecord.Substring("file://".Length) : pathVideoRecord;
+        File.WriteAllBytes(data.FilePath, File.ReadAllBytes(localPath));
         SaveVideo(data);
     }
 
