@@ -51,7 +51,7 @@ namespace Zalvevik.Common.Popup
 
             foreach (var item in _basePopups)
             {
-                if (item != null || !string.IsNullOrEmpty(item.PopupName))
+                if (item != null && !string.IsNullOrEmpty(item.PopupName))
                 {
                     // Dictionary.Add throws on a duplicate name, so two prefabs sharing a
                     // PopupName stop Init.
@@ -60,7 +60,7 @@ namespace Zalvevik.Common.Popup
                 else
                 {
                     if (item != null) throw new ApplicationException(string.Format("Popup {0} don't have set name, please check it !!!", item.name));
-                    else throw new ApplicationException(string.Format("{0} isn't a popup !!!", item.name));
+                    else throw new ApplicationException(string.Format("{0} isn't a popup !!!", item));
                 }
             }
         }
@@ -122,7 +122,8 @@ namespace Zalvevik.Common.Popup
         public void HideAnyPopup()
         {
             // HidePopup changes _actions and _activePopupNames but not _activePopup, so
-            // enumerating it here does not throw.
+            // enumerating it here does not throw. Queued shows are dropped first.
+            _actions.Clear();
             foreach (var item in _activePopup)
             {
                 HidePopup(item);
@@ -197,6 +198,12 @@ namespace Zalvevik.Common.Popup
                             // frame after ShowPopup.
                             StartCoroutine(ThreadCreatePopup(_popups[lastAction.PopupName], (popup) =>
                             {
+                                // A popup whose request was withdrawn while it was being created is discarded.
+                                if (_activePopup.FindAll(p => p.PopupName == lastAction.PopupName).Count >= _activePopupNames.FindAll(n => n == lastAction.PopupName).Count)
+                                {
+                                    Destroy(popup.gameObject);
+                                    return;
+                                }
                                 _activePopup.Add(popup);
                                 popup.Show(lastAction.Data, lastAction.Delay);
                                 // Drawn on top, matching its place at the end of _activePopup,
