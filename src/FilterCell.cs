@@ -19,8 +19,8 @@ public class FilterCell : FancyScrollViewCell<ConfigFilterRecord , ScrollViewCon
     float currentPosition = 0;
 
     /// <summary>
-    /// Stretches the cell to fill its parent and samples position 0 before the first scroll update
-    /// arrives.
+    /// Stretches the cell to fill its parent and samples the position that the scroller has already
+    /// set, or 0 before the first scroll update arrives.
     /// </summary>
     void Start()
     {
@@ -28,7 +28,7 @@ public class FilterCell : FancyScrollViewCell<ConfigFilterRecord , ScrollViewCon
         rectTransform.anchorMax=Vector2.one;
         rectTransform.anchorMin=Vector2.zero;
         rectTransform.anchoredPosition3D=Vector3.zero;
-        UpdatePosition(0);
+        UpdatePosition(currentPosition);
 
         button.onClick.AddListener(OnPressedCell);
     }
