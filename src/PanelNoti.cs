@@ -98,12 +98,16 @@ public class PanelNoti : PanelObject
         yield return new WaitForEndOfFrame();
 
         UnityEngine.WWW www;
-        // Retries for as long as the request returns an error, with no limit on attempts and no
-        // pause between them.
+        // A failed request ends the download; the avatar is left as it is.
         do
         {
             www = new UnityEngine.WWW(PlayerInfo.urlAvatarUpload);
             yield return www;
+            if (www.error != null)
+            {
+                www.Dispose();
+                yield break;
+            }
         }
         while (www.error != null);
 
