@@ -212,19 +212,19 @@ public class FDController : MonoBehaviour
 
     public bool HasFace()
     {
-        bool re = false;
+        bool hasFace = false;
 
         switch (current) {
             case TrackingType.OpenCV:
-                re = fdOpenCV.HasFace();
+                hasFace = fdOpenCV.HasFace();
                 break;
             // Unlike cameraEnable, this does not check fdVisage for null.
             case TrackingType.Visage:
-                re = fdVisage.HasFace();
+                hasFace = fdVisage.HasFace();
                 break;
         }
 
-        return re;
+        return hasFace;
     }
     public bool IsCrazy()
     {

@@ -79,7 +79,7 @@ public class FaceActionDetect : MonoBehaviour
 
 
         //大嘴長度差
-        float ffpp = fp[1] - fp[3];
+        float mouthGap = fp[1] - fp[3];
         // Pitch between -11 and 5 counts as level.
         if (rotation.x >= 5)
         {
@@ -107,19 +107,19 @@ public class FaceActionDetect : MonoBehaviour
             type = Type.FaceLeft;
 
         //悲傷
-        if (ffpp < 0.015f && actioUnits[7] < 0.1f)
+        if (mouthGap < 0.015f && actioUnits[7] < 0.1f)
         {
             // Mouth-gap bands: below 0.015, with actioUnits[7] under 0.1, is sad; 0.025 to 0.0425
             // is a smile; above 0.0425 is open. Gaps from 0.015 to 0.025 add nothing.
             actionList.Add(FaceActionType.FACE_SAD);
         }
         // 微笑
-        else if (ffpp > 0.025f && ffpp < 0.0425f)
+        else if (mouthGap > 0.025f && mouthGap < 0.0425f)
         {
             actionList.Add(FaceActionType.FACE_SMILE_1);
         }
         // 開口
-        else if (ffpp > 0.0425f)
+        else if (mouthGap > 0.0425f)
         {
             if (type == Type.FaceViewLeft)
             {

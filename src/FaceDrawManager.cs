@@ -845,14 +845,14 @@ public class FaceDrawManager : BaseView
         // the inner step with DeserializeObject<byte[]> on each field.
         string faceStr = JsonConvert.SerializeObject(face);
         string meshStr = JsonConvert.SerializeObject(mesh);
-        var spl = new JsonDraw { cacheByteFace = faceStr, cacheBytePlane = meshStr };
-        var draJson = JsonConvert.SerializeObject(spl);
+        var drawData = new JsonDraw { cacheByteFace = faceStr, cacheBytePlane = meshStr };
+        var drawJson = JsonConvert.SerializeObject(drawData);
         // Offline, the raw PNG bytes go straight to SetAgain and skip both serialization steps.
         // Online, the result is shown only when a confirm_draw_data message arrives, not when this
         // send succeeds.
         if (!FaceDrawGame.Instance.isOfline)
         {
-            GSRequestData json = new GSRequestData(draJson);
+            GSRequestData json = new GSRequestData(drawJson);
             SendFaceDrawInfo(VideoQuickMatchManager.Instance.Contact.id, json);
         }
         else

@@ -527,10 +527,10 @@ public class FacedanceView : BaseView
         _isScoreRunning = true;
         // The text is parsed back as the start value, so it must always be plain digits; a total
         // of 1000 or more shown with "N0" gets a group separator and may fail to parse.
-        float temp = float.Parse(userScoreText.text);
+        float shownScore = float.Parse(userScoreText.text);
         // Each frame adds 5% of the gap that was left when counting started, so it reaches the
         // target in about 20 frames; for 0 to 400 the step is 20.
-        float vl = (userScore - temp) * 50 / 1000f;
+        float step = (userScore - shownScore) * 50 / 1000f;
 
         while (true)
         {
@@ -539,12 +539,12 @@ public class FacedanceView : BaseView
             if (_isScoreUpdated)
             {
                 _isScoreUpdated = false;
-                vl = (userScore - temp) * 50 / 1000f;
+                step = (userScore - shownScore) * 50 / 1000f;
             }
 
-            temp += vl;
-            userScoreText.text = temp.ToString("N0");
-            if (temp >= userScore)
+            shownScore += step;
+            userScoreText.text = shownScore.ToString("N0");
+            if (shownScore >= userScore)
             {
                 userScoreText.text = userScore.ToString("N0");
                 break;

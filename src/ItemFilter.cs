@@ -45,11 +45,11 @@ public class ItemFilter : MonoBehaviour
                 }
                 SingletonMono<UIFilterModelRemove>.Instance.onDestroyButton(ConfigFilter);
                 // This scans four slots and resets any that hold this id to 0.
-                for (int tamp = 0; tamp < 4; tamp++)
+                for (int slot = 0; slot < 4; slot++)
                 {
-                    if (SingletonMono<VisageFilterController>.Instance.lastChosenItem[tamp] == id)
+                    if (SingletonMono<VisageFilterController>.Instance.lastChosenItem[slot] == id)
                     {
-                        SingletonMono<VisageFilterController>.Instance.lastChosenItem[tamp] = 0;
+                        SingletonMono<VisageFilterController>.Instance.lastChosenItem[slot] = 0;
                     }
                 }
             }

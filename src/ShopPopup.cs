@@ -118,10 +118,10 @@ public class ShopPopup : BasePopup
         item.pack_name = parsedJSON["pack_name"].ToString();
         item.gem = int.Parse(parsedJSON["Gold"].ToString());
         item.price = float.Parse(parsedJSON["price"].ToString());
-        string cura = parsedJSON["currency"].ToString();
+        string currencyName = parsedJSON["currency"].ToString();
 
-        Debug.LogError(cura);
-        item.currency = (Currency)System.Enum.Parse(typeof(Currency), cura);
+        Debug.LogError(currencyName);
+        item.currency = (Currency)System.Enum.Parse(typeof(Currency), currencyName);
         item.discount_text = parsedJSON["discount_text"].ToString();
 
         return item;
