@@ -226,7 +226,7 @@ public class FaceDrawManager : BaseView
                     break;
                 }
                 connectionDuration += Time.deltaTime;
-                if (connectionDuration > 30f)
+                if (connectionDuration > connectionTimeOut)
                 {
                     CurrentState = MultiplayerSessionState.ConnectError;
                     connectionDuration = 0f;
@@ -517,7 +517,7 @@ public class FaceDrawManager : BaseView
         RootDraw.SetActive(true);
         UIDraw.SetActive(true);
         UIResult.SetActive(false);
-        time = 15;
+        time = timeDraw;
         json_draw = new JsonDraw();
         StartCoroutine(TimeGame());
         MousePainter.brush.Scale = 0.007f;

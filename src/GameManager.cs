@@ -314,11 +314,11 @@ public class GameManager : SingletonMono<GameManager>
                 {
                     if (OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.StatusChallengeUser == StatusChallenge.Waiting)
                     {
-                        OnlineManager.Instance.PanelChallenge.ImgCircleFilledWaiting.fillAmount = 1f - OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.TimeCountDown / 120f;
+                        OnlineManager.Instance.PanelChallenge.ImgCircleFilledWaiting.fillAmount = 1f - OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.TimeCountDown / PlayerInfo.CHALLENGE_TIME;
                     }
                     else if (OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.StatusChallengeUser == StatusChallenge.Retry)
                     {
-                        OnlineManager.Instance.PanelChallenge.ImgCircleFilledRetry.fillAmount = 1f - OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.TimeCountDown / 120f;
+                        OnlineManager.Instance.PanelChallenge.ImgCircleFilledRetry.fillAmount = 1f - OnlineManager.Instance.PanelChallenge.CurrentPlayerInfo.TimeCountDown / PlayerInfo.CHALLENGE_TIME;
                     }
                 }
             }

@@ -52,8 +52,8 @@ public class ImagePick : BaseView {
 	}
 
 	private void OnImageLoad (Texture2D tex) {
-		int resultWidth = 1024;
-		int resultHeight = 1024;
+		int resultWidth = SIZE;
+		int resultHeight = SIZE;
 		int x, y;
 		Texture2D squareTexture = null;
 		// A wider image loses equal strips left and right; a taller one, top and bottom. For
@@ -143,7 +143,7 @@ public class ImagePick : BaseView {
 					this.OnImageLoad (readableText);
 				}
 			}
-		}, "Select a PNG image", "image/png", 1024);
+		}, "Select a PNG image", "image/png", SIZE);
 		Debug.Log ("Permission result: " + r);
 	}
 }

@@ -338,7 +338,7 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
             if (_data[i].idGameSpark == idFDChallenger)
             {
                 _data[i].isEnableButtonReChallenge = false;
-                _data[i].countdownEnableReChallenge = 120;
+                _data[i].countdownEnableReChallenge = (int)OnlineManagerVariable.TIME_RETRY;
             }
         }
     }

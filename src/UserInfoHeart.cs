@@ -46,9 +46,7 @@ public class UserInfoHeart
             time_heart = value;
             if (time_heart <= 0)
             {
-                // The literal 5 must stay equal to MAX_HEART, or the refill and full checks
-                // disagree.
-                if (Heart < 5)
+                if (Heart < MAX_HEART)
                 {
                     Heart = Heart + 1;
                 }
