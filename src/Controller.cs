@@ -269,7 +269,7 @@ public class Controller : BaseView
         {
             // Home and list screens use the system sleep setting, while video and face-game scenes
             // keep the screen awake.
-            Screen.sleepTimeout = (int) SleepTimeout.SystemSetting;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Debug.Log("Home");
             // Saves the login type from the last successful login handler before Home opens.
             Model.Instance.SetLogin(_loginFacebook);
@@ -282,7 +282,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "FindMatch")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.Log("FindMatch");
             // Drops any open quick-match connection before a new search starts.
             VideoQuickMatchManager.Instance.SendDisconnect(null);
@@ -294,7 +294,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "Discover")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.SystemSetting;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             SceneLoader.LoadInstantly("Discover");
         }
     }
@@ -303,7 +303,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "Notification")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.SystemSetting;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             SceneLoader.LoadInstantly("Notification");
         }
     }
@@ -312,7 +312,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "VideoConnect")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.Log("VideoConnect");
             SceneLoader.LoadInstantly("VideoConnect");
         }
@@ -322,7 +322,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "FaceDance")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.Log("FaceDance");
             SceneLoader.LoadInstantly("FaceDance");
         }
@@ -333,7 +333,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "FaceDraw")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.Log("FaceDraw");
             SceneLoader.LoadInstantly("FaceDraw");
         }
@@ -343,7 +343,7 @@ public class Controller : BaseView
     {
         if (SceneLoader.CurrentScene != "NoseDance")
         {
-            Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Debug.Log("NoseDance");
             SceneLoader.LoadInstantly("NoseDance");
         }

@@ -119,7 +119,7 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
                     }
                     else if (result.Texture != null)
                     {
-                        Texture2D tx = result.Texture as Texture2D;
+                        Texture2D tx = result.Texture;
                         if (ImgAvatar != null)
                         {
                             ImgAvatar.sprite = Sprite.Create(result.Texture, new Rect(0, 0, tx.width, tx.height), new Vector2(0.5f, 0.5f));
@@ -169,7 +169,7 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
         if (www.texture != null)
         {
 
-            Texture2D tx = www.texture as Texture2D;
+            Texture2D tx = www.texture;
 
             if (!OnlineManager.Instance.DictionarySpriteAvatar.ContainsKey(PlayerInfo.id))
             {
@@ -205,7 +205,7 @@ public class ItemInfoUser : PooledScrollRectElement<PlayerInfo>
         if (www.texture != null)
         {
 
-            Texture2D tx = www.texture as Texture2D;
+            Texture2D tx = www.texture;
 
             // The Weibo avatar goes into overrideSprite and is not cached.
             if (requestId == idPlayer)

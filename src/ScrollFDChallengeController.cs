@@ -230,7 +230,7 @@ public class ScrollFDChallengeController : MonoBehaviour, IEnhancedScrollerDeleg
         // Seconds since the Unix epoch in UTC, the same basis as the message timestamp. For
         // example, with now at 5000 and timestamp at 1000, the age is 4000 and is compared with
         // lifeTime.
-        double timeNow = DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, (int)0)).TotalSeconds;
+        double timeNow = DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
 
         if (timeNow - newCha.timeStamp > newCha.lifeTime)//nếu time out
         {

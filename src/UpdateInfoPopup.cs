@@ -38,8 +38,8 @@ public class UpdateInfoPopup : BasePopup
     {
         base.OnDeactive();
         PlayerManager.Instance.Player.about = inputField.text;
-        PlayerManager.Instance.SetPlayerInfo(PlayerManager.Instance.Player.about, (System.Action)null);
-        PlayerManager.Instance.SetPlayerInfo(interestingView.GetIsInteresting(), (System.Action<GameSparks.Api.Responses.LogEventResponse>)null);
+        PlayerManager.Instance.SetPlayerInfo(PlayerManager.Instance.Player.about, null);
+        PlayerManager.Instance.SetPlayerInfo(interestingView.GetIsInteresting(), null);
 
     }
 
