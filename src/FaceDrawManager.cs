@@ -834,8 +834,7 @@ public class FaceDrawManager : BaseView
         RenderTexture.active = renderTexture;
         texture2D.ReadPixels(new Rect(0.0f, 0.0f, renderTexture.width, renderTexture.height), 0, 0);
         texture2D.Apply();
-        var bytes = texture2D.EncodeToPNG();
-        return bytes;
+        return texture2D.EncodeToPNG();
     }
 
     void SendTexture(byte[] face, byte[] mesh)

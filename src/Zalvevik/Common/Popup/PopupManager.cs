@@ -139,8 +139,7 @@ namespace Zalvevik.Common.Popup
                 return null;
             }
 
-            var last = _activePopup[_activePopup.Count - 1];
-            return last;
+            return _activePopup[_activePopup.Count - 1];
         }
 
         protected virtual void Update()
