@@ -1,4 +1,4 @@
-// Stand-in for DOTween: Tween, Tweener and IsActive. A tween waits out its delay, reads its start value when
+// Stand-in for DOTween: Tween and Tweener. A tween waits out its delay, reads its start value when
 // it starts, moves the value by its ease over game time, loops (Restart or Yoyo, -1 = forever) and
 // fires OnUpdate, then OnStepComplete at each loop's end, then OnComplete, and is killed once
 // complete. A tween whose target object is destroyed, or whose value can no longer be set, is
@@ -397,7 +397,7 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        // True while the tween exists and has not been killed; safe on null.
+        // DOTween's IsActive: true while the tween exists and has not been killed; safe on null.
         public static bool IsActive(this Tween t)
         {
             return t != null && t.active;
