@@ -237,6 +237,7 @@ public class FaceObject : MonoBehaviour
             }
             else if (id == effectId)
             {
+                PlayerPrefs.SetString(Constant.FACE_POS[i], Constant.EMPTY_SLOT);
                 RemoveById(id);
                 return;
             }
