@@ -135,7 +135,7 @@ public class ScoreEffect : MonoBehaviour{
             lineIndex = 0;
         }
         ResetEffectState();
-        img.DOFade(255, 0.15f);
+        img.DOFade(1, 0.15f);
 
         img.rectTransform.DOScale(1.15f, 0.15f).OnComplete(()=>{
             img.DOFade(0, 0.75f);
